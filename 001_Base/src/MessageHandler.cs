@@ -16,7 +16,7 @@ namespace Base
 		/// </summary>
 		public static Log Log { get { return log; } set { log = value; } }
 
-		public static DialogResult Information(string message, string caption, bool showMessage)
+		public static DialogResult Information(string message, string caption = "", bool showMessage = false)
 		{
 			// OK is returned when no box is shown, so callers can treat a suppressed message like
 			// a confirmed one.
@@ -33,7 +33,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Information(IWin32Window sender, string message, string caption, bool showMessage)
+		public static DialogResult Information(IWin32Window sender, string message, string caption, bool showMessage = true)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -48,7 +48,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Error(string message, string caption, bool showMessage)
+		public static DialogResult Error(string message, string caption = "", bool showMessage = false)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -63,7 +63,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Error(IWin32Window sender, string message, string caption, bool showMessage)
+		public static DialogResult Error(IWin32Window sender, string message, string caption, bool showMessage = true)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -78,7 +78,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Status(string message, string caption, bool showMessage)
+		public static DialogResult Status(string message, string caption = "", bool showMessage = false)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -93,7 +93,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Status(IWin32Window sender, string message, string caption, bool showMessage)
+		public static DialogResult Status(IWin32Window sender, string message, string caption, bool showMessage = true)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -108,7 +108,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Warning(string message, string caption, bool showMessage)
+		public static DialogResult Warning(string message, string caption = "", bool showMessage = false)
 		{
 			DialogResult result = DialogResult.OK;
 
@@ -123,7 +123,7 @@ namespace Base
 			return result;
 		}
 
-		public static DialogResult Warning(IWin32Window sender, string message, string caption, bool showMessage)
+		public static DialogResult Warning(IWin32Window sender, string message, string caption, bool showMessage = true)
 		{
 			DialogResult result = DialogResult.OK;
 

@@ -69,7 +69,7 @@ namespace Space3D {
          if (MathExt.IsOdd(numThetaUsed)) numThetaUsed++;
          // The steps split a quarter turn, so the last ring (i = numThetaUsed) lies at theta =
          // PI/2, the horizontal plane.
-         double deltaTheta = MathExt.HalfPI / numThetaUsed;
+         double deltaTheta = MathExt.PiHalf / numThetaUsed;
 
          for (int i = 1; i <= numThetaUsed; i++) {
             double theta = i * deltaTheta;
@@ -78,7 +78,7 @@ namespace Space3D {
             int numPhiUsed = (int)(2 * numThetaUsed * Math.Sin(theta));
             // The point count per ring is kept even, the same way as the theta count.
             if (MathExt.IsOdd(numPhiUsed)) numPhiUsed++;
-            double deltaPhi = MathExt.TwoPI / numPhiUsed;
+            double deltaPhi = MathExt.PiDouble / numPhiUsed;
             for (int s = 0; s < numPhiUsed; s++) {
                double phi = s * deltaPhi;
                spherics.R = r;
@@ -91,7 +91,7 @@ namespace Space3D {
                Add(actPoint, false, false);
                // Floating-point steps may not land exactly on PI/2, so a 1E-3 tolerance picks out
                // the horizon ring.
-               if (MathExt.IsDifferenceNearZero(theta, MathExt.HalfPI, 1E-3)) {
+               if (MathExt.IsDifferenceNearZero(theta, MathExt.PiHalf, 1E-3)) {
                   horizontalSpheric.Add(actPoint);
                }
             }

@@ -140,9 +140,9 @@ namespace Space3D
     {
       switch (triangleSide)
       {
-        case TriangleSide.PointBC: return Vector3D.CalcDistance(points[1], points[2]);
-        case TriangleSide.PointAC: return Vector3D.CalcDistance(points[0], points[2]);
-        case TriangleSide.PointAB: return Vector3D.CalcDistance(points[0], points[1]);
+        case TriangleSide.a: return Vector3D.CalcDistance(points[1], points[2]);
+        case TriangleSide.b: return Vector3D.CalcDistance(points[0], points[2]);
+        case TriangleSide.c: return Vector3D.CalcDistance(points[0], points[1]);
         default: return 0.0;
       }
     }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using Base;
 using Mathematics;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

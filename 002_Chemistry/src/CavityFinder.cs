@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 namespace Chemistry

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;       // Needed for conditional compiling statements (e.g. Debug.Assert... )
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 using Mathematics;
 using MathExt = Mathematics.MathExt;

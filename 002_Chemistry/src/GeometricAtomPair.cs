@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

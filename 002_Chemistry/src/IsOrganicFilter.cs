@@ -1,7 +1,7 @@
 namespace Chemistry
 {
 	using System;
-	using PeriodicTable;
+	using static Chemistry.PeriodicTable;
 
 	/// <summary>
 	/// Determines if a molecule contains only atoms of organic elements (chemical groups).

@@ -1,6 +1,6 @@
 using System;
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 namespace Chemistry

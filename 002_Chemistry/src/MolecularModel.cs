@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 using Base;
 using Space3D;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

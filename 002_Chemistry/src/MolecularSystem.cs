@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Space3D;
 using Mathematics;
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

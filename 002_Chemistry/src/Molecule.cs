@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Base;
 using Mathematics;
 using Space3D;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 namespace Chemistry
@@ -119,8 +119,8 @@ namespace Chemistry
 
 			public Element Element
 			{
-				get { return PeriodicTable.PeriodicTable.GetElement(element); }
-				set { element = FixedString(PeriodicTable.PeriodicTable.GetAtomicSymbol(value), 2, true); }
+				get { return PeriodicTable.GetElement(element); }
+				set { element = FixedString(PeriodicTable.GetAtomicSymbol(value), 2, true); }
 			}
 
 			#endregion // Properties

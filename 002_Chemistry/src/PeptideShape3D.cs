@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 namespace Chemistry

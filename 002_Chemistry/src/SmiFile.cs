@@ -1,5 +1,5 @@
 using System;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

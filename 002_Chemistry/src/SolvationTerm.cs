@@ -1,7 +1,7 @@
 using System;
 using Base;
 using Space3D;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry
 {

@@ -3,7 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 #endregion
 namespace Chemistry
 {

@@ -1,7 +1,7 @@
 #region Using directives
 using System;
 using System.IO;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 #endregion
 
 namespace Chemistry

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 using Chemistry;
 

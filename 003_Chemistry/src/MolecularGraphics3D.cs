@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 namespace Chemistry

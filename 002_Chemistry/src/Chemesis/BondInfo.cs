@@ -1,4 +1,4 @@
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry.Chemesis
 {

@@ -4,7 +4,7 @@ using System.IO;
 
 using Base;
 
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry.Chemesis
 {

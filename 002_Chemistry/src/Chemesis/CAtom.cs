@@ -2,7 +2,7 @@ namespace Chemistry.Chemesis {
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using PeriodicTable;
+    using static Chemistry.PeriodicTable;
     using Evolution.Lorlavia;
 
     /// <summary>

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 
 using Base;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Evolution.Lorlavia;
 
 namespace Chemistry.Chemesis

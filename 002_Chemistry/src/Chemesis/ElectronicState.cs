@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 
 namespace Chemistry.Chemesis
 {

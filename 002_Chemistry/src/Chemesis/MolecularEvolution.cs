@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Chemistry.Chemesis;
 using Base;
 using Evolution.Lorlavia;
-using PeriodicTable;
+using static Chemistry.PeriodicTable;
 using Space3D;
 
 

@@ -2,7 +2,6 @@
 
 using System;
 using System.Windows;
-using System.Windows.Media.Media3D;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Windows;
-using System.Windows.Media.Media3D;
 
 #endregion
 

@@ -326,14 +326,4 @@ namespace Chemistry {
 		}
 		#endregion
 	}
-
-	public enum StructureExportMode {
-		Natives,
-		Optimizeds,
-		NativesAndOptimizeds,
-	}
-
-	public enum StructureExportStorage {
-		SeparateStructureFiles,
-	}
 }

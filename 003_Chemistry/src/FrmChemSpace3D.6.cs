@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Mathematics.Optimization.Evolutionary;
 using Space3D;
 using Chemistry;
 
@@ -33,21 +32,6 @@ namespace Chemistry
                 SmilesSubStructure = smilesSubStructure;
                 AtomIdStructure = atomIdStructure;
             }
-        }
-
-        internal class TorsionVariation
-        {
-            /// <summary>
-            /// Starts at -1 so an unassigned variation cannot be mistaken for torsion 0.
-            /// </summary>
-            internal int TorsionIndex = -1;
-            internal double TorsionValue = 0.0;
-            internal double DeltaEnergy = 0.0;
-
-            internal TorsionVariation()
-            {
-            }
-
         }
 
         /// <summary>

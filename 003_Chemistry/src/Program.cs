@@ -16,10 +16,14 @@ namespace Chemistry
 
       private static void InitializeMessageHandler()
       {
+        Base.MessageHandler.Log = new Base.Log();
       }
 
       private static void ShutdownMessageHandler()
       {
+        if (Base.MessageHandler.Log != null)
+          Base.MessageHandler.Log.Close();
+        Base.MessageHandler.Log = null;
       }
 
       /// <summary>

@@ -226,14 +226,14 @@ namespace Chemistry
 
                 // Only sides that span more than one ring edge become coordinates; a side between
                 // adjacent points stays rigid.
-                if (triangle.IsFlexible(TriangleSide.SideA))
+                if (triangle.IsFlexible(TriangleSide.a))
                 {
-                    ringCoordinates.Add(new RingCoordinate(triangle, TriangleSide.SideA));
+                    ringCoordinates.Add(new RingCoordinate(triangle, TriangleSide.a));
                 }
 
-                if (triangle.IsFlexible(TriangleSide.SideB))
+                if (triangle.IsFlexible(TriangleSide.b))
                 {
-                    ringCoordinates.Add(new RingCoordinate(triangle, TriangleSide.SideB));
+                    ringCoordinates.Add(new RingCoordinate(triangle, TriangleSide.b));
                 }
             }
 
@@ -296,7 +296,7 @@ namespace Chemistry
                     lengthSideE = lengthSideF = defaultValue;
 
                     // SideA
-                    if (FlexibleRing2D.IsFlexible(TriangleSide.SideA, triangle))
+                    if (FlexibleRing2D.IsFlexible(TriangleSide.a, triangle))
                     {
                         // A flexible side starts at the null length, and its partner length is the
                         // id span. Example: IdB = 1 and IdC = 4 give a length of 3.
@@ -310,7 +310,7 @@ namespace Chemistry
                     }
 
                     // SideB
-                    if (FlexibleRing2D.IsFlexible(TriangleSide.SideB, triangle))
+                    if (FlexibleRing2D.IsFlexible(TriangleSide.b, triangle))
                     {
                         lengthSideC = nullValue;
                         // Example: IdA = 6 and IdC = 4 give a span of 2 for side B.
@@ -336,7 +336,7 @@ namespace Chemistry
                 else
                 {
                     // SideA
-                    if (FlexibleRing2D.IsFlexible(TriangleSide.SideA, triangle))
+                    if (FlexibleRing2D.IsFlexible(TriangleSide.a, triangle))
                     {
                         lengthSideA = nullValue;
                         lengthSideB = defaultValue * (triangle.IdC - triangle.IdB);
@@ -348,7 +348,7 @@ namespace Chemistry
                     }
 
                     // SideB
-                    if (FlexibleRing2D.IsFlexible(TriangleSide.SideB, triangle))
+                    if (FlexibleRing2D.IsFlexible(TriangleSide.b, triangle))
                     {
                         lengthSideC = nullValue;
                         lengthSideD = defaultValue * (triangle.IdA - triangle.IdC);
@@ -399,17 +399,17 @@ namespace Chemistry
         {
             switch(triangleSide)
             {
-                case TriangleSide.SideA:
+                case TriangleSide.a:
                 {
                     // Uses id differences, so this depends on the id order A > C > B that the
                     // triangulator produces.
                     return triangle.IdC - triangle.IdB > 1;
                 }
-                case TriangleSide.SideB:
+                case TriangleSide.b:
                 {
                     return triangle.IdA - triangle.IdC > 1;
                 }
-                case TriangleSide.SideC:
+                case TriangleSide.c:
                 {
                     return triangle.IdA - triangle.IdB > 1;
                 }

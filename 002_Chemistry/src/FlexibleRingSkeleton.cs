@@ -280,7 +280,7 @@ namespace Chemistry
 			// Default display: 4-pixel dots, 2-pixel lines and point ids as labels.
 			shape.DotRadius = 4;
 			shape.LineWidth = 2;
-			shape.PointLabels = PointLabels3D.PointId;
+			shape.PointLabels = PointLabels3D.Number;
 			return shape;
 		}
 

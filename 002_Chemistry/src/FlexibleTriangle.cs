@@ -343,13 +343,13 @@ namespace Chemistry
         {
             switch (triangleSide)
             {
-                case TriangleSide.A:
+                case TriangleSide.a:
                     return this.a.IsFlexible;
 
-                case TriangleSide.B:
+                case TriangleSide.b:
                     return this.b.IsFlexible;
 
-                case TriangleSide.C:
+                case TriangleSide.c:
                     return this.c.IsFlexible;
 
                 default:
@@ -362,13 +362,13 @@ namespace Chemistry
         {
             switch (triangleSide)
             {
-                case TriangleSide.A:
+                case TriangleSide.a:
                     return this.a.Parameter;
 
-                case TriangleSide.B:
+                case TriangleSide.b:
                     return this.b.Parameter;
 
-                case TriangleSide.C:
+                case TriangleSide.c:
                     return this.c.Parameter;
 
                 default:
@@ -390,15 +390,15 @@ namespace Chemistry
 
             switch (triangleSide)
             {
-                case TriangleSide.A:
+                case TriangleSide.a:
                     a.Parameter = value;
                     break;
 
-                case TriangleSide.B:
+                case TriangleSide.b:
                     b.Parameter = value;
                     break;
 
-                case TriangleSide.C:
+                case TriangleSide.c:
                     c.Parameter = value;
                     break;
 
@@ -421,13 +421,13 @@ namespace Chemistry
         {
             switch (triangleSide)
             {
-                case TriangleSide.A:
+                case TriangleSide.a:
                     return this.a.SideLength;
 
-                case TriangleSide.B:
+                case TriangleSide.b:
                     return this.b.SideLength;
 
-                case TriangleSide.C:
+                case TriangleSide.c:
                     return this.c.SideLength;
 
                 default:
@@ -541,7 +541,7 @@ namespace Chemistry
                 // and turned by the angle at A about z, which keeps the child in the xy-plane on
                 // the same side of AB as in the base frame.
                 vectorAB.SetLength(pointC.Length);
-                vectorAB.Rotate(CartesianAxis3D.Ez, angle);
+                vectorAB.Rotate(CartesianAxis3D.Z, angle);
 
                 // Only C moves. A and B belong to the parent edge and stay where they are.
                 this.C.SetToSum(this.A, vectorAB);

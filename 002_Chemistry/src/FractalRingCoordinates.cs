@@ -619,7 +619,7 @@ namespace Chemistry
                 rotRoot.SetLength(c.Length);
                 // This turns about the z-axis only, so a result kept in the plane depends on A and
                 // B having z = 0.
-                rotRoot.Rotate(CartesianAxis3D.Zaxis, twistAngle);
+                rotRoot.Rotate(CartesianAxis3D.Z, twistAngle);
 
                 // update the respective point position
                 triangle.point[2].SetToSum(triangle.point[0], rotRoot);

@@ -348,16 +348,16 @@ namespace Chemistry
         {
             switch (triangleSide)
             {
-                case TriangleSide.A:
+                case TriangleSide.a:
                     // The side is flexible when it spans more than one bond of ring indices,
                     // measured from the smaller to the larger index. A difference of 1 means the
                     // side is a single rigid bond.
                     return (triangle.IdC - triangle.IdB) > 1;
 
-                case TriangleSide.B:
+                case TriangleSide.b:
                     return (triangle.IdA - triangle.IdC) > 1;
 
-                case TriangleSide.C:
+                case TriangleSide.c:
                     return (triangle.IdA - triangle.IdB) > 1;
             }
 
@@ -389,14 +389,14 @@ namespace Chemistry
                 Triangle triangle = this.triangles[a];
                 // The coordinates are appended in the order c, a, b within each triangle, which
                 // fixes the public index of each coordinate.
-                if (triangle.flexible[(int)TriangleSide.C])
-                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.C));
+                if (triangle.flexible[(int)TriangleSide.c])
+                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.c));
 
-                if (triangle.flexible[(int)TriangleSide.A])
-                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.A));
+                if (triangle.flexible[(int)TriangleSide.a])
+                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.a));
 
-                if (triangle.flexible[(int)TriangleSide.B])
-                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.B));
+                if (triangle.flexible[(int)TriangleSide.b])
+                    this.ringCoordinates.Add(new RingCoordinate(RingCoordinateType.Stretching, triangle, TriangleSide.b));
             } // end for
 
             // check ring coordinates
@@ -441,66 +441,66 @@ namespace Chemistry
                 if (nativeTriangle.TriangleType == FractalRingTriangulator.TriangleType.Base)
                 {
                     // set flexibility
-                    triangle.flexible[(int)TriangleSide.C] = false;
-                    triangle.lmin[(int)TriangleSide.C] = triangle.lmax[(int)TriangleSide.C] = length;
+                    triangle.flexible[(int)TriangleSide.c] = false;
+                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = length;
 
                     // a
-                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.A, nativeTriangle))
+                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.a, nativeTriangle))
                     {
-                        triangle.flexible[(int)TriangleSide.A] = true;
+                        triangle.flexible[(int)TriangleSide.a] = true;
                         // The minimum is kept just above zero to avoid a zero-length side.
-                        triangle.lmin[(int)TriangleSide.A] = 0.000001;
-                        triangle.lmax[(int)TriangleSide.A] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
+                        triangle.lmin[(int)TriangleSide.a] = 0.000001;
+                        triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
                     }
                     else
                     {
-                        triangle.flexible[(int)TriangleSide.A] = false;
-                        triangle.lmin[(int)TriangleSide.A] = triangle.lmax[(int)TriangleSide.A] = length;
+                        triangle.flexible[(int)TriangleSide.a] = false;
+                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = length;
                     }
 
                     // b
-                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.B, nativeTriangle))
+                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.b, nativeTriangle))
                     {
-                        triangle.flexible[(int)TriangleSide.B] = true;
-                        triangle.lmin[(int)TriangleSide.B] = 0.000001;
-                        triangle.lmax[(int)TriangleSide.B] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
+                        triangle.flexible[(int)TriangleSide.b] = true;
+                        triangle.lmin[(int)TriangleSide.b] = 0.000001;
+                        triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
                     }
                     else
                     {
-                        triangle.flexible[(int)TriangleSide.B] = false;
-                        triangle.lmin[(int)TriangleSide.B] = triangle.lmax[(int)TriangleSide.B] = length;
+                        triangle.flexible[(int)TriangleSide.b] = false;
+                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = length;
                     }
                 }
                 else
                 {
                     // set flexibility
-                    triangle.flexible[(int)TriangleSide.C] = false;
-                    triangle.lmin[(int)TriangleSide.C] = triangle.lmax[(int)TriangleSide.C] = length;
+                    triangle.flexible[(int)TriangleSide.c] = false;
+                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = length;
 
                     // a
-                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.A, nativeTriangle))
+                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.a, nativeTriangle))
                     {
-                        triangle.flexible[(int)TriangleSide.A] = true;
-                        triangle.lmin[(int)TriangleSide.A] = 0.000001;
-                        triangle.lmax[(int)TriangleSide.A] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
+                        triangle.flexible[(int)TriangleSide.a] = true;
+                        triangle.lmin[(int)TriangleSide.a] = 0.000001;
+                        triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
                     }
                     else
                     {
-                        triangle.flexible[(int)TriangleSide.A] = false;
-                        triangle.lmin[(int)TriangleSide.A] = triangle.lmax[(int)TriangleSide.A] = length;
+                        triangle.flexible[(int)TriangleSide.a] = false;
+                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = length;
                     }
 
                     // b
-                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.B, nativeTriangle))
+                    if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.b, nativeTriangle))
                     {
-                        triangle.flexible[(int)TriangleSide.B] = true;
-                        triangle.lmin[(int)TriangleSide.B] = 0.000001;
-                        triangle.lmax[(int)TriangleSide.B] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
+                        triangle.flexible[(int)TriangleSide.b] = true;
+                        triangle.lmin[(int)TriangleSide.b] = 0.000001;
+                        triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
                     }
                     else
                     {
-                        triangle.flexible[(int)TriangleSide.B] = false;
-                        triangle.lmin[(int)TriangleSide.B] = triangle.lmax[(int)TriangleSide.B] = length;
+                        triangle.flexible[(int)TriangleSide.b] = false;
+                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = length;
                     }
                 }
 

@@ -22,6 +22,7 @@ namespace Chemistry
     /// </summary>
     public class FractalRingCoordinates3D : FractalRingCoordinates
     {
+        private const int ptocA = (int)TrianglePoint.A, ptocB = (int)TrianglePoint.B, ptocC = (int)TrianglePoint.C;
         private static double[] ringCoordinateDomainStretching = new double[] { 0.0, 1.0 };
         private static double[] ringCoordinateDomainFolding = new double[] { 0.0, 1.0 };
         private static double[] pseudoRingCoordinateDomain = new double[] { -1.0, 1.0 };
@@ -1841,7 +1842,7 @@ namespace Chemistry
 
                     double angle = counter % 2 > 0 ? this.alpha[IdToIndex(ids[i])] : -this.alpha[IdToIndex(ids[i])];
 
-                    vTemp.Rotate(CartesianAxis3D.ZAxis, angle);
+                    vTemp.Rotate(CartesianAxis3D.Z, angle);
 
                     vLength.Add(vTemp);
 

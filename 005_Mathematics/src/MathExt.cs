@@ -73,7 +73,7 @@ namespace Mathematics
 		/// <param name="y">A value</param>
 		/// <param name="dz">The tolerance threshold for comparison test</param>
 		/// <returns>True, if [x - y] must satisfy condition: |x - y| ≤ dz; False, otherwise</returns>
-		public static bool IsEqual(double x, double y, double dz)
+		public static bool IsEqual(this double x, double y, double dz)
 		{
 			// The tolerance is taken as an absolute value, so its sign does not matter, unlike
 			// IsDifferenceNearZero.
@@ -114,12 +114,12 @@ namespace Mathematics
 
 		#region Conversion Methods
 
-		public static double ToRadians(double deg)
+		public static double ToRadians(this double deg)
 		{
 			return Math.PI * (deg / 180.0);
 		}
 
-		public static double ToDegrees(double rad)
+		public static double ToDegrees(this double rad)
 		{
 			return 180.0 * (rad / Math.PI);
 		}
@@ -236,7 +236,7 @@ namespace Mathematics
 			}
 		}
 
-		public static double Pow2(double x)
+		public static double Pow2(this double x)
 		{
 			return x * x;
 		}
@@ -398,7 +398,7 @@ namespace Mathematics
 		/// <summary>Calculates the volume of a sphere</summary>
 		/// <param name="radius">The radius of the sphere</param>
 		/// <returns>The volume of the spherical object</returns>
-		public static double CalcSphericalVolume(double radius)
+		public static double CalcSphericalVolume(this double radius)
 		{
 			if (radius < 0.0)
 				throw new ArgumentOutOfRangeException("radius", "A radius must satisfy condition: r ? 0");

@@ -8,9 +8,46 @@ namespace Evolution.Lorlavia
 		{
 		}
 
+		/// <summary>
+		/// The share of operator pairs O(A) - O(B) that match; it lies in [0, 1] already, so
+		/// normalizing changes nothing
+		/// </summary>
 		protected override double CalculateInteractionScore(IAbstract abstractA, IAbstract abstractB, bool normalize)
 		{
-			throw new NotImplementedException("NumericalSpace.CalculateInteractionScore");
+			if (abstractA == null)
+			{
+				throw new ArgumentNullException("abstractA");
+			}
+
+			if (abstractB == null)
+			{
+				throw new ArgumentNullException("abstractB");
+			}
+
+			int countMatching = 0;
+
+			for (int i = 0; i < abstractA.CountInterfaces; i++)
+			{
+				for (int j = 0; j < abstractB.CountInterfaces; j++)
+				{
+					if (abstractA.GetInterface(i).IsCompatibleWith(abstractB.GetInterface(j)))
+					{
+						countMatching++;
+					}
+				}
+			}
+
+			int countPairs = abstractA.CountInterfaces * abstractB.CountInterfaces;
+
+			return (countPairs > 0) ? (double)countMatching / countPairs : 0.0;
+		}
+
+		/// <summary>
+		/// Two numeric operators form an operation when their operator types match
+		/// </summary>
+		protected override bool CanFormInteraction(IInterface interfaceA, IInterface interfaceB)
+		{
+			return interfaceA is NumericOperator && interfaceB is NumericOperator && interfaceA.IsCompatibleWith(interfaceB);
 		}
 
 		/// <summary>

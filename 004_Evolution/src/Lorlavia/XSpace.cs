@@ -827,7 +827,7 @@ namespace Evolution.Lorlavia
             if (abstracta.Count > 0)
             {
                 // create ranking with number of output array's length
-                Ranking<IAbstract> ranking = new Ranking<IAbstract>(abstracta.Count);
+                Ranking<IAbstract> ranking = new Ranking<IAbstract>(abstracta.Count, SortOrder.Descending);
 
                 for (int i = 0; i < abstracta.Count; i++)
                 {

@@ -1,8 +1,6 @@
 using System;
 using Base;
 using Mathematics;
-using Mathematics.MonteCarlo;
-using Chemistry.ForceFieldParameters;
 
 namespace Chemistry
 {

@@ -926,7 +926,7 @@ namespace Chemistry
                     sv2[ 3 ] = 0;
                 }
 
-                d += DistanceFunctions.CalculateDistance( Metric.Euclid, sv1, sv2 );
+                d += DistanceFunctions.CalculateDistance( Metric.Euclidean, sv1, sv2 );
             }
 
             return d;

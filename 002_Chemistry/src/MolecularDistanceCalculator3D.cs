@@ -20,7 +20,7 @@ namespace Chemistry
         /// <summary>
         /// Defines the <see cref="Property"/> of this class.
         /// </summary>
-        private Mathematics.Metric metric = Metric.NormalizedEuclidean;
+        private Mathematics.Metric metric = Metric.EuclideanRms;
 
         /// <summary>
         /// Defines the <see cref="Property"/> of this class.
@@ -402,7 +402,7 @@ namespace Chemistry
             // A metric without a case here leaves the distance at 0.0.
             switch (metric)
             {
-                case Metric.Chebyshev:
+                case Metric.Manhattan:
                     if (valuesAsTorsions)
                     {
                         distance =
@@ -411,11 +411,11 @@ namespace Chemistry
                     else
                     {
                         distance =
-                            Mathematics.DistanceFunctions.CalculateDistance(Metric.Chebyshev, vA, vB);
+                            Mathematics.DistanceFunctions.CalculateDistance(Metric.Manhattan, vA, vB);
                     }
                     break;
 
-                case Metric.Manhattan:
+                case Metric.ManhattanMean:
                     if (valuesAsTorsions)
                     {
                         distance =
@@ -441,7 +441,7 @@ namespace Chemistry
                     }
                     break;
 
-                case Metric.NormalizedEuclidean:
+                case Metric.EuclideanRms:
                     if (valuesAsTorsions)
                     {
                         distance =

@@ -33,10 +33,16 @@ namespace Chemistry {
 		Reference
 	}
 
+	/// <summary>
+	/// R and S are the CIP descriptors; Clock and CounterClock the SMILES order of the neighbours
+	/// ("@@" and "@").
+	/// </summary>
 	public enum Chirality {
 		R,
 		S,
-		None
+		None,
+		Clock,
+		CounterClock
 	};
 
 	public enum PolarityModel {

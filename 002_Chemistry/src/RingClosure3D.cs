@@ -105,18 +105,18 @@ namespace Chemistry
                         {
                             case RingClosureCriterion.BondLengthConst:
                                 if (bondLengthOk)
-                                    hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2));
+                                    hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2, 0.0));
                                 break;
                             // The nested test requires the length and both closing angles to
                             // match.
                             case RingClosureCriterion.BondLengthAndTwoBondAnglesConst:
                                 if (bondLengthOk && bondAngleOk)
                                     if (bondAngleOk2)
-                                        hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2));
+                                        hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2, 0.0));
                                 break;
                             case RingClosureCriterion.BondLengthAndOneBondAngleConst:
                                 if (bondLengthOk && bondAngleOk)
-                                    hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2));
+                                    hyperSurface.Add(new Point3D(hyperSurface.CountPoints + 1, phi1, phi2, 0.0));
                                 break;
                         }
                     }

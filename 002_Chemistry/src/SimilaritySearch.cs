@@ -176,7 +176,7 @@ namespace Chemistry
 
 		// to specify which basic distance measure to use in multiple distance/similarity measurements
 		private Mean						rankingScoreMean		= Mean.Arithmetic;
-		private Metric						metric					= Metric.SimilarityTanimoto;
+		private Metric						metric					= Metric.Manhattan;
 
 		// initialization
 		private int							countCycles				= 0;
@@ -517,8 +517,8 @@ namespace Chemistry
 			{
 				// Both supported metrics use the same conversion; any other metric throws, so
 				// GetRankingSimilarity fails for it.
-				case Metric.Cartesian:			return DistanceFunctions.CalcSimilarity(distance, false);
-				case Metric.SimilarityTanimoto: return DistanceFunctions.CalcSimilarity(distance, false);
+				case Metric.Euclidean:			return DistanceFunctions.CalcSimilarity(distance, false);
+				case Metric.Manhattan: return DistanceFunctions.CalcSimilarity(distance, false);
 				
 				default:
 					throw new NotImplementedException("SimilaritySearch.CalcSimilarity: Metric is not available: " + metric.ToString());

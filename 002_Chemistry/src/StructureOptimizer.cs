@@ -330,12 +330,12 @@ namespace Chemistry
         {
           case StructureDuplicationTest.ByTorsionalMeanDeviation :
             directedStructureDistanceCalculator.MolecularDescriptorType = MolecularDescriptorType3D.Torsions;
-            directedStructureDistanceCalculator.Metric = Metric.MeanDeviation;
+            directedStructureDistanceCalculator.Metric = Metric.ManhattanMean;
             break;
 
           case StructureDuplicationTest.ByTorsionalRms :
             directedStructureDistanceCalculator.MolecularDescriptorType = MolecularDescriptorType3D.Torsions;
-            directedStructureDistanceCalculator.Metric = Metric.Rms;
+            directedStructureDistanceCalculator.Metric = Metric.EuclideanRms;
             break;
 
           case StructureDuplicationTest.ByCartesianRms :

@@ -88,7 +88,7 @@ namespace Chemistry
 				Atom atom = molecule.GetAtom(i);
 				// Hydrogens are skipped only when showHydrogens is false. Atoms marked hidden are
 				// always skipped.
-				if ((showHydrogens || atom.Element != Element.H) && !atom.HasMark(AtomMarkers.IsHidden))
+				if ((showHydrogens || atom.Element != Element.H) && !atom.HasMark(AtomMarkers.Hidden))
 				{
 					if (fill)
 					{
@@ -127,7 +127,7 @@ namespace Chemistry
 				if (drawHydrogenRelatedBonds)
 				{
 					this.LineDashStyle = GetDashStyle(bond.BondType);
-					if (!atomA.HasMark(AtomMarkers.IsHidden) && !atomB.HasMark(AtomMarkers.IsHidden))
+					if (!atomA.HasMark(AtomMarkers.Hidden) && !atomB.HasMark(AtomMarkers.Hidden))
 					{
 						Color colorAtomA = GetAtomColor(atomA, colorMode);
 						Color colorAtomB = GetAtomColor(atomB, colorMode);
@@ -154,25 +154,25 @@ namespace Chemistry
 
 			switch (colorMode)
 			{
-				case ColorMode.Monochrome:
+				case ColorMode.Constant:
 					return Color.LightGray;
 				// Ghost mode colours every atom as a ghost. The other chemistry-based modes use
-				// the ghost colour only for atoms marked IsGhost.
+				// the ghost colour only for atoms marked Ghost.
 				case ColorMode.Ghost:
 					return ghostColor;
-				case ColorMode.ConstitutionBased:
+				case ColorMode.Cpk:
 					// The element's integer value indexes the table, so the table order must
 					// follow Element's numbering, with entry 0 for no element. An element beyond
 					// the last entry throws IndexOutOfRangeException.
-					return atom.HasMark(AtomMarkers.IsGhost) ? ghostColor : ElementColor[(int)atom.Element];
-				case ColorMode.DonorAcceptorBased:
-					if (atom.HasMark(AtomMarkers.IsGhost)) return ghostColor;
+					return atom.HasMark(AtomMarkers.Ghost) ? ghostColor : ElementColor[(int)atom.Element];
+				case ColorMode.DonorAcceptor:
+					if (atom.HasMark(AtomMarkers.Ghost)) return ghostColor;
 					return CalcDonorAcceptorColor(atom);
-				case ColorMode.ChargeBased:
-					if (atom.HasMark(AtomMarkers.IsGhost)) return ghostColor;
+				case ColorMode.Charge:
+					if (atom.HasMark(AtomMarkers.Ghost)) return ghostColor;
 					return CalcChargeColor(atom);
-				case ColorMode.PiSystemBased:
-					if (atom.HasMark(AtomMarkers.IsGhost)) return ghostColor;
+				case ColorMode.PiSystem:
+					if (atom.HasMark(AtomMarkers.Ghost)) return ghostColor;
 					return CalcPiSystemColor(atom);
 				default:
 					return Color.LightGray;
@@ -180,7 +180,7 @@ namespace Chemistry
 		}
 
 		/// <summary>
-		/// Single and Double bonds both get a solid line, and Triple and Delocalized both get Dash.
+		/// Single and Double bonds both get a solid line, and Triple and HBridge both get Dash.
 		/// Any other bond type falls back to Solid.
 		/// </summary>
 		private static System.Drawing.Drawing2D.DashStyle GetDashStyle(BondType bondType)
@@ -198,13 +198,10 @@ namespace Chemistry
 				case BondType.Triple:
 					dashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 					break;
-				case BondType.Quadruple:
-					dashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
-					break;
 				case BondType.Aromatic:
 					dashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
 					break;
-				case BondType.Delocalized:
+				case BondType.HBridge:
 					dashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 					break;
 			}

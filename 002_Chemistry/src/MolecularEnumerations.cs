@@ -21,7 +21,8 @@ namespace Chemistry {
 		Sdf,
 		Hin,
 		Pdb,
-		Csf
+		Csf,
+		Undefined
 	};
 
 	public enum MoleculeType {
@@ -111,7 +112,8 @@ namespace Chemistry {
 		LigandTargetEnergy,
 		SinglePoint,
 		Default,
-		None
+		None,
+		EnergyGradients, EnergyGradientsStressTensor, NormalModeAnalysis, CalcPotentialEnergy, CalcRmsGradient
 	};
 
 	public enum PartialChargeType {

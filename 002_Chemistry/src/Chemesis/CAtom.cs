@@ -53,7 +53,7 @@ namespace Chemistry.Chemesis {
 
         #region IAbstract implementation
         public AbstractType AbstractType {
-            get { return AbstractType.CAtom; }
+            get { return AbstractType.Entity; }
         }
 
         /// <summary>

@@ -41,13 +41,13 @@ namespace Chemistry.Chemesis {
             }
         }
         public InteractionDirection InteractionDirection {
-            get { return InteractionDirection.BiDirectional; }
+            get { return InteractionDirection.Neutral; }
         }
         public InteractionResult InteractionResult {
-            get { return InteractionResult.ResultingAbstract; }
+            get { return InteractionResult.CreatesC; }
         }
         public InteractionType InteractionType {
-            get { return InteractionType.Chemical; }
+            get { return InteractionType.Permanent; }
         }
         public IAbstract GetAbstractAssociatedTo(IAbstract xAbstract) {
             if (xAbstract == null) throw new ArgumentNullException("xAbstract");

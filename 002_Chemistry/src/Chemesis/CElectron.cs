@@ -30,7 +30,7 @@ namespace Chemistry.Chemesis
         /// A valence electron could either be 'bound', i.e. participate in a chemical
         /// bond, or 'unbound'.
         /// </summary>
-        private InterfaceState interfaceState = InterfaceState.Unbound;
+        private InterfaceState interfaceState = InterfaceState.InUse;
 
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Chemistry.Chemesis
 
         public InterfaceType InterfaceType 
         {
-            get { return InterfaceType.Electron; }
+            get { return InterfaceType.SenderReceiver; }
         }
 
         public int Type

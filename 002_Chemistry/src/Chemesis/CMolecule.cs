@@ -108,7 +108,7 @@ public class CMolecule : Molecule, IAbstract
       }
     // for
     }
-  public AbstractType AbstractType { get { return AbstractType.MOLECULE; } }
+  public AbstractType AbstractType { get { return AbstractType.Network; } }
 
   public bool IsInteracting
     {

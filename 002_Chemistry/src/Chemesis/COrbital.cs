@@ -129,7 +129,7 @@ namespace Chemistry.Chemesis
 
 		public InterfaceType InterfaceType
 		{
-			get { return InterfaceType.AtomicOrbital; }
+			get { return InterfaceType.SenderReceiver; }
 		}
 
 		public int Type
@@ -157,7 +157,7 @@ namespace Chemistry.Chemesis
 		private CMolecule molecule = null;
 		private OrbitalType orbitalType = OrbitalType.S;
 		private OrbitalState orbitalState = OrbitalState.Empty;
-		private InterfaceState interfaceState = InterfaceState.None;
+		private InterfaceState interfaceState = InterfaceState.InUse;
 
 		#endregion
 	}

@@ -3,7 +3,8 @@ namespace Chemistry.Chemesis {
 		Valence,
 		Free,
 		Excessive,
-		Deficient
+		Deficient,
+		Core
 	}
 
 	/// <summary>

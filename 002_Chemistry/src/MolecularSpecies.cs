@@ -28,7 +28,7 @@ namespace Chemistry
 		/// </summary>
 		/// <param name="molecularModel"></param>
 		/// <param name="structureExplorationType"></param>
-		public MolecularSpecies(MolecularModel molecularModel, StructureExplorationType structureExplorationType) : base(OptimizationType.Continuous)
+		public MolecularSpecies(MolecularModel molecularModel, StructureExplorationType structureExplorationType) : base(OptimizationType.Minimization)
 		{
 			if (molecularModel == null) throw new ArgumentNullException("molecularModel");
 			this.molecularModel = molecularModel;

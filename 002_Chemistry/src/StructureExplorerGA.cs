@@ -662,9 +662,7 @@ namespace Chemistry
     /// <returns>The fitness of the individual.</returns>
     private double GetIndividualFitness(int index)
     {
-      // The composite fitness is reported as energy, so after logarithmic mapping it need not
-      // equal the raw molecular mechanics energy.
-      return geneticAlgorithm.Population.GetIndividualFitness(index, FitnessType.Composite);
+      return geneticAlgorithm.Population.GetIndividualFitness(index, FitnessType.Raw);
     }
 
 

@@ -1,8 +1,8 @@
 namespace Evolution
 {
 	/// <summary>
-	/// The base class of the operators that decide each single application anew, such as the
-	/// selection of one individual or the mutation of one genome element.
+	/// The base class of the operators that act on one individual or one genome element at a
+	/// time (selection, mutation), each act drawn anew at the rate.
 	/// </summary>
 	public abstract class ProbabilisticOperator : GeneticOperator
 	{

@@ -361,7 +361,7 @@ namespace Chemistry
         /// </summary>
         /// <param name="structureExplorationType">
         /// The kind of structure exploration to be performed with FrmChemSpaceExplorer3D.
-        /// It may be RandomizedLigandBinding, EnergySurface or Trajectory.
+        /// It may be ConformationalSearch or one of the docking types.
         /// </param>
         private bool CanOpenChemSpaceExplorer3D(StructureExplorationType structureExplorationType)
         {
@@ -373,9 +373,9 @@ namespace Chemistry
                 MolecularModel model = molecularEditor.MolecularModel;
                 switch (structureExplorationType)
                 {
-                    case StructureExplorationType.None:
+                    case StructureExplorationType.ConformationalSearch:
                         {
-                            // For None, an empty model gives false, and one molecule or more gives
+                            // For a conformational search, an empty model gives false, and one molecule or more gives
                             // true.
                             if (model.CountMolecules == 1) // [Molecular to Conformational Space]
                                 canOpenChemSpaceExplorer3D = true;
@@ -385,9 +385,9 @@ namespace Chemistry
                         }
                         break;
 
-                    case StructureExplorationType.EnergySurface:
-                    case StructureExplorationType.RandomizedLigandBinding:
-                    case StructureExplorationType.Trajectory:
+                    case StructureExplorationType.DockingRigidLigand:
+                    case StructureExplorationType.DockingFlexibleLigand:
+                    case StructureExplorationType.DockingFlexibleLigandFixed:
                         {
                             // The remaining exploration types require the model to form a
                             // ligand-target system.
@@ -908,7 +908,7 @@ namespace Chemistry
                                 {
                                     // The store is closed even when opening or saving throws, and
                                     // the exception still reaches the outer handler.
-                                    chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Save);
+                                    chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Write);
                                     chemicalObjectStore.Save(molecularSystem);
                                 }
                                 finally
@@ -957,7 +957,7 @@ namespace Chemistry
                 {
                     try
                     {
-                        chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Load);
+                        chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Read);
                         chemicalObjectStore.Load(molecularSystem);
 
                         // A path already in the stack keeps its old position and is not moved to
@@ -1004,7 +1004,7 @@ namespace Chemistry
                         
                         try
                         {
-                            chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Load);
+                            chemicalObjectStore.Open(ChemicalObjectStore.OpenMode.Read);
                             chemicalObjectStore.Load(fileMolecularSystem);
 
                             if (!this.recentFiles.Contains(paths[i]))

@@ -880,8 +880,8 @@ namespace Chemistry
                     // in between.
                     Refresh();
                     ShowCursor(Cursors.WaitCursor);
-                    // Always computes ESP charges; no other charge type is offered from here.
-                    molecularEditor.CalcPartialCharges(PartialChargeType.ESP);
+                    // Always computes sigma charges; no other charge type is offered from here.
+                    molecularEditor.CalcPartialCharges(PartialChargeType.Sigma);
                     SetStatusLabelText(StatusField.Action, SActionComputePartialCharges);
                 }
             }
@@ -911,7 +911,7 @@ namespace Chemistry
             energyComponents[2] = ms.CalcEnergy(ForceField.EnergyType.AngleBend);
             energyComponents[3] = ms.CalcEnergy(ForceField.EnergyType.Torsional);
             energyComponents[4] = ms.CalcEnergy(ForceField.EnergyType.VanDerWaals);
-            energyComponents[5] = ms.CalcEnergy(ForceField.EnergyType.Electrostatic);
+            energyComponents[5] = ms.CalcEnergy(ForceField.EnergyType.ElectroStatic);
             report.AppendLine("E_TOT = " + energyComponents[0].ToString("F6"));
             report.AppendLine("E_BND = " + energyComponents[1].ToString("F6"));
             report.AppendLine("E_ANG = " + energyComponents[2].ToString("F6"));

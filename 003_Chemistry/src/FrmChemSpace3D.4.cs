@@ -25,7 +25,7 @@ namespace Chemistry {
         }
 
         private void menuItemComputeEnergyElectrostatic_Click(object sender, System.EventArgs e) {
-            this.ComputeEnergy(ForceField.EnergyType.Electrostatic);
+            this.ComputeEnergy(ForceField.EnergyType.ElectroStatic);
         }
 
         private void menuItemComputeEnergyHBond_Click(object sender, System.EventArgs e) {
@@ -33,7 +33,7 @@ namespace Chemistry {
         }
 
         private void menuItemComputeEnergySolvation_Click(object sender, System.EventArgs e) {
-            this.ComputeEnergy(ForceField.EnergyType.SolvationModel);
+            this.ComputeEnergy(ForceField.EnergyType.Solvation);
         }
 
         private void menuItemComputeEnergyInterMolecular_Click(object sender, System.EventArgs e) {
@@ -57,27 +57,27 @@ namespace Chemistry {
         }
 
         private void menuItemComputeConformationalSearchByRandomSearch_Click(object sender, System.EventArgs e) {
-            this.OpenChemSpaceExplorer3D(StructureExplorationType.ConformersRandom,
-                                         StructureExplorerType.MonteCarlo);
+            this.OpenChemSpaceExplorer3D(StructureExplorationType.ConformationalSearch,
+                                         StructureExplorerType.RandomSearch);
         }
 
         private void menuItemComputeConformationalSearchByGeneticAlgorithm_Click(object sender, System.EventArgs e) {
-            this.OpenChemSpaceExplorer3D(StructureExplorationType.ConformersRandom, StructureExplorerType.GeneticAlgorithm);
+            this.OpenChemSpaceExplorer3D(StructureExplorationType.ConformationalSearch, StructureExplorerType.GeneticAlgorithm);
         }
 
         private void menuItemComputeDockingRigidLigand_Click(object sender, System.EventArgs e) {
-            this.OpenChemSpaceExplorer3D(StructureExplorationType.LigandTargetDocking, StructureExplorerType.GeneticAlgorithm);
+            this.OpenChemSpaceExplorer3D(StructureExplorationType.DockingRigidLigand, StructureExplorerType.GeneticAlgorithm);
         }
 
         private void menuItemComputeDockingFlexibleLigand_Click(object sender, System.EventArgs e) {
             this.OpenChemSpaceExplorer3D(
-                StructureExplorationType.FlexibleLigandTargetDocking,
+                StructureExplorationType.DockingFlexibleLigand,
                 StructureExplorerType.GeneticAlgorithm);
         }
 
         private void menuItemComputeDockingFlexibleLigandFixed_Click(object sender, System.EventArgs e) {
             this.OpenChemSpaceExplorer3D(
-                StructureExplorationType.FlexibleLigandTargetDockingFixed, 
+                StructureExplorationType.DockingFlexibleLigandFixed, 
                 StructureExplorerType.GeneticAlgorithm);
         }
         #endregion
@@ -86,7 +86,7 @@ namespace Chemistry {
 
         /// <summary>
         /// Enabled states are recomputed each time the menu opens, so they follow the current model
-        /// and explorer state. Both conformational search entries share the ConformersRandom check.
+        /// and explorer state. Both conformational search entries share the ConformationalSearch check.
         /// </summary>
         private void menuItemCompute_DropDownOpening(object sender, System.EventArgs e) {
             this.menuItemComputeEnergyTotal.Enabled = this.CanComputeTotalEnergy();
@@ -94,19 +94,19 @@ namespace Chemistry {
             this.menuItemComputeEnergyAngleBend.Enabled = this.CanComputeEnergy(ForceField.EnergyType.AngleBend);
             this.menuItemComputeEnergyTorsional.Enabled = this.CanComputeEnergy(ForceField.EnergyType.Torsional);
             this.menuItemComputeEnergyVanDerWaals.Enabled = this.CanComputeEnergy(ForceField.EnergyType.VanDerWaals);
-            this.menuItemComputeEnergyElectrostatic.Enabled = this.CanComputeEnergy(ForceField.EnergyType.Electrostatic);
+            this.menuItemComputeEnergyElectrostatic.Enabled = this.CanComputeEnergy(ForceField.EnergyType.ElectroStatic);
             this.menuItemComputeEnergyHBond.Enabled = this.CanComputeEnergy(ForceField.EnergyType.HBond);
-            this.menuItemComputeEnergySolvation.Enabled = this.CanComputeEnergy(ForceField.EnergyType.SolvationModel);
+            this.menuItemComputeEnergySolvation.Enabled = this.CanComputeEnergy(ForceField.EnergyType.Solvation);
             this.menuItemComputeEnergyInterMolecular.Enabled = this.CanComputeInterMolecularEnergy();
             this.menuItemComputeEnergyLigandTarget.Enabled = this.CanComputeLigandTargetEnergy();
             this.menuItemComputeSinglePoint.Enabled = this.CanComputeSinglePoint();
             this.menuItemComputeGeometryOptimization.Enabled = this.CanComputeGeometryOptimization();
             this.menuItemComputePartialCharges.Enabled = this.CanComputePartialCharges();
-            this.menuItemComputeConformationalSearchByRandomSearch.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.ConformersRandom);
-            this.menuItemComputeConformationalSearchByGeneticAlgorithm.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.ConformersRandom);
-            this.menuItemComputeDockingRigidLigand.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.LigandTargetDocking);
-            this.menuItemComputeDockingFlexibleLigand.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.FlexibleLigandTargetDocking);
-            this.menuItemComputeDockingFlexibleLigandFixed.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.FlexibleLigandTargetDockingFixed);
+            this.menuItemComputeConformationalSearchByRandomSearch.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.ConformationalSearch);
+            this.menuItemComputeConformationalSearchByGeneticAlgorithm.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.ConformationalSearch);
+            this.menuItemComputeDockingRigidLigand.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.DockingRigidLigand);
+            this.menuItemComputeDockingFlexibleLigand.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.DockingFlexibleLigand);
+            this.menuItemComputeDockingFlexibleLigandFixed.Enabled = this.CanOpenChemSpaceExplorer3D(StructureExplorationType.DockingFlexibleLigandFixed);
         }
 
         #endregion
@@ -266,7 +266,7 @@ namespace Chemistry {
                         if (propertyDialog.ShowDialog() == DialogResult.OK) {
                             using (OpenFileDialog openFileDialog = new OpenFileDialog()) {
                                 openFileDialog.Multiselect = true;
-                                openFileDialog.Filter = ChemicalFile.GetChemicalFileFilter(ChemicalFileFormat.XML);
+                                openFileDialog.Filter = ChemicalFile.GetChemicalFileFilter(ChemicalFileFormat.Hin);
                                 openFileDialog.Title = "Select Structure Set For Cleanup";
                                 if (openFileDialog.ShowDialog() == DialogResult.OK) {
                                     this.SetStatusLabelText(StatusField.Action, SActionToolsStructureSetCleaner);

@@ -175,7 +175,7 @@ namespace Chemistry
 							// ItemB is on the structure side, so the marks land on the loaded
 							// molecule and not on the fragment.
 							Atom atomOfStructure = ap.ItemB;
-							atomOfStructure.Mark(AtomMarkers.MarkerENTITY);
+							atomOfStructure.Mark(AtomMarkers.Selected);
 						}
 					}
 
@@ -303,7 +303,7 @@ namespace Chemistry
 					new MolecularDistanceCalculator3D();
 				distCalc.MolecularSystemA = molA;
 				distCalc.MolecularSystemB = molB;
-				distCalc.MolecularDescriptorType = MolecularDescriptorType3D.TorsionalAngle;
+				distCalc.MolecularDescriptorType = MolecularDescriptorType3D.Torsions;
 
 				// The same calculator is reused. Distance is read again after each change of
 				// Metric.
@@ -311,9 +311,9 @@ namespace Chemistry
 				double torsionalManhattanDistance = distCalc.Distance;
 				distCalc.Metric = Metric.Euclidean;
 				double torsionalEuclideanDistance = distCalc.Distance;
-				distCalc.Metric = Metric.Mean;
+				distCalc.Metric = Metric.ManhattanMean;
 				double torsionalMeanDistance = distCalc.Distance;
-				distCalc.Metric = Metric.RMS;
+				distCalc.Metric = Metric.EuclideanRms;
 				double torsionalRmsDistance = distCalc.Distance;
 
 				StringBuilder sb = new StringBuilder();
@@ -357,7 +357,7 @@ namespace Chemistry
 
 			if (choice == 2)
 			{
-				molecularEditor.SelectLevel = SelectLevel.Bond;
+				molecularEditor.SelectLevel = SelectLevel.Bonds;
 				MolecularSystem molSys = molecularEditor.MolecularModel.MolecularSystem;
 				for (int i = 0; i < molSys.CountMolecules; i++)
 				{
@@ -366,7 +366,7 @@ namespace Chemistry
 					{
 						Bond bond = mol.GetBond(j);
 						if (mol.IsFlexibleBond(bond))
-							bond.Mark(BondMarkers.MarkerENTITY);
+							bond.Mark(BondMarkers.Selected);
 					}
 				}
 				molecularEditor.Refresh();
@@ -478,10 +478,10 @@ namespace Chemistry
 				case MolecularMechanicsCalculation.SinglePoint:
 					this.ComputeTotalEnergy();
 					break;
-				case MolecularMechanicsCalculation.InterMolEnergy:
+				case MolecularMechanicsCalculation.InterMolecularEnergy:
 					this.ComputeInterMolecularEnergy();
 					break;
-				case MolecularMechanicsCalculation.LigTargetEnergy:
+				case MolecularMechanicsCalculation.LigandTargetEnergy:
 					this.ComputeLigandTargetEnergy();
 					break;
 			   // Both gradient variants run the same single-point computation.

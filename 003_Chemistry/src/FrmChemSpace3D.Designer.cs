@@ -1577,7 +1577,7 @@ namespace Chemistry
             molecularEditor.CenterOnLoad = true;
             molecularEditor.DepthCueing = true;
             molecularEditor.Dock = System.Windows.Forms.DockStyle.Fill;
-            molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.MediumHigh;
+            molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.High;
             molecularEditor.Location = new System.Drawing.Point(0, 0);
             molecularEditor.Name = "molecularEditor";
             molecularEditor.PerspectiveFactor = 0.4D;

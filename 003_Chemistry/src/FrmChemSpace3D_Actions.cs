@@ -36,7 +36,7 @@ namespace Chemistry
           // Move the first depot molecule to the front
           for (int i = 0; i < molecules.Count; i++)
           {
-            if (molecules[i].MoleculeType == MoleculeType.Depot)
+            if (molecules[i].MoleculeType == MoleculeType.Reference)
             {
               first = true;
               Molecule moleculeDepot = molecules[i];
@@ -51,10 +51,10 @@ namespace Chemistry
             StringBuilder report = new StringBuilder();
             SimilarityRanker similarityRanker = new SimilarityRanker();
             
-            similarityRanker.SimilarityDescriptor = SimilarityDescriptor.Shapeit;
-            IList<SimilarityCompareResult> resultListShape = similarityRanker.CalcSimilarityRanking(molecules, first, false);
-            similarityRanker.SimilarityDescriptor = SimilarityDescriptor.TanimotoAtomAtom;
-            IList<SimilarityCompareResult> resultListAtomAtom = similarityRanker.CalcSimilarityRanking(molecules, first, false);
+            similarityRanker.SimilarityDescriptor = SimilarityDescriptor.Usr3D;
+            IList<SimilarityCompareResult> resultListShape = similarityRanker.CalcSimilarityRanking(molecules, first, false, new List<Vector<double>>());
+            similarityRanker.SimilarityDescriptor = SimilarityDescriptor.Ardf3D;
+            IList<SimilarityCompareResult> resultListAtomAtom = similarityRanker.CalcSimilarityRanking(molecules, first, false, new List<Vector<double>>());
             
             for (int i = 0; i < resultListShape.Count; i++)
             {
@@ -76,11 +76,11 @@ namespace Chemistry
             StringBuilder report = new StringBuilder();
             // Each descriptor produces its own report section, in this array order.
             SimilarityDescriptor[] similarityDescriptorsToCalc = new SimilarityDescriptor[] {
-              SimilarityDescriptor.Shapeit,
-              SimilarityDescriptor.AtomFingerprints2D,
-              SimilarityDescriptor.TopologicalFingerprints2D,
-              SimilarityDescriptor.TanimotoAtomAtom,
-              SimilarityDescriptor.PathFingerprints2D };
+              SimilarityDescriptor.Usr3D,
+              SimilarityDescriptor.Vib2D,
+              SimilarityDescriptor.Toto2D,
+              SimilarityDescriptor.Ardf3D,
+              SimilarityDescriptor.Dpsm3D };
             foreach (SimilarityDescriptor similarityDescriptor in similarityDescriptorsToCalc)
             {
               // Each descriptor gets a fresh ranker, so nothing from the previous descriptor's run

@@ -1845,7 +1845,7 @@ namespace Chemistry
 			this.molecularEditor.CenterOnLoad = true;
 			this.molecularEditor.DepthCueing = true;
 			this.molecularEditor.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.Medium;
+			this.molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.Low;
 			this.molecularEditor.AxisLength = 5D;
 			this.molecularEditor.Location = new System.Drawing.Point(38, 0);
 			this.molecularEditor.Name = "molecularEditor";

@@ -73,12 +73,12 @@ namespace Chemistry
 			// Only RS and GA are handled; any other explorer type returns null.
 			switch (structureExplorerType)
 			{
-				case StructureExplorerType.RS:
+				case StructureExplorerType.RandomSearch:
 					view = new StructureExplorerViewRS();
 					StructureExplorerRS rs = new StructureExplorerRS(molecularMechanics, structureExplorationType);								
 					view.StructureExplorer = rs;
 					break;
-				case StructureExplorerType.GA:
+				case StructureExplorerType.GeneticAlgorithm:
 					view = new StructureExplorerViewGA();							
 					StructureExplorerGA ga = new StructureExplorerGA(molecularMechanics, structureExplorationType);								
 					view.StructureExplorer = ga;
@@ -117,9 +117,9 @@ namespace Chemistry
 			structureExplorerView.ResetNeeded += 
 				new EventHandler(StructureExplorerView_ResetNeeded);
 			
-			if (structureExplorationType == StructureExplorationType.Plain4DSpace)
+			if (structureExplorationType == StructureExplorationType.ConformationalSearch)
 			{
-				if (structureExplorerType == StructureExplorerType.RS)
+				if (structureExplorerType == StructureExplorerType.RandomSearch)
 				{
 					// Minimum is set before Maximum and Value after both, so Value always lies
 					// inside the new range. Assigning Value raises ValueChanged, which also copies
@@ -130,7 +130,7 @@ namespace Chemistry
 					numericUpDownMaxIterationCycles.Value = 500;
 					maxStructureSearchCycles = 500;
 				}
-				if (structureExplorerType == StructureExplorerType.GA)
+				if (structureExplorerType == StructureExplorerType.GeneticAlgorithm)
 				{
 					numericUpDownMaxIterationCycles.Minimum = 1;
 					numericUpDownMaxIterationCycles.Maximum = 50;
@@ -217,17 +217,16 @@ namespace Chemistry
 		
 		private void SelectedStructureChanged()
 		{
-			// Plain4DSpace structures use the OpenBabel calculation; all molecule-constrained
-			// types use MMFF94.
+			// A conformer shows its total energy; a docked ligand its ligand-target energy.
 			switch (structureExplorerView.StructureExplorer.StructureExplorationType)
 			{
-				case StructureExplorationType.Plain4DSpace:
-					molecularMechanics.Perform(MolecularMechanicsCalculation.OpenBabel);
+				case StructureExplorationType.ConformationalSearch:
+					molecularMechanics.Perform(MolecularMechanicsCalculation.TotalEnergy);
 					break;
-				case StructureExplorationType.MoleculeConstrained3DSpace :
-				case StructureExplorationType.MoleculeConstrained4DSpace :
-				case StructureExplorationType.MoleculeConstrained3DSpaceFixedOrigin :
-					molecularMechanics.Perform(MolecularMechanicsCalculation.MMFF94);
+				case StructureExplorationType.DockingRigidLigand :
+				case StructureExplorationType.DockingFlexibleLigand :
+				case StructureExplorationType.DockingFlexibleLigandFixed :
+					molecularMechanics.Perform(MolecularMechanicsCalculation.LigandTargetEnergy);
 					break;
 			}
 		}
@@ -245,7 +244,7 @@ namespace Chemistry
 				if (structureSearchRunning)
 				{
 					if (structureExplorerView.StructureExplorer.StructureExplorerType == 
-						StructureExplorerType.GA)
+						StructureExplorerType.GeneticAlgorithm)
 						ActiveView = View.StructureExplorer;
 				}
 				else
@@ -270,7 +269,7 @@ namespace Chemistry
 				if (structureSearchRunning)
 				{
 					if (structureExplorerView.StructureExplorer.StructureExplorerType == 
-						StructureExplorerType.GA)
+						StructureExplorerType.GeneticAlgorithm)
 						ActiveView = View.StructureExplorer;
 				}
 				else
@@ -533,12 +532,12 @@ namespace Chemistry
 					toolStripButtonResetSearch.Enabled = true;
 				}
 			}			
-			// The molecule-constrained exploration types work without the optimizer, so its tab is
+			// The docking exploration types work without the optimizer, so its tab is
 			// turned off for them after every state change.
 			if (structureExplorerView.StructureExplorer.StructureExplorationType == 
-				StructureExplorationType.MoleculeConstrained4DSpace || structureExplorerView.StructureExplorer.StructureExplorationType == 
-				StructureExplorationType.MoleculeConstrained3DSpace || structureExplorerView.StructureExplorer.StructureExplorationType == 
-				StructureExplorationType.MoleculeConstrained3DSpaceFixedOrigin)
+				StructureExplorationType.DockingFlexibleLigand || structureExplorerView.StructureExplorer.StructureExplorationType == 
+				StructureExplorationType.DockingRigidLigand || structureExplorerView.StructureExplorer.StructureExplorationType == 
+				StructureExplorationType.DockingFlexibleLigandFixed)
 			{
 				tabPageStructureOptimizer.Visible = false;
 				tabPageStructureOptimizer.Enabled = false;

@@ -402,10 +402,10 @@ namespace Chemistry
             this.molecularEditor.CenterOnLoad = true;
             this.molecularEditor.DepthCueing = true;
             this.molecularEditor.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.Worst;
+            this.molecularEditor.GraphicsQuality = Space3D.GraphicsQuality.Low;
             this.molecularEditor.Location = new System.Drawing.Point(0, 0);
             this.molecularEditor.Name = "molecularEditor";
-            this.molecularEditor.SelectLevel = Chemistry.SelectLevel.Atom;
+            this.molecularEditor.SelectLevel = Chemistry.SelectLevel.Atoms;
             this.molecularEditor.ShowAtomLabels = true;
             this.molecularEditor.ShowCoordinateSystem = false;
             this.molecularEditor.ShowHydrogenBonds = true;

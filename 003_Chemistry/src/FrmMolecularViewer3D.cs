@@ -33,7 +33,7 @@ namespace Chemistry
 			this.molecularViewer.BackColor = System.Drawing.Color.Black;
 			this.molecularViewer.DepthCueing = true;
 			this.molecularViewer.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.molecularViewer.GraphicsQuality = Space3D.GraphicsQuality.Worst;
+			this.molecularViewer.GraphicsQuality = Space3D.GraphicsQuality.Low;
 			this.molecularViewer.AxisLength = 5.0;
 			this.molecularViewer.Location = new System.Drawing.Point(0, 0);
 			this.molecularViewer.Name = "molecularViewer";

@@ -189,14 +189,14 @@ namespace Chemistry{
 		private void buttonExport_Click(object sender, EventArgs e){
 			using(FrmConfigStructureExporter dialog = new FrmConfigStructureExporter()){
 				StructureExporter structureExporter = new StructureExporter(structureOptimizer.MolecularMechanics);
-				structureExporter.StructureExportFormat = StructureExportFormat.IndexedXyzTdns;
+				structureExporter.StructureExportFormat = StructureExportFormat.Hin;
 				structureExporter.FileNameIdent = structureOptimizer.MolecularMechanics.MolecularModel.MolecularSystem.Name;
 				// The suffix comes from the exporter's mode before the dialog is shown, so a mode
 				// changed in the dialog does not change the suffix.
 				switch(structureExporter.StructureExportMode){
-					case StructureExportMode.NativeOnly: structureExporter.FileNameSuffix = "Native"; break;
-					case StructureExportMode.RelaxedOnly: structureExporter.FileNameSuffix = "Relaxed"; break;
-					case StructureExportMode.RelaxedAndNative: structureExporter.FileNameSuffix = "Relaxed+Native"; break;
+					case StructureExportMode.Natives: structureExporter.FileNameSuffix = "Native"; break;
+					case StructureExportMode.Optimizeds: structureExporter.FileNameSuffix = "Relaxed"; break;
+					case StructureExportMode.NativesAndOptimizeds: structureExporter.FileNameSuffix = "Relaxed+Native"; break;
 				}
 				dialog.StructureExporter = structureExporter;
 				dialog.Text = "Export Structures";

@@ -4,7 +4,8 @@ namespace Base
 {
 	/// <summary>
 	/// Every method writes to the log first, if one is assigned, and only then shows the box, so a
-	/// message is logged even when it is never shown.
+	/// message is logged even when it is never shown. Called with the message alone, it only logs;
+	/// called with an owner window, it shows the box.
 	/// </summary>
 	public static class MessageHandler
 	{

@@ -20,11 +20,13 @@ namespace Chemistry
 			// sequence, registering the calculators again.
 			if (!initialized)
 			{
+				// The data folder is shipped beside this assembly (its original location, also when
+				// the assembly runs from a shadow copy).
 				programDataDirectory = Path.Combine(
-					Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ChemSpace3D");
+					Path.GetDirectoryName(new Uri(typeof(ChemistryKernel).Assembly.CodeBase).LocalPath), "Data");
 
 				// The force-field directory is assigned before the data files are read, and all
-				// paths are under the common application data folder.
+				// paths are under the data folder.
 				Amber.AmberDirectory = Path.Combine(
 					programDataDirectory, "ChemistryKernel\\ForceFields\\Amber");
 

@@ -41,6 +41,7 @@ namespace Chemistry
           Application.EnableVisualStyles();
           Application.SetCompatibleTextRenderingDefault(false);
           InitializeMessageHandler();
+          ChemistryKernel.Initialize();
           Application.Run(new FrmChemSpace3D());
         }
         finally

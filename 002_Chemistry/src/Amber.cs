@@ -364,7 +364,7 @@ namespace Chemistry
 								}
 								if (isEnabledElectroStatic) 
 								{
-									gridEnergy += ElectroStaticTerm.CalcElectroStaticTerm (targetAtom.Charge, atom.Charge, dist, electroStatic14ScaleFactor, distanceDependendDielectric);
+									gridEnergy += ElectroStaticTerm.CalcElectroStaticTerm (targetAtom.Charge, atom.Charge, dist, dielectricScaleFactor, distanceDependendDielectric);
 								}
 								if (isEnabledSolvation) 
 								{
@@ -397,7 +397,7 @@ namespace Chemistry
 						}
 						if (isEnabledElectroStatic) 
 						{
-							energy += ElectroStaticTerm.CalcElectroStaticTerm(targetAtoms[m].Charge, ligandAtoms[k].Charge, dist, electroStatic14ScaleFactor, distanceDependendDielectric);
+							energy += ElectroStaticTerm.CalcElectroStaticTerm(targetAtoms[m].Charge, ligandAtoms[k].Charge, dist, dielectricScaleFactor, distanceDependendDielectric);
 						}
 						if (isEnabledSolvation) 
 						{
@@ -434,7 +434,7 @@ namespace Chemistry
 										}
 										if (isEnabledElectroStatic) 
 										{
-											energy += ElectroStaticTerm.CalcElectroStaticTerm(targetAtom.Charge, ligandAtom.Charge, dist, electroStatic14ScaleFactor, distanceDependendDielectric);
+											energy += ElectroStaticTerm.CalcElectroStaticTerm(targetAtom.Charge, ligandAtom.Charge, dist, dielectricScaleFactor, distanceDependendDielectric);
 										}
 										if (isEnabledSolvation) 
 										{

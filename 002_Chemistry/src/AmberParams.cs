@@ -57,9 +57,10 @@ namespace Chemistry
 
 			}
 
-			// On a miss, a default is created and stored under the forward key only. The next
-			// lookup finds it on the first pass. CreateDefaultParam throws for bond types other
-			// than single, double, triple and aromatic, so nothing is cached in that case.
+			// On a miss, a default is created and stored under the forward key only, unless an
+			// atom has the general type. The next lookup finds it on the first pass.
+			// CreateDefaultParam throws for bond types other than single, double, triple and
+			// aromatic, so nothing is cached in that case.
 			if ( param == null )
 			{
 
@@ -67,7 +68,7 @@ namespace Chemistry
 
 				param = CreateDefaultParam( bond );
 
-				if ( param != null )
+				if ( param != null && !ContainsDefaultAtomType( bond.AtomA.MechanicsType, bond.AtomB.MechanicsType ) )
 				{
 					int paramIndex = CalcBondStretchParamIndex( bond.AtomA.MechanicsType, bond.AtomB.MechanicsType, false );
 					bondStretchParams.Add( paramIndex, param );
@@ -110,7 +111,7 @@ namespace Chemistry
 
 				param = CreateDefaultParam( bondAngle );
 
-				if ( param != null )
+				if ( param != null && !ContainsDefaultAtomType( bondAngle.AtomA.MechanicsType, bondAngle.AtomB.MechanicsType, bondAngle.AtomC.MechanicsType ) )
 				{
 					int paramIndex = CalcAngleBendParamIndex
 						(bondAngle.AtomA.MechanicsType, bondAngle.AtomB.MechanicsType, bondAngle.AtomC.MechanicsType, false);
@@ -176,7 +177,8 @@ namespace Chemistry
 
 				// Create a new parameter set in the dictionary with the current atom types
 
-				if ( paramSet != null )
+				if ( paramSet != null && !ContainsDefaultAtomType( bondTorsion.AtomA.MechanicsType, bondTorsion.AtomB.MechanicsType,
+					bondTorsion.AtomC.MechanicsType, bondTorsion.AtomD.MechanicsType ) )
 				{
 					int paramIndex = CalcTorsionalParamIndex
 						(bondTorsion.AtomA.MechanicsType, bondTorsion.AtomB.MechanicsType, bondTorsion.AtomC.MechanicsType, bondTorsion.AtomD.MechanicsType, false);
@@ -211,7 +213,7 @@ namespace Chemistry
 
 				param = CreateDefaultParam( atom );
 
-				if ( param != null )
+				if ( param != null && !ContainsDefaultAtomType( atom.MechanicsType ) )
 				{
 					paramIndex = CalcVanDerWaalsParamIndex( atom.MechanicsType );
 					vanDerWaalsParams.Add( paramIndex, param );
@@ -646,6 +648,15 @@ namespace Chemistry
 			return atomTypes[ atomType ];
 		}
 		#endregion
+
+		/// <summary>
+		/// Defaults are not cached for atoms of the general type: its key would hand the default
+		/// derived for one atom to every other atom of that type, whatever its element.
+		/// </summary>
+		private static bool ContainsDefaultAtomType( params string[] atomTypes )
+		{
+			return Array.IndexOf( atomTypes, DefaultAtomType ) >= 0;
+		}
 
 		#region Checking the Parameter Validity
 		public bool IsValidAtomType( string atomType )

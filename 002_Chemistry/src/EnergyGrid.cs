@@ -17,7 +17,7 @@ namespace Chemistry
 		/// The number of grid points along each axis.
 		/// </summary>
 		private int countPoints;
-		private Dictionary<int, double>[] energies;
+		private Dictionary<long, double>[] energies;
 
 		/// <summary>
 		/// Creates a grid whose lowest corner is (xMin, yMin, zMin) and which spans range Å along
@@ -30,9 +30,9 @@ namespace Chemistry
 			this.zMin = zMin;
 			this.delta = delta;
 			this.countPoints = (int)Math.Floor(range / delta) + 1;
-			this.energies = new Dictionary<int, double>[nLigandAtoms];
+			this.energies = new Dictionary<long, double>[nLigandAtoms];
 			for (int i = 0; i < nLigandAtoms; i++)
-				energies[i] = new Dictionary<int, double>();
+				energies[i] = new Dictionary<long, double>();
 		}
 
 		/// <summary>
@@ -70,9 +70,9 @@ namespace Chemistry
 			energies[atom][GetPointIndex(ix, iy, iz)] = energy;
 		}
 
-		private int GetPointIndex(int ix, int iy, int iz)
+		private long GetPointIndex(int ix, int iy, int iz)
 		{
-			return (iz * countPoints + iy) * countPoints + ix;
+			return ((long)iz * countPoints + iy) * countPoints + ix;
 		}
 	}
 }

@@ -332,12 +332,21 @@ namespace Chemistry
         }
 
         /// <summary>
+        /// A five ring closes only with bond angles below the tetrahedral one: its chain gets the
+        /// 106° of cyclopentane.
+        /// </summary>
+        private static double GetTestBondAngle(int ringSize)
+        {
+            return ringSize == 5 ? 106.0 : TestBondAngle;
+        }
+
+        /// <summary>
         /// Scans the torsions of a carbon chain for ring closure (bond length within 0.02 Å, bond
         /// angles within 2°) with the given step in degrees.
         /// </summary>
         private static Function3D SolveRingClosure3D(int ringSize, RingClosureCriterion criterion, double torsionIncrement)
         {
-            return RingClosure3D.SolveExperimental(ringSize, criterion, TestBondLength, 0.02, TestBondAngle, 2.0, torsionIncrement);
+            return RingClosure3D.SolveExperimental(ringSize, criterion, TestBondLength, 0.02, GetTestBondAngle(ringSize), 2.0, torsionIncrement);
         }
 
         private void ShowRingClosure3D(string title, int ringSize, RingClosureCriterion criterion, double torsionIncrement)
@@ -378,7 +387,7 @@ namespace Chemistry
             ringScaffold.SetupInternalCoordinates();
             ringScaffold.CartesianToInternal();
             for (int i = 0; i < ringSize - 2; i++)
-                ringScaffold.SetValueBondAngle(i, MathExt.ToRadians(TestBondAngle), false);
+                ringScaffold.SetValueBondAngle(i, MathExt.ToRadians(GetTestBondAngle(ringSize)), false);
             ringScaffold.InternalToCartesian();
 
             RingAnimator3D animator = new RingAnimator3D(ringScaffold, conformations);
@@ -415,7 +424,7 @@ namespace Chemistry
 
         private void menuItemRingClosureCycloheptane3D_Click(object sender, EventArgs e)
         {
-            RunTest("Cycloheptane-3D", delegate { ShowRingClosure3D("Cycloheptane-3D", 7, RingClosureCriterion.BondLengthAndOneBondAngleConst, 10.0); });
+            RunTest("Cycloheptane-3D", delegate { ShowRingClosure3D("Cycloheptane-3D", 7, RingClosureCriterion.BondLengthConst, 10.0); });
         }
 
         /// <summary>
@@ -473,7 +482,7 @@ namespace Chemistry
             {
                 NumericalSpace space = new NumericalSpace();
                 space.CreateResources();
-                IInteraction[] interactions = space.Evolute(new EvolutionParameters(100)).GetInteractions();
+                IInteraction[] interactions = space.Evolute(new EvolutionParameters(20)).GetInteractions();
                 StringBuilder report = new StringBuilder();
                 report.AppendLine("Interactions formed: " + interactions.Length.ToString());
                 foreach (IInteraction interaction in interactions)
@@ -483,8 +492,8 @@ namespace Chemistry
         }
 
         /// <summary>
-        /// Evolves molecules from a small fragment set and lists them by their approximate bond
-        /// energy.
+        /// Evolves molecules from a small fragment set and lists those with bonds by their
+        /// approximate energy per bond.
         /// </summary>
         private void menuItemTestSelfOrgansiationChemical_Click(object sender, EventArgs e)
         {
@@ -494,15 +503,20 @@ namespace Chemistry
                     new FragmentInfo(Fragment.CH3, 2), new FragmentInfo(Fragment.CH2, 4),
                     new FragmentInfo(Fragment.OH, 1), new FragmentInfo(Fragment.NH2, 1) };
                 MolecularEvolution evolution = new MolecularEvolution(fragmentInfos, 1);
+                evolution.PairSelectionMode = PairSelectionMode.ByRandom;
                 evolution.Run(5, false, null);
-                Molecule[] molecules = evolution.GetMolecules();
-                evolution.AssignApproximateEnergies(molecules);
-                Array.Sort(molecules, MolecularEvolution.CompareMoleculesByPropertyEnergy);
+                List<Molecule> molecules = new List<Molecule>();
+                foreach (CMolecule molecule in evolution.GetMolecules())
+                    if (molecule.CountBonds > 0)
+                        molecules.Add(molecule);
+                evolution.AssignApproximateEnergies(molecules.ToArray());
+                molecules.Sort(MolecularEvolution.CompareMoleculesByPropertyRelativeEnergy);
                 StringBuilder report = new StringBuilder();
-                report.AppendLine("Molecules: " + molecules.Length.ToString());
+                report.AppendLine("Molecules with bonds: " + molecules.Count.ToString());
                 foreach (Molecule molecule in molecules)
                     report.AppendLine(molecule.Properties["Evolution ID"] + "\tatoms = " + molecule.CountAtoms.ToString() +
-                        "\tbonds = " + molecule.CountBonds.ToString() + "\tE[kJ/mol] = " + molecule.Properties["E[kJ/mol]"]);
+                        "\tbonds = " + molecule.CountBonds.ToString() + "\tE[kJ/mol] = " + molecule.Properties["E[kJ/mol]"] +
+                        "\tE[kJ/mol]/#bonds = " + molecule.Properties["E[kJ/mol]/#bonds"]);
                 ShowReport(report.ToString(), "Self Organisation: Chemical");
             });
         }

@@ -515,7 +515,7 @@ namespace Chemistry
             switch (rc.RingCoordinateType)
             {
                 case RingCoordinateType.Stretching:
-                    q = rc.Triangle.l[(int)rc.TriangleSide];
+                    q = rc.Triangle.qs[(int)rc.TriangleSide];
                     break;
                 case RingCoordinateType.Folding:
                     q = rc.Triangle.qf[(int)rc.TriangleSide];

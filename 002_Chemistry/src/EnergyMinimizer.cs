@@ -27,7 +27,6 @@ namespace Chemistry
 			this.forceField = forceField;
 		}
 
-		[Browsable(false)]
 		protected ForceField ForceField
 		{
 			get { return forceField; }
@@ -94,7 +93,7 @@ namespace Chemistry
 		}
 
 		[Category("Results")]
-		[Description("Indicates whether the minimization stopped because no lower energy could be found.")]
+		[Description("Indicates whether the minimization stopped because no lower or no defined energy could be found.")]
 		public bool Aborted
 		{
 			get { return aborted; }

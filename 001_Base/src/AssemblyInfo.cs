@@ -3,28 +3,26 @@ using System.Reflection;
 namespace Base
 {
 	/// <summary>
-	/// The name, version and copyright of the running program, from its assembly's attributes.
+	/// The product's name, version and copyright, from the assembly attributes that every part of
+	/// the suite carries alike.
 	/// </summary>
 	public static class AssemblyInfo
 	{
-		private static Assembly Assembly
-		{
-			get { return Assembly.GetEntryAssembly() ?? typeof(AssemblyInfo).Assembly; }
-		}
+		private static readonly Assembly assembly = typeof(AssemblyInfo).Assembly;
 
 		public static string Product
 		{
-			get { return Assembly.GetCustomAttribute<AssemblyProductAttribute>()?.Product ?? Assembly.GetName().Name; }
+			get { return assembly.GetCustomAttribute<AssemblyProductAttribute>().Product; }
 		}
 
 		public static string Version
 		{
-			get { return Assembly.GetName().Version.ToString(); }
+			get { return assembly.GetName().Version.ToString(); }
 		}
 
 		public static string Copyright
 		{
-			get { return Assembly.GetCustomAttribute<AssemblyCopyrightAttribute>()?.Copyright ?? string.Empty; }
+			get { return assembly.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright; }
 		}
 	}
 }

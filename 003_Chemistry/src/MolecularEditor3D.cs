@@ -665,7 +665,8 @@ namespace Chemistry
 
 		/// <summary>
 		/// Applies the chosen operation with the spatial area to every shape of the active model;
-		/// inverse undoes it (unselect, unghost, unhide).
+		/// inverse undoes it (unselect, unghost, unhide). Defining the active site makes the target
+		/// atoms inside the area the ones that the ligand-target energy counts.
 		/// </summary>
 		public void PerformSpatialAreaOperation(bool inverse)
 		{
@@ -684,6 +685,7 @@ namespace Chemistry
 						break;
 					case SpatialAreaOperation.DefineActiveSite:
 						shape.SelectTargetInsideSpatialArea(spatialAreaCenter, spatialAreaRadius, inverse);
+						shape.MarkSelectedAtomsAsTarget(true);
 						break;
 				}
 			}

@@ -50,13 +50,13 @@ namespace Chemistry
 
         /// <summary>
         /// Shows the objects in a viewer window owned by the workbench. A function sets the axis
-        /// names; the point count goes to the status bar.
+        /// names; the point count of the functions goes to the status bar.
         /// </summary>
         private FrmMolecularViewer3D ShowInViewer(string title, params IObject3D[] objects)
         {
             FrmMolecularViewer3D frmViewer = new FrmMolecularViewer3D();
             frmViewer.Text = title;
-            int countPoints = 0;
+            int countPoints = -1;
             foreach (IObject3D obj in objects)
             {
                 frmViewer.MolecularViewer.Add(obj);
@@ -65,12 +65,13 @@ namespace Chemistry
                 {
                     frmViewer.MolecularViewer.AdjustCoordinateSystem(function);
                     frmViewer.MolecularViewer.ShowCoordinateSystem = true;
-                    countPoints += function.CountPoints;
+                    countPoints = Math.Max(countPoints, 0) + function.CountPoints;
                 }
             }
             AddOwnedForm(frmViewer);
             frmViewer.Show();
-            SetStatusLabelText(StatusField.ResultA, "Points = " + countPoints.ToString());
+            if (countPoints >= 0)
+                SetStatusLabelText(StatusField.ResultA, "Points = " + countPoints.ToString());
             return frmViewer;
         }
 

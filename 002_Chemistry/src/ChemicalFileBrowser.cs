@@ -102,12 +102,11 @@ namespace Chemistry {
         #region Methods from IMoleculeEnumerator
 
         /// <summary>
-        /// The same Molecule instance is cleared and refilled on each step, so a caller that keeps
-        /// Current across MoveNext must clone it.
+        /// Each step reads into a new Molecule, so a caller may keep Current (the searches rank it).
         /// </summary>
         public bool MoveNext() {
             if (chemicalFile != null) {
-                molecule.Clear();
+                molecule = new Molecule();
                 return chemicalFile.Next(molecule); }
             else return false;
         }

@@ -53,8 +53,8 @@ namespace Chemistry
 
 		private void CalcCenter()
 		{
-			// Fails in debug builds only; the center otherwise keeps its previous value.
-			Debug.Fail("PxnMolecularDescriptor3D.CalcCenter: IMolecularSystem provide no property CenterOfNonHYdrogens");
+			// Initialize admits only a Molecule, which holds the center of its non-hydrogens.
+			this.center = (this.MolecularSystem as Molecule).CenterOfNonHydrogens;
 		}
 
 		#endregion

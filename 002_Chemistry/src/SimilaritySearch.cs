@@ -172,7 +172,7 @@ namespace Chemistry
 		private SimilaritySearchImp			similaritySearchImp		= new SimilaritySearchDpsm();
 
 		// to store the ranking of matching structures
-		private Base.Ranking<SimilarityRankingItem> ranking			= new Ranking<SimilarityRankingItem>(500, Base.SortOrder.Descending);
+		private Base.Ranking<SimilarityRankingItem> ranking			= new Ranking<SimilarityRankingItem>(500, Base.SortOrder.Ascending);
 
 		// to specify which basic distance measure to use in multiple distance/similarity measurements
 		private Mean						rankingScoreMean		= Mean.Arithmetic;

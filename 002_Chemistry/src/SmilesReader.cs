@@ -503,6 +503,9 @@ namespace Chemistry
 					// ParseNextAtom stops at ')', and ParseBranchEnd consumes it.
 					ParseNextAtom(branchAtom);
 					branchEnd = ParseBranchEnd();
+					// The end of the string leaves no token, so an unclosed branch ends here.
+					if (!branchEnd && token.Length == 0)
+						throw new Base.OperationFailedException("Expected token ')' not found", "SmilesReader.ParseBranch");
 				}
 
 				return true;

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Chemistry;
+using Mathematics;
+using Space3D;
+using Xunit;
+
+namespace Tests
+{
+	public class ChemistryTests
+	{
+		private static string DataPath(string name, [CallerFilePath] string source = "")
+		{
+			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
+		}
+
+		// Opens a file as the workbench does: the file object by its extension, then Load.
+		private static MolecularSystem Read(string path)
+		{
+			ChemistryKernel.Initialize();
+			MolecularSystem system = new MolecularSystem();
+			using (ChemicalFile file = ChemicalFile.CreateChemicalFile(path))
+			{
+				file.Open(ChemicalObjectStore.OpenMode.Read);
+				file.Load(system);
+			}
+			return system;
+		}
+
+		private static string TempPath(string name)
+		{
+			string directory = Path.Combine(Path.GetTempPath(), "ChemistryTests");
+			Directory.CreateDirectory(directory);
+			return Path.Combine(directory, name);
+		}
+
+		private static void Write(MolecularSystem system, string path)
+		{
+			using (ChemicalFile file = ChemicalFile.CreateChemicalFile(path))
+			{
+				file.Open(ChemicalObjectStore.OpenMode.Write);
+				file.Save(system);
+			}
+		}
+
+		private static string Formula(Molecule molecule)
+		{
+			SortedDictionary<string, int> counts = new SortedDictionary<string, int>(StringComparer.Ordinal);
+			for (int i = 0; i < molecule.CountAtoms; i++)
+			{
+				string symbol = PeriodicTable.GetAtomicSymbol(molecule.GetAtom(i).Element);
+				counts[symbol] = counts.ContainsKey(symbol) ? counts[symbol] + 1 : 1;
+			}
+			string formula = string.Empty;
+			foreach (KeyValuePair<string, int> count in counts)
+				formula += count.Key + count.Value;
+			return formula;
+		}
+
+		[Fact]
+		public void EachFormatIsReadWithItsAtomsCoordinatesAndBonds()
+		{
+			Molecule naphthalene = Read(DataPath("ethylnaphthalene.hin"))[0];
+			Assert.Equal("C12H12", Formula(naphthalene));
+			Assert.Equal(25, naphthalene.CountBonds);
+			Assert.Equal(3.7326, naphthalene.GetAtom(10).X, 4);
+			Assert.Equal(BondType.Aromatic, naphthalene.GetAtom(0).FindBondTo(naphthalene.GetAtom(1)).BondType);
+
+			MolecularSystem sdf = Read(DataPath("molecules.sdf"));
+			Assert.Equal(2, sdf.CountMolecules);
+			Assert.Equal("ethanol", sdf[0].Name);
+			Assert.Equal("C2H4O2", Formula(sdf[1]));
+			Assert.Equal(BondType.Double, sdf[1].GetAtom(1).FindBondTo(sdf[1].GetAtom(2)).BondType);
+			Assert.Equal(1.3480, sdf[0].GetAtom(2).Y, 4);
+
+			Molecule toluene = Read(DataPath("toluene.mol"))[0];
+			Assert.Equal("C7", Formula(toluene));
+			Assert.Equal(7, toluene.CountBonds);
+
+			Molecule acetonitrile = Read(DataPath("acetonitrile.csf"))[0];
+			Assert.Equal("acetonitrile", acetonitrile.Name);
+			Assert.Equal("C2H3N1", Formula(acetonitrile));
+			Assert.Equal(BondType.Triple, acetonitrile.GetAtom(0).FindBondTo(acetonitrile.GetAtom(1)).BondType);
+			Assert.Equal(2.62, acetonitrile.GetAtom(2).X, 4);
+
+			MolecularSystem smiles = Read(DataPath("molecules.smi"));
+			Assert.Equal(3, smiles.CountMolecules);
+			Assert.Equal("C2O1", Formula(smiles[0]));
+			Assert.Equal(7, smiles[1].CountAtoms);
+
+			// The chain's residues are built from the amino-acid templates, hydrogens included.
+			Peptide peptide = (Peptide)Read(DataPath("peptide.pdb"))[0];
+			Assert.Equal(4, peptide.CountAminoAcids);
+			Assert.Equal(41, peptide.GetCountAtomsExclusive(PeriodicTable.Element.H));
+			Assert.Equal(75, peptide.CountAtoms);
+			Assert.Equal(1.449, peptide[0].FindAtom("CA").X, 3);
+		}
+
+		[Fact]
+		public void FilesWithSyntaxErrorsAreRefusedWithTheReadersMessages()
+		{
+			string[][] cases =
+			{
+				new[] { "bad.hin", "mol 1 x\nres 1 ALA 1 + A\n", "Expected token [-] not found while parsing residue record" },
+				new[] { "bad.csf", "<MOLECULE> 1 0 \"x\"\n<ATOMS>\n1 C 0.0 CT 0 0\n<BONDS>\n", "Expected token </ATOMS> not found" },
+				new[] { "bad.pdb", "ATOM      1  N   ALA A   1       0.000   x.000   0.000  1.00  0.00           N\n", "Invalid PDB-record" },
+				new[] { "bad.smi", "C(C\n", "Expected token ')' not found" },
+			};
+			foreach (string[] c in cases)
+			{
+				string path = TempPath(c[0]);
+				File.WriteAllText(path, c[1]);
+				Exception e = Record.Exception(() => Read(path));
+				Assert.NotNull(e);
+				Assert.Contains(c[2], e.Message);
+			}
+		}
+
+		[Fact]
+		public void EachFormatWrittenIsReadBackUnchanged()
+		{
+			Molecule original = Read(DataPath("ethylnaphthalene.hin"))[0];
+			foreach (string extension in new[] { ".hin", ".csf", ".mol", ".sdf" })
+			{
+				string path = TempPath("written" + extension);
+				Write(Read(DataPath("ethylnaphthalene.hin")), path);
+				Molecule copy = Read(path)[0];
+				Assert.Equal(original.CountAtoms, copy.CountAtoms);
+				for (int i = 0; i < original.CountAtoms; i++)
+				{
+					Assert.Equal(original.GetAtom(i).Element, copy.GetAtom(i).Element);
+					Assert.True(Vector3D.CalcDistance(original.GetAtom(i), copy.GetAtom(i)) < 1e-4, extension);
+				}
+				Assert.Equal(original.CountBonds, copy.CountBonds);
+				for (int i = 0; i < original.CountBonds; i++)
+				{
+					Bond bond = original.GetBond(i);
+					Assert.Equal(bond.BondType, copy.FindAtom(bond.AtomA.Id).FindBondTo(copy.FindAtom(bond.AtomB.Id)).BondType);
+				}
+			}
+
+			// SMILES holds the graph without hydrogens; the writer needs the rings (as SimilaritySearch.WriteResults sets them up).
+			string smiPath = TempPath("written.smi");
+			MolecularSystem smilesWritten = Read(DataPath("molecules.smi"));
+			smilesWritten.SetupInternalCoordinates();
+			Write(smilesWritten, smiPath);
+			MolecularSystem smiles = Read(smiPath);
+			MolecularSystem smilesOriginal = Read(DataPath("molecules.smi"));
+			for (int i = 0; i < smilesOriginal.CountMolecules; i++)
+			{
+				Assert.Equal(Formula(smilesOriginal[i]), Formula(smiles[i]));
+				Assert.Equal(smilesOriginal[i].CountBonds, smiles[i].CountBonds);
+			}
+
+			// PDB holds the peptide's heavy atoms; reading back completes them from the templates.
+			string pdbPath = TempPath("written.pdb");
+			Write(Read(DataPath("peptide.pdb")), pdbPath);
+			Peptide peptide = (Peptide)Read(pdbPath)[0];
+			Peptide peptideOriginal = (Peptide)Read(DataPath("peptide.pdb"))[0];
+			Assert.Equal(peptideOriginal.CountAminoAcids, peptide.CountAminoAcids);
+			Assert.Equal(peptideOriginal.CountAtoms, peptide.CountAtoms);
+			Assert.True(Vector3D.CalcDistance(peptideOriginal[3].FindAtom("OD2"), peptide[3].FindAtom("OD2")) < 1e-3);
+
+			// Other molecules are written without hydrogens; the model types their bonds by length.
+			string ligandPath = TempPath("ligand.pdb");
+			Write(Read(DataPath("ethylnaphthalene.hin")), ligandPath);
+			MolecularSystem ligand = Read(ligandPath);
+			new MolecularModel(ligand);
+			Assert.Equal("C12", Formula(ligand[0]));
+			Assert.Equal(BondType.Aromatic, ligand[0].GetAtom(0).FindBondTo(ligand[0].GetAtom(1)).BondType);
+			Assert.Equal(BondType.Single, ligand[0].GetAtom(10).FindBondTo(ligand[0].GetAtom(11)).BondType);
+		}
+
+		[Fact]
+		public void EachSimilarityRankingAndSearchFindsAMoleculeMostSimilarToItself()
+		{
+			// Ethylnaphthalene first: ethanol and acetic acid have no topological torsions.
+			MolecularSystem library = Read(DataPath("ethylnaphthalene.hin"));
+			MolecularSystem sdf = Read(DataPath("molecules.sdf"));
+			library.Add(sdf[0]);
+			library.Add(sdf[1]);
+			List<Molecule> molecules = new List<Molecule> { library[0], library[1], library[2] };
+			foreach (SimilarityDescriptor descriptor in Enum.GetValues(typeof(SimilarityDescriptor)))
+			{
+				SimilarityRanker ranker = new SimilarityRanker();
+				ranker.SimilarityDescriptor = descriptor;
+				IList<SimilarityCompareResult> ranking = ranker.CalcSimilarityRanking(molecules, true, true, new List<Vector<double>>());
+				Assert.Equal(3, ranking.Count);
+				Assert.Same(ranking[0].MoleculeA, ranking[0].MoleculeB);
+				Assert.Equal(1.0, ranking[0].CompareValue, 6);
+				Assert.True(ranking[1].CompareValue < 1.0, descriptor.ToString());
+			}
+
+			// The searches run through the library file against a reference file holding ethylnaphthalene.
+			Write(library, TempPath("library.sdf"));
+			MolecularSystem reference = new MolecularSystem();
+			reference.Add(library[0]);
+			Write(reference, TempPath("reference.sdf"));
+			foreach (SimilaritySearchMethod method in Enum.GetValues(typeof(SimilaritySearchMethod)))
+			{
+				if (method == SimilaritySearchMethod.TotoBinary2D)
+					continue;
+				SimilaritySearch search = new SimilaritySearch();
+				search.Method = method;
+				search.Initialize(new[] { TempPath("library.sdf") }, new[] { TempPath("reference.sdf") });
+				while (search.DoNextCycle()) { }
+				Assert.Equal(3, search.Ranking.CountItems);
+				Assert.Equal("ethylnaphthalene", search.Ranking[0].Molecule.Name);
+				Assert.Equal(0.0, search.SmallestDistanceFound, 6);
+				Assert.True(search.Ranking.GetScore(1) > 0.0, method.ToString());
+				search.Close();
+			}
+		}
+
+		[Fact]
+		public void RingsRotatableBondsHydrogensAndAlignmentOfMoleculesReadFromFiles()
+		{
+			MolecularSystem system = Read(DataPath("ethylnaphthalene.hin"));
+			MolecularModel model = new MolecularModel(system);
+			Molecule molecule = system[0];
+			Assert.Equal(2, molecule.CountRings);
+			Assert.Equal(6, molecule.GetRing(0).GetCountBonds(BondType.Aromatic));
+			Assert.Equal(6, molecule.GetRing(1).GetCountBonds(BondType.Aromatic));
+			Assert.Equal(2, molecule.GetCountRotatableBonds());
+			Assert.False(molecule.IsRotatableBond(molecule.GetAtom(1).FindBondTo(molecule.GetAtom(0))));
+
+			// Toluene is read without hydrogens; eight are added, 1.09 Å from their carbons.
+			Molecule toluene = Read(DataPath("toluene.mol"))[0];
+			toluene.AddHydrogens(true);
+			Assert.Equal("C7H8", Formula(toluene));
+			foreach (Atom hydrogen in toluene.GetAtoms(PeriodicTable.Element.H))
+				Assert.Equal(1.09, Vector3D.CalcDistance(hydrogen, hydrogen.GetConnectedAtom(0)), 3);
+
+			// A moved copy is aligned onto the same place as the molecule.
+			Molecule copy = molecule.Clone();
+			copy.Translate(new Vector3D(3.0, -2.0, 5.0));
+			copy.Rotate(new Vector3D(1.0, 1.0, 0.0), 1.0);
+			MolecularAligner.AlignToOrigin(molecule);
+			MolecularAligner.AlignToOrigin(copy);
+			for (int i = 0; i < molecule.CountAtoms; i++)
+				Assert.True(Vector3D.CalcDistance(molecule.GetAtom(i), copy.GetAtom(i)) < 1e-6);
+		}
+	}
+}

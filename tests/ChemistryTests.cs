@@ -119,6 +119,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SmilesTakesATwoLetterSymbolOutsideBracketsOnlyForTheOrganicSubset()
+		{
+			SmilesReader reader = new SmilesReader();
+			Molecule molecule = new Molecule();
+			reader.Smiles = "ClCSc1ccccc1";
+			reader.Read(molecule);
+			Assert.Equal("C7Cl1S1", Formula(molecule));
+			molecule = new Molecule();
+			reader.Smiles = "[Sc]";
+			reader.Read(molecule);
+			Assert.Equal("Sc1", Formula(molecule));
+		}
+
+		[Fact]
 		public void EachFormatWrittenIsReadBackUnchanged()
 		{
 			Molecule original = Read(DataPath("ethylnaphthalene.hin"))[0];

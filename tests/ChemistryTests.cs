@@ -232,7 +232,7 @@ namespace Tests
 		public void RingsRotatableBondsHydrogensAndAlignmentOfMoleculesReadFromFiles()
 		{
 			MolecularSystem system = Read(DataPath("ethylnaphthalene.hin"));
-			MolecularModel model = new MolecularModel(system);
+			new MolecularModel(system);
 			Molecule molecule = system[0];
 			Assert.Equal(2, molecule.CountRings);
 			Assert.Equal(6, molecule.GetRing(0).GetCountBonds(BondType.Aromatic));

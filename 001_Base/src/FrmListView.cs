@@ -30,6 +30,7 @@ namespace Base
 			buttonOk.Location = new Point(112, 8);
 			buttonCancel.Text = "Cancel";
 			buttonCancel.DialogResult = DialogResult.Cancel;
+			buttonOk.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			buttonCancel.Location = new Point(194, 8);
 			panelButtons.Dock = DockStyle.Bottom;
 			panelButtons.Height = 40;

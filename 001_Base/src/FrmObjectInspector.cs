@@ -29,6 +29,7 @@ namespace Base
 			buttonOk.Location = new Point(132, 8);
 			buttonCancel.Text = "Cancel";
 			buttonCancel.DialogResult = DialogResult.Cancel;
+			buttonOk.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			buttonCancel.Location = new Point(214, 8);
 			panelButtons.Dock = DockStyle.Bottom;
 			panelButtons.Height = 40;

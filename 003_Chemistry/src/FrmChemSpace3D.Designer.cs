@@ -1849,6 +1849,7 @@ namespace Chemistry
             // 
             toolStripMouseTools.BackColor = System.Drawing.Color.Transparent;
             toolStripMouseTools.Dock = System.Windows.Forms.DockStyle.None;
+            toolStripMouseTools.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.VerticalStackWithOverflow;
             toolStripMouseTools.ImageScalingSize = new System.Drawing.Size(24, 24);
             toolStripMouseTools.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { toolStripButtonMouseToolSelect, toolStripButtonMouseToolRotateViewer, toolStripButtonnMouseToolTranslateViewe, toolStripSeparator31, toolStripButtonMouseToolRotateMolecularObject, toolStripButtonMouseToolTranslateMolecularObject, toolStripSeparator32, toolStripButtonModifyBondLengthTool, toolStripButtonnModifyBondAngleTool, toolStripButtonModifyBondTorsionTool, toolStripDropDownButtonSpatialAreaAction, toolStripSeparator33, toolStripSeparator7, toolStripButtonComputeSinglePoint, toolStripButtonComputeGeometryOptimization });
             toolStripMouseTools.Location = new System.Drawing.Point(0, 3);

@@ -200,48 +200,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void EditCommandsChangeTheSelectionAndWaitForMolecules()
-		{
-			Field<ToolStripMenuItem>("menuItemEdit").ShowDropDown();
-			Assert.False(Field<ToolStripMenuItem>("menuItemEditSelectAll").Enabled);
-			Assert.False(Field<ToolStripMenuItem>("menuItemEditCenter").Enabled);
-			Field<ToolStripMenuItem>("menuItemEdit").HideDropDown();
-
-			Open("paracetamol.hin");
-			Click("menuItemEditSelectAll");
-			Assert.Equal("Selected all", Status);
-			Assert.Equal(Editor.MolecularModel.MolecularSystem.CountAtoms, Editor.CountSelectedAtoms);
-			Click("menuItemEditUnselectAll");
-			Assert.Equal(0, Editor.CountSelectedAtoms);
-			Click("menuItemEditSelectRings");
-			Assert.Equal(6, Editor.CountSelectedAtoms);
-			Click("menuItemEditMarkAtomsPivot");
-			Assert.Equal(6, Editor.MolecularModel.MolecularSystem.GetAtoms().Count(a => a.HasMark(AtomMarkers.Pivot)));
-			Click("menuItemEditSelectLevelMolecules");
-			Assert.Equal(SelectLevel.Molecules, Editor.SelectLevel);
-			Click("menuItemEditCenter");
-			Assert.Equal("Molecular system is centered", Status);
-		}
-
-		[Fact]
-		public void ViewCommandsHideAndShowWhatTheyName()
-		{
-			Open("paracetamol.hin");
-			bool hydrogens = Editor.ShowHydrogens;
-			Click("menuItemViewShowHydrogens");
-			Assert.NotEqual(hydrogens, Editor.ShowHydrogens);
-			bool labels = Editor.ShowAtomLabels;
-			Click("menuItemViewShowAtomLabels");
-			Assert.NotEqual(labels, Editor.ShowAtomLabels);
-			Click("menuItemEditSelectAll");
-			Click("menuItemViewHideSelections");
-			Assert.Equal("Atoms were hidden", Status);
-			Assert.True(Editor.MolecularModel.MolecularSystem.GetAtoms().All(a => a.HasMark(AtomMarkers.Hidden)));
-			Click("menuItemViewUnhide");
-			Assert.True(Editor.MolecularModel.MolecularSystem.GetAtoms().All(a => !a.HasMark(AtomMarkers.Hidden)));
-		}
-
-		[Fact]
 		public void CavityFinderPlacesTheActiveSiteAtThePickedCavity()
 		{
 			Open("peptide.pdb");

@@ -382,6 +382,7 @@ namespace Chemistry
                     break;
                 case StructureExplorationType.DockingRigidLigand:
                     encodeTorsions = false;
+                    encodeRings = false;
                     encodeRotations = true;
                     encodeTranslations = true;
                     incrementTorsions = 0.0;
@@ -508,6 +509,7 @@ namespace Chemistry
                         break;
                     case StructureExplorationType.DockingFlexibleLigand:
                         if (mol.MoleculeType == MoleculeType.Ligand) torsionIndex[iMol] = new List<int>(mol.CountDeterministicBondTorsions);
+                        if (mol.MoleculeType == MoleculeType.Ligand) rings[iMol] = new List<Ring>(mol.CountRings);
                         break;
                     case StructureExplorationType.DockingFlexibleLigandFixed:
                         torsionIndex[iMol] = new List<int>(mol.CountDeterministicBondTorsions);

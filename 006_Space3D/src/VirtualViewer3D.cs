@@ -308,7 +308,7 @@ namespace Space3D
 			base.OnSizeChanged(e);
 
 			// check if rect is empty
-			if(!ClientRectangle.IsEmpty)
+			if(ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
 				backColorGradientBrush=new LinearGradientBrush(ClientRectangle, Color.Navy, Color.Black, LinearGradientMode.Vertical);
 			
 			// update the projection device size

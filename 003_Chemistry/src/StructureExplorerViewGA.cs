@@ -407,6 +407,7 @@ namespace Chemistry
 					labelCyclesDone.Text = structureExplorer.CountCycles.ToString();
 					labelLowestEnergy.Text = structureExplorer.LowestEnergy.ToString("F4");
 					labelTimeElapsed.Text = timeElapsed.ToString();
+					buttonExport.Enabled = true;
 				}
 			}
 		}

@@ -182,6 +182,8 @@ namespace Chemistry{
 			labelLowestEnergy.Text = structureOptimizer.LowestEnergy.ToString("F4");
 			labelTimeElapsed.Text = timeElapsed.ToString();
 			labelConformers.Text = structureOptimizer.CountStructures.ToString();
+			// Both exports need optimized structures.
+			buttonExport.Enabled = buttonExportTable.Enabled = structureOptimizer.CountStructures > 0;
 		}
 		#endregion
 		#region Export

@@ -382,6 +382,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RunningOptimizationRefusesClosingAndStopsOnBreak()
+		{
+			using (FrmChemSpace3D form = Open("paracetamol.hin"))
+			{
+				MolecularEditor3D editor = Editor(form);
+				Menu(form, "menuItemBuildCalcMechanicsParameters_Click");
+				bool closeRefused = false;
+				ToolStripStatusLabel energy = Priv.Get<ToolStripStatusLabel>(form, "statusLabelResultA");
+				EventHandler onFirstEnergy = null;
+				onFirstEnergy = (sender, e) =>
+				{
+					// the first energy shown by the running optimization: try to close, then Break
+					energy.TextChanged -= onFirstEnergy;
+					FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+					Priv.Call(form, "FrmChemSpace3D_FormClosing", form, closing);
+					closeRefused = closing.Cancel;
+					Priv.Call(form, "buttonCancel_Click", form, EventArgs.Empty);
+				};
+				energy.TextChanged += onFirstEnergy;
+				Menu(form, "menuItemComputeGeometryOptimization_Click");
+
+				Assert.True(closeRefused);
+				Assert.Equal("Converged = NO", Status(form, "statusLabelAction"));
+				Assert.True(editor.MolecularModel.EnergyMinimizer.Iterations < 5);
+				Assert.False(Priv.Get<bool>(form, "optimizationRunning"));
+			}
+		}
+
+		[Fact]
 		public void DefinedActiveSiteGivesTheLigandTargetEnergyAndThePeptidesActiveSite()
 		{
 			using (FrmChemSpace3D form = Open("peptide.pdb", "methanol.hin"))

@@ -6,15 +6,12 @@ using Chemistry;
 using Mathematics;
 using Space3D;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
 	public class ChemistryTests
 	{
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
-		}
 
 		// Opens a file as the workbench does: the file object by its extension, then Load.
 		private static MolecularSystem Read(string path)

@@ -8,6 +8,7 @@ using Chemistry;
 using Mathematics;
 using Space3D;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
@@ -17,10 +18,6 @@ namespace Tests
 	/// </summary>
 	public class EditorTests
 	{
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
-		}
 
 		// Opens the workbench with the files read into one system, as File > Open does.
 		private static FrmChemSpace3D Open(params string[] files)

@@ -8,6 +8,7 @@ using Base;
 using Chemistry;
 using Evolution;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
@@ -37,11 +38,6 @@ namespace Tests
 			this.form.Dispose();
 			Application.Idle -= yes;
 			MessageHandler.Log = null;
-		}
-
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
 		}
 
 		/// <summary>

@@ -3,15 +3,12 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using Chemistry;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
 	public class ForceFieldTests
 	{
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
-		}
 
 		// Reads the files into one system and builds the model, as the workbench does on opening them.
 		private static MolecularModel OpenModel(params string[] files)

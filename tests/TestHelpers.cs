@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -56,6 +58,17 @@ namespace Tests
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(5);
 			}
+		}
+	}
+
+	internal static class TestData
+	{
+		/// <summary>
+		/// A file under tests/Data, found from the calling test's source file.
+		/// </summary>
+		public static string DataPath(string name, [CallerFilePath] string source = "")
+		{
+			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
 		}
 	}
 }

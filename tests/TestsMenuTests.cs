@@ -9,6 +9,7 @@ using Chemistry;
 using Mathematics;
 using Space3D;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
@@ -18,10 +19,6 @@ namespace Tests
 	/// </summary>
 	public class TestsMenuTests
 	{
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
-		}
 
 		// Opens the workbench as the program does. The message box of a failing handler is closed;
 		// its error stays in the log, which Click checks.

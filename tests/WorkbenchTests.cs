@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Base;
 using Chemistry;
 using Xunit;
+using static Tests.TestData;
 
 namespace Tests
 {
@@ -31,11 +32,6 @@ namespace Tests
 		{
 			this.form.Dispose();
 			MessageHandler.Log = null;
-		}
-
-		private static string DataPath(string name, [CallerFilePath] string source = "")
-		{
-			return Path.Combine(Path.GetDirectoryName(source), "Data", name);
 		}
 
 		/// <summary>

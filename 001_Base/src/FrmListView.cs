@@ -33,7 +33,7 @@ namespace Base
 			buttonOk.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			buttonCancel.Location = new Point(194, 8);
 			panelButtons.Dock = DockStyle.Bottom;
-			panelButtons.Height = 40;
+			panelButtons.Size = new Size(280, 40);
 			panelButtons.Controls.Add(buttonOk);
 			panelButtons.Controls.Add(buttonCancel);
 

@@ -32,7 +32,7 @@ namespace Base
 			buttonOk.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			buttonCancel.Location = new Point(214, 8);
 			panelButtons.Dock = DockStyle.Bottom;
-			panelButtons.Height = 40;
+			panelButtons.Size = new Size(300, 40);
 			panelButtons.Controls.Add(buttonOk);
 			panelButtons.Controls.Add(buttonCancel);
 

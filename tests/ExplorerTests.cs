@@ -204,6 +204,7 @@ namespace Tests
 			Press("toolStripButtonResetExplorer");
 			Assert.Equal("0", Label(ExplorerView, "labelCyclesDone"));
 			Assert.Equal("0", Label(ExplorerView, "labelStructuresPerCycle"));
+			Assert.Equal(0.0, MaxShift(start, MolecularSystem.GetCartesianCoordinates()), 6);
 		}
 
 		[Fact]

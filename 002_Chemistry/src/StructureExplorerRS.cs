@@ -306,10 +306,15 @@ namespace Chemistry
       }
     }
 
+    /// <summary>
+    /// Clears the structures and counters and puts the molecular system back into the start
+    /// structure.
+    /// </summary>
     public override void Reset()
     {   
       this.structuresFromProcess.Clear();
       this.countCycles = 0;
+      this.MolecularMechanics.SetCartesianCoordinates(this.initialStructure.CartesianCoordinates);
     }
 
     #endregion Public methods

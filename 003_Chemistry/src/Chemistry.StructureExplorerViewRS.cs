@@ -83,6 +83,8 @@ if(structureExplorer == null) return;
 if(!running) {
 	structureExplorer.Reset();
 	this.UpdateViews();
+	// the workbench shows the start structure again
+	this.OnSelectedStructureChanged();
 }}
 
 public override void Run() {

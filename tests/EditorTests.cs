@@ -379,6 +379,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AddedHydrogensTakePartInTheGeometryOptimization()
+		{
+			using (FrmChemSpace3D form = Open("ethanol-noh.hin"))
+			{
+				MolecularModel model = Editor(form).MolecularModel;
+				Molecule molecule = model.MolecularSystem[0];
+				Menu(form, "menuItemBuildAddHydrogens_Click");
+				Assert.Equal(9, molecule.CountAtoms);
+				Assert.NotEqual(0.0, model.CalcEnergy(ForceField.EnergyType.VanDerWaals));
+				Atom hydrogen = molecule.GetAtom(8);
+				Vector3D before = new Vector3D(hydrogen);
+				Menu(form, "menuItemComputeGeometryOptimization_Click");
+				Assert.Equal("Converged = YES", Status(form, "statusLabelAction"));
+				Assert.True(Vector3D.CalcDistance(before, hydrogen) > 0.01);
+				Assert.True(model.CalcEnergy() < 20.0);
+			}
+		}
+
+		[Fact]
 		public void RunningOptimizationRefusesClosingAndStopsOnBreak()
 		{
 			using (FrmChemSpace3D form = Open("paracetamol.hin"))

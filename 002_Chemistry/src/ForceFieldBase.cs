@@ -651,9 +651,11 @@ namespace Chemistry
 		protected virtual void HandleMoleculeHydrogensAdded(MoleculeEventArgs e)
 		{
 			// Adding hydrogens changes the atom set, so types and parameters are recomputed for
-			// this molecule only. The pair cache is not rebuilt here.
+			// this molecule, then the pair cache and the movable atoms are rebuilt.
 			AssignAtomTypes(e.Molecule);
 			AssignForceFieldParams(e.Molecule);
+			SetupNonBondedCache();
+			RecalcMovableAtoms();
 		}
 
 		/// <summary>
@@ -665,6 +667,8 @@ namespace Chemistry
 		{
 			AssignAtomTypes(e.Molecule);
 			AssignForceFieldParams(e.Molecule);
+			SetupNonBondedCache();
+			RecalcMovableAtoms();
 		}
 
 		/// <summary>

@@ -196,6 +196,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PdbWhoseConectRecordsNameTheLigandsHydrogensOpens()
+		{
+			// an error message would stop the run: it is closed, and the status tells
+			EventHandler closeError = (sender, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?.Close();
+			Application.Idle += closeError;
+			ChooseFiles(DataPath("AlaGlyEthanol.pdb"));
+			Click("menuItemFileOpen");
+			Application.Idle -= closeError;
+			Assert.Equal("Molecular system loaded", Status);
+			Molecule ligand = Editor.MolecularModel.MolecularSystem[1];
+			Assert.Equal("EOH", ligand.Name);
+			Assert.Equal(3, ligand.CountAtoms);
+			Assert.True(ligand.Connects(1, 2) && ligand.Connects(2, 3));
+		}
+
+		[Fact]
 		public void CavityFinderPlacesTheActiveSiteAtThePickedCavity()
 		{
 			Open("peptide.pdb");

@@ -226,6 +226,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void HinFileIsBrowsedMoleculeByMoleculeAndSearchedAsALibrary()
+		{
+			MolecularSystem library = Read(DataPath("methanol.hin"));
+			library.Add(Read(DataPath("ethylnaphthalene.hin"))[0]);
+			library.Add(Read(DataPath("paracetamol.hin"))[0]);
+			Write(library, TempPath("library.hin"));
+			Molecule[] molecules = ChemicalFileUtils.LoadMolecules(TempPath("library.hin"), false);
+			Assert.Equal(3, molecules.Length);
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(library[i].Name, molecules[i].Name);
+				Assert.Equal(Formula(library[i]), Formula(molecules[i]));
+				Assert.Equal(library[i].CountBonds, molecules[i].CountBonds);
+			}
+
+			SimilaritySearch search = new SimilaritySearch();
+			search.Initialize(new[] { TempPath("library.hin") }, new[] { DataPath("ethylnaphthalene.hin") });
+			while (search.DoNextCycle()) { }
+			Assert.Equal(3, search.Ranking.CountItems);
+			Assert.Equal("ethylnaphthalene", search.Ranking[0].Molecule.Name);
+			Assert.Equal(0.0, search.SmallestDistanceFound, 6);
+			search.Close();
+		}
+
+		[Fact]
 		public void RingsRotatableBondsHydrogensAndAlignmentOfMoleculesReadFromFiles()
 		{
 			MolecularSystem system = Read(DataPath("ethylnaphthalene.hin"));

@@ -282,6 +282,10 @@ namespace Chemistry
                     molecule = null;
                     peptide = null;
                     countResidueRecords = 0;
+
+                    // Browsing reads one molecule a call.
+                    if (browsing)
+                        break;
                 }
                 else if (string.Compare(keyword, "selection") == 0)
                 {
@@ -575,7 +579,21 @@ namespace Chemistry
         }
         protected override bool DoNext(Molecule molecule)
         {
-            throw new NotImplementedException("HinFile.DoNext");
+            if (molecule == null)
+                throw new ArgumentNullException("molecule");
+
+            // The next mol ... endmol block is read into a system of its own, and its molecule
+            // is merged into the given one.
+            browsing = true;
+            MolecularSystem molecularSystem = new MolecularSystem();
+            DoLoad(molecularSystem);
+
+            if (molecularSystem.CountMolecules == 0)
+                return false;
+
+            molecule.Name = molecularSystem[0].Name;
+            molecule.Merge(molecularSystem[0], true);
+            return true;
         }
 
         #endregion
@@ -583,6 +601,8 @@ namespace Chemistry
         #region Attributes
 
         private int appendCount = 0;
+
+        private bool browsing = false;
 
         #endregion
     }

@@ -161,6 +161,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BondLengthToolStretchesTheBondAtTheFirstCenterToo()
+		{
+			using (FrmChemSpace3D form = Open("pentane.hin"))
+			{
+				MolecularEditor3D editor = Editor(form);
+				Molecule molecule = editor.MolecularModel.MolecularSystem[0];
+				// C1-C2 is the molecule's first bond, between the first two centers of the rebuild
+				Bond bond = FindAtom(molecule, "C1").FindBondTo(FindAtom(molecule, "C2"));
+
+				Menu(form, "toolStripButtonModifyBondLengthTool_Click");
+				ClickBond(editor, bond);
+				double length = Vector3D.CalcDistance(bond.AtomA, bond.AtomB);
+				Mouse(editor, "Wheel", MouseButtons.None, 0, 0, 120);
+				Assert.Equal(length + 0.1, Vector3D.CalcDistance(bond.AtomA, bond.AtomB), 6);
+			}
+		}
+
+		[Fact]
 		public void MoleculeToolsMoveOnlyTheMoleculeUnderThePointerAndViewerToolsOnlyTheView()
 		{
 			using (FrmChemSpace3D form = Open("paracetamol.hin", "methanol.hin"))

@@ -200,11 +200,12 @@ namespace Chemistry
                         GeometricCenter geomCenter = (GeometricCenter)geometricCenters[j];
                         // The first center that lists a given center as ligand becomes its parent;
                         // later matches leave it unchanged, so the order of geometricCenters
-                        // determines the tree.
+                        // determines the tree. A center never becomes its own parent's parent: the
+                        // first center stays the root, or the bond between the two could not change.
                         if (geomCenter != this)
                             if (ligand.atom == geomCenter.center)
                             {
-                                if (geomCenter.parent == null)
+                                if (geomCenter.parent == null && geomCenter != parent)
                                 {
                                     geomCenter.parent = this;
                                 }

@@ -257,6 +257,41 @@ namespace Tests
 			Assert.DoesNotContain(node, system.Nodes.Cast<TreeNode>());
 		}
 
+		/// <summary>
+		/// A right click as Mono delivers it starts with the tree's MouseDown; the menu opens after it.
+		/// </summary>
+		private void RightClick(int x, int y)
+		{
+			Priv.Call(Field<TreeView>("treeViewMolecularModels"), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, x, y, 0));
+		}
+
+		[Fact]
+		public void RightClickedNodeIsTheOneTheContextMenuActsOn()
+		{
+			Open("peptide.pdb");
+			TreeNode system = Root.Nodes[1], peptide = system.Nodes[1], residues = peptide.Nodes[5];
+			RightClick(residues.Bounds.X, residues.Bounds.Y);
+			Click("menuItemResiduesHighlight");
+			Molecule molecule = Editor.MolecularModel.MolecularSystem.GetMolecule(0);
+			Assert.True(molecule.GetAtom(0).HasMark(AtomMarkers.Highlighted));
+			RightClick(system.Bounds.X, system.Bounds.Y);
+			Click("menuItemMechanicsInactiveAll");
+			Assert.False(Editor.IsMechanicsActive(molecule));
+
+			RightClick(peptide.Bounds.X, peptide.Bounds.Y);
+			Answer(f => f is FrmListView, f => { ((FrmListView)f).List.SelectedIndex = 0; f.DialogResult = DialogResult.OK; });
+			Click("menuItemAddCalculators");
+			TreeNode calculator = peptide.Nodes.Cast<TreeNode>().Last();
+			RightClick(calculator.Bounds.X, calculator.Bounds.Y);
+			Click("menuItemRemove");
+			Assert.DoesNotContain(calculator, peptide.Nodes.Cast<TreeNode>());
+			// nothing is selected now; a right click below the nodes opens no menu
+			RightClick(0, 1000);
+			TreeView tree = Field<TreeView>("treeViewMolecularModels");
+			tree.ContextMenuStrip.Show(tree, 0, 1000);
+			Assert.False(tree.ContextMenuStrip.Visible);
+		}
+
 		[Fact]
 		public void StructureSetCleanerKeepsTheStructuresThatDiffer()
 		{

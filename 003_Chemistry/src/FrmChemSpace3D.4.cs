@@ -524,6 +524,15 @@ namespace Chemistry {
             }
         }
 
+        private void treeViewMolecularModels_MouseDown(object sender, MouseEventArgs e) {
+            // Under Mono the context menu opens before NodeMouseClick, so a right click selects
+            // the node under the mouse here, before the menu's items are enabled.
+            TreeNode node = this.treeViewMolecularModels.GetNodeAt(e.Location);
+            if (e.Button == MouseButtons.Right && node != null) {
+                this.modelTree.SelectedNode = node as ModelTreeNode;
+            }
+        }
+
         private void treeViewMolecularModels_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e) {
             ModelTreeNode mtn = e.Node as ModelTreeNode;
             if (mtn.NodeType == ModelTreeNode.Type.Molecule) {

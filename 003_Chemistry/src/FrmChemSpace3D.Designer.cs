@@ -1636,6 +1636,7 @@ namespace Chemistry
             treeViewMolecularModels.AfterSelect += treeViewMolecularModels_AfterSelect;
             treeViewMolecularModels.NodeMouseClick += treeViewMolecularModels_NodeMouseClick;
             treeViewMolecularModels.NodeMouseDoubleClick += treeViewMolecularModels_NodeMouseDoubleClick;
+            treeViewMolecularModels.MouseDown += treeViewMolecularModels_MouseDown;
             treeViewMolecularModels.KeyDown += treeViewMolecularModels_KeyDown;
             // 
             // contextMenuStripModelTreeView

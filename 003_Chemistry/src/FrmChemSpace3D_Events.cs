@@ -116,9 +116,11 @@ namespace Chemistry
 
     private void contextMenuStripMMTreeView_Opening(object sender, System.ComponentModel.CancelEventArgs e)
     {
-      // This can be null. Each Checked expression dereferences it only when its Enabled result is
-      // true.
+      // With no node selected (e.g. after a Remove), no menu opens.
       ModelTreeNode modelTreeNode = modelTree.SelectedNode;
+      e.Cancel = (modelTreeNode == null);
+      if (e.Cancel)
+        return;
       
       // Save As is always disabled in this context menu.
       menuItemSaveAs.Enabled = false;

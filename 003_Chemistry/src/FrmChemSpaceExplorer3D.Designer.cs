@@ -171,6 +171,7 @@ namespace Chemistry
 			// 
 			// statusStrip
 			// 
+			this.statusStrip.AutoSize = false;
 			this.statusStrip.Location = new System.Drawing.Point(0, 610);
 			this.statusStrip.Name = "statusStrip";
 			this.statusStrip.RenderMode = System.Windows.Forms.ToolStripRenderMode.ManagerRenderMode;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace Base
 {
@@ -28,28 +27,13 @@ namespace Base
 	}
 
 	/// <summary>
-	/// Keeps the messages written so far and, when it has a file, appends each one to it.
-	/// EntryWritten tells a viewer (FrmLog) of each new entry.
+	/// Keeps the messages written so far. EntryWritten tells a viewer (FrmLog) of each new entry.
 	/// </summary>
 	public class Log
 	{
 		private readonly List<LogEntry> entries = new List<LogEntry>();
-		private StreamWriter writer = null;
 
 		public event EventHandler<LogEventArgs> EntryWritten;
-
-		public Log()
-		{
-		}
-
-		public Log(string fileName)
-		{
-			this.FileName = fileName;
-			this.writer = new StreamWriter(fileName, true);
-			this.writer.AutoFlush = true;
-		}
-
-		public string FileName { get; private set; }
 
 		public IList<LogEntry> Entries { get { lock (this.entries) { return this.entries.ToArray(); } } }
 
@@ -59,8 +43,6 @@ namespace Base
 			lock (this.entries)
 			{
 				this.entries.Add(entry);
-				if (this.writer != null)
-					this.writer.WriteLine(entry.ToString());
 			}
 			this.EntryWritten?.Invoke(this, new LogEventArgs(entry));
 		}
@@ -69,16 +51,6 @@ namespace Base
 		public void WriteInformation(string text) { this.Write(LogEntryType.Information, text); }
 		public void WriteStatus(string text) { this.Write(LogEntryType.Status, text); }
 		public void WriteWarning(string text) { this.Write(LogEntryType.Warning, text); }
-
-		public void Close()
-		{
-			lock (this.entries)
-			{
-				if (this.writer != null)
-					this.writer.Close();
-				this.writer = null;
-			}
-		}
 	}
 
 	public class LogEventArgs : EventArgs

@@ -21,8 +21,6 @@ namespace Chemistry
 
       private static void ShutdownMessageHandler()
       {
-        if (Base.MessageHandler.Log != null)
-          Base.MessageHandler.Log.Close();
         Base.MessageHandler.Log = null;
       }
 

@@ -22,11 +22,6 @@ namespace Space3D
     public double R { get { return r; } set { r = value; } }
     public double Theta { get { return theta; } set { theta = value; } }
     public double Phi { get { return phi; } set { phi = value; } }
-
-    public override string ToString()
-    {
-      return "(" + r + ", " + theta + ", " + phi + ")";
-    }
   }
 
   #endregion Struct Spherics3D
@@ -41,13 +36,6 @@ namespace Space3D
     private double x;
     private double y;
     private double z;
-
-    public Cartesians3D(double x, double y, double z)
-    {
-      this.x = x;
-      this.y = y;
-      this.z = z;
-    }
 
     public double X { get { return x; } set { x = value; } }
     public double Y { get { return y; } set { y = value; } }

@@ -133,6 +133,12 @@ namespace Tests
 			get { return Priv.Get<ToolStripStatusLabel>(this.form, "statusLabelResultA").Text; }
 		}
 
+		// The energy that the status bar shows ("E = ... kcal/mol", six decimals).
+		private double StatusEnergy
+		{
+			get { return double.Parse(Status.Replace("E = ", "").Replace(" kcal/mol", "")); }
+		}
+
 		// Selects the node of the GA's tree that shows the object and returns what the property grid edits.
 		private T EditInGrid<T>(Func<TreeNode, bool> node)
 		{
@@ -199,12 +205,12 @@ namespace Tests
 			Assert.Equal("2", Label(ExplorerView, "labelCyclesDone"));
 			Assert.Equal("1", Label(ExplorerView, "labelStructuresPerCycle"));
 			// the bonds keep their lengths: only torsions turn
-			Assert.Equal(Distance(start, 0, 1), Distance(MolecularSystem.GetCartesianCoordinates(), 0, 1), 3);
+			Assert.Equal(Distance(start, 0, 1), Distance(MolecularSystem.GetCartesianCoordinates(), 0, 1), 1e-3);
 
 			Press("toolStripButtonResetExplorer");
 			Assert.Equal("0", Label(ExplorerView, "labelCyclesDone"));
 			Assert.Equal("0", Label(ExplorerView, "labelStructuresPerCycle"));
-			Assert.Equal(0.0, MaxShift(start, MolecularSystem.GetCartesianCoordinates()), 6);
+			Assert.Equal(0.0, MaxShift(start, MolecularSystem.GetCartesianCoordinates()), 1e-6);
 		}
 
 		[Fact]
@@ -228,8 +234,9 @@ namespace Tests
 			// a row shows its structure in the workbench with its energy
 			grid.CurrentCell = grid.Rows[4].Cells[0];
 			Priv.Pump(20);
-			Assert.Equal(energies[4], Editor.MolecularModel.CalcEnergy(), 4);
-			Assert.Equal("E = " + Editor.MolecularModel.CalcEnergy().ToString("F6") + " kcal/mol", Status);
+			// the grid shows five decimals, the status bar six
+			Assert.Equal(energies[4], Editor.MolecularModel.CalcEnergy(), 1e-5);
+			Assert.Equal(Editor.MolecularModel.CalcEnergy(), StatusEnergy, 1e-6);
 
 			// after a reset, Stop ends a run before its termination condition
 			EditInGrid<TerminationByTime>(n => n.Tag is TerminationByTime).TerminationTime = 1000;
@@ -269,13 +276,13 @@ namespace Tests
 			// flexible ligand its own energy besides
 			MolecularModel model = Editor.MolecularModel;
 			double ligandTarget = model.CalcLigandTargetEnergy();
-			Assert.Equal("E = " + ligandTarget.ToString("F6") + " kcal/mol", Status);
+			Assert.Equal(ligandTarget, StatusEnergy, 1e-6);
 			double score = ligandTarget + (type == StructureExplorationType.DockingRigidLigand ? 0.0 : model.CalcLigandEnergy());
-			Assert.Equal(ga.GetEnergy(1), score, 6);
+			Assert.Equal(ga.GetEnergy(1), score, 1e-6);
 			// the rigid ligand keeps its shape, the fixed one its place
 			double[] ligandNow = ligand.GetCartesianCoordinates();
 			if (type == StructureExplorationType.DockingRigidLigand)
-				Assert.Equal(Distance(ligandStart, 0, 4), Distance(ligandNow, 0, 4), 6);
+				Assert.Equal(Distance(ligandStart, 0, 4), Distance(ligandNow, 0, 4), 1e-6);
 			if (type == StructureExplorationType.DockingFlexibleLigandFixed)
 				Assert.True(MaxShift(ligandStart.Take(3).ToArray(), ligandNow) < 1e-6);
 		}
@@ -308,7 +315,7 @@ namespace Tests
 			StructureInfo structure = optimizer.GetStructuresFromProcess(1)[0];
 			Priv.Call(view, "gridViewStructures_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(1, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
 			Assert.Equal(structure.CartesianCoordinatesNative, MolecularSystem.GetCartesianCoordinates());
-			Assert.Equal("E = " + structure.EnergyNative.ToString("F6") + " kcal/mol", Status);
+			Assert.Equal(structure.EnergyNative, StatusEnergy, 1e-6);
 			Priv.Call(view, "gridViewStructures_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(0, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
 			Assert.Equal(structure.CartesianCoordinates, MolecularSystem.GetCartesianCoordinates());
 

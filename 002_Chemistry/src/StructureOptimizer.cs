@@ -265,6 +265,8 @@ namespace Chemistry
                 // Found counts add up, so a kept structure records how many optimizations reached
                 // it.
                 b.Found += c.Found;
+                // So do the picks as a start, which the usage-directed selection counts.
+                b.Used += c.Used;
                 // The kept entry takes the lowest-energy starting geometry among its duplicates.
                 if (c.EnergyNative < b.EnergyNative)
                 {
@@ -282,6 +284,7 @@ namespace Chemistry
               if (IsStructureDuplicate(c, b))
               {
                 b.Found += c.Found;
+                b.Used += c.Used;
                 add = false; break;
               }
             }

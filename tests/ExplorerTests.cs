@@ -193,7 +193,8 @@ namespace Tests
 		{
 			Load("pentane.hin");
 			OpenExplorer("menuItemComputeConformationalSearchByRandomSearch");
-			Assert.IsType<StructureExplorerRS>(ExplorerView.StructureExplorer);
+			// a run picks each torsion at the probability of the grid (50 %), so it may turn none; at 100 % it turns all four
+			Assert.IsType<StructureExplorerRS>(ExplorerView.StructureExplorer).TorsionSelectProbability = 100.0;
 			Assert.Equal(StructureExplorationType.ConformationalSearch, ExplorerView.StructureExplorer.StructureExplorationType);
 			double[] start = MolecularSystem.GetCartesianCoordinates();
 

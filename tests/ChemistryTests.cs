@@ -185,6 +185,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FilesConvertedToHinAndCsfReadBackWithTheirUntypedAtoms()
+		{
+			foreach (string source in new[] { "molecules.sdf", "toluene.mol", "AlaGlyEthanol.pdb", "molecules.smi" })
+			{
+				string path = TempPath("converted-" + source);
+				File.Copy(DataPath(source), path, true);
+				MolecularSystem original = Read(path);
+				foreach (ChemicalFileFormat format in new[] { ChemicalFileFormat.Hin, ChemicalFileFormat.Csf })
+				{
+					ChemicalFileUtils.Convert(new[] { path }, format);
+					MolecularSystem converted = Read(Path.ChangeExtension(path, ChemicalFile.GetChemicalFileExtension(format)));
+					Assert.Equal(original.CountMolecules, converted.CountMolecules);
+					for (int i = 0; i < original.CountMolecules; i++)
+					{
+						Assert.Equal(Formula(original[i]), Formula(converted[i]));
+						Assert.Equal(original[i].CountBonds, converted[i].CountBonds);
+					}
+				}
+			}
+		}
+
+		[Fact]
 		public void EachSimilarityRankingAndSearchFindsAMoleculeMostSimilarToItself()
 		{
 			// Ethylnaphthalene first: ethanol and acetic acid have no topological torsions.

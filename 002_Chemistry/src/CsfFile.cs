@@ -335,7 +335,7 @@ namespace Chemistry
 
                 OutStream.WriteLine(
                     (atom.Id).ToString() + "\t" + PeriodicTable.GetAtomicSymbol(atom.Element) + "\t" + (atom.Charge).ToString("F6") + "\t" +
-                    (atom.MechanicsType) + "\t" + (am).ToString() + "\t" + (atom.FormalCharge).ToString());
+                    (string.IsNullOrEmpty(atom.MechanicsType) ? "**" : atom.MechanicsType) + "\t" + (am).ToString() + "\t" + (atom.FormalCharge).ToString());
             }
 
             OutStream.WriteLine("</ATOMS>");

@@ -542,12 +542,13 @@ namespace Chemistry
         /// </summary>
         private static void Write(Atom atom, StringBuilder line)
         {
-            // An empty atom name is written as "-" so the token count on the line stays fixed.
+            // An empty atom name is written as "-" and an empty mechanics type as the untyped mark "**",
+            // so the token count on the line stays fixed.
             line.Append("atom " +
                         atom.Id + " " +
                         ((string.IsNullOrEmpty(atom.Name)) ? "-" : atom.Name) + " " +
                         PeriodicTable.GetAtomicSymbol(atom.Element) + " " +
-                        atom.MechanicsType + " " +
+                        ((string.IsNullOrEmpty(atom.MechanicsType)) ? "**" : atom.MechanicsType) + " " +
                         GetAtomMarker(atom) + " " +
                         atom.Charge + " " +
                         atom.X.ToString("F6") + " " + atom.Y.ToString("F6") + " " + atom.Z.ToString("F6") + " ");

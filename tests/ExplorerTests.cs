@@ -47,7 +47,7 @@ namespace Tests
 		{
 			Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
 			if (box != null)
-				All(box).OfType<Button>().First(b => b.Text == button).PerformClick();
+				Priv.AllControls(box).OfType<Button>().First(b => b.Text == button).PerformClick();
 		}
 
 		/// <summary>
@@ -68,11 +68,6 @@ namespace Tests
 			Application.Idle += idle;
 			try { action(); }
 			finally { Application.Idle -= idle; }
-		}
-
-		private static Control[] All(Control control)
-		{
-			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
 		}
 
 		private MolecularEditor3D Editor
@@ -328,7 +323,7 @@ namespace Tests
 			{
 				if (dialog is FrmConfigStructureExporter)
 				{
-					StructureExporter exporter = (StructureExporter)All(dialog).OfType<PropertyGrid>().Single().SelectedObject;
+					StructureExporter exporter = (StructureExporter)Priv.AllControls(dialog).OfType<PropertyGrid>().Single().SelectedObject;
 					exporter.TargetDirectory = directory;
 					exporter.StructureExportFormat = StructureExportFormat.Sdf;
 					((Button)dialog.AcceptButton).PerformClick();
@@ -345,7 +340,7 @@ namespace Tests
 			{
 				if (dialog.GetType().Name == "DialogForm")
 				{
-					Control[] controls = All(dialog);
+					Control[] controls = Priv.AllControls(dialog);
 					controls.First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = table;
 					controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
 				}

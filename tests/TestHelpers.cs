@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -45,6 +46,14 @@ namespace Tests
 				}
 			}
 			throw new MissingMethodException(target.GetType().Name, name);
+		}
+
+		/// <summary>
+		/// The control's children, their children and so on.
+		/// </summary>
+		public static Control[] AllControls(Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c))).ToArray();
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace Tests
 		{
 			Answer(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", dialog =>
 			{
-				Control[] controls = All(dialog);
+				Control[] controls = Priv.AllControls(dialog);
 				controls.First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text =
 					paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + p + "\""));
 				controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
@@ -78,11 +78,6 @@ namespace Tests
 		{
 			atom[9] = (-double.Parse(atom[9], System.Globalization.CultureInfo.InvariantCulture)).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			return string.Join(" ", atom);
-		}
-
-		private static Control[] All(Control control)
-		{
-			return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
 		}
 
 		private MolecularEditor3D Editor
@@ -297,7 +292,7 @@ namespace Tests
 		{
 			Answer(f => f is FrmObjectInspector, f =>
 			{
-				((StructureSetCleaner)All(f).OfType<PropertyGrid>().Single().SelectedObject).MaxStructureSimilarity = 90;
+				((StructureSetCleaner)Priv.AllControls(f).OfType<PropertyGrid>().Single().SelectedObject).MaxStructureSimilarity = 90;
 				((FrmObjectInspector)f).AcceptButton.PerformClick();
 			});
 			// A set of one structure: a copy of it, and its mirror image (z negated), which differs.

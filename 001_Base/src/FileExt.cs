@@ -299,12 +299,13 @@ namespace Base
 
 			fullPath = NormalizePath(fullPath);
 			rootPath = NormalizePath(rootPath);
-			if(!fullPath.StartsWith(rootPath))
+			var rootEnd = rootPath.EndsWith("\\") || rootPath.EndsWith("/") ? rootPath.Length - 1 : rootPath.Length;
+			if(!fullPath.StartsWith(rootPath.Substring(0, rootEnd), StringComparison.OrdinalIgnoreCase) || fullPath.Length > rootEnd && fullPath[rootEnd] != '\\' && fullPath[rootEnd] != '/')
 				throw new ArgumentException("Der angegebene Root-Pfad ist nicht Teil des Voll-Pfades");
 
 			// Example: full "C:\Data\Sub\a.txt" with root "C:\Data" gives "..\Sub\a.txt". A full
 			// path equal to the root gives "..".
-			return ".." + fullPath.Substring(rootPath.Length);
+			return ".." + fullPath.Substring(rootEnd);
 		}
 
 		/// <summary>Creates a full file path from a relative one based on the given root path (the root path itself must be a full one)</summary>
@@ -316,7 +317,8 @@ namespace Base
 			rootPath     = FileExt.NormalizePath(rootPath);
 			// Strips the leading ".." and '\' added by GetRelativePath, so "..\Sub\a.txt" with
 			// root "C:\Data" gives back "C:\Data\Sub\a.txt".
-			relativePath = relativePath.TrimStart(new char[]{ '.', '\\' });
+			if(relativePath == ".." || relativePath.StartsWith("..\\") || relativePath.StartsWith("../")) relativePath = relativePath.Substring(2);
+			relativePath = relativePath.TrimStart(new char[]{ '\\', '/' });
 			return Path.Combine(rootPath, relativePath);
 		}
 
@@ -326,7 +328,8 @@ namespace Base
 			var normalized = Path.GetFullPath(path);
 			// The trailing '\' is removed so "C:\Data\" and "C:\Data" compare equal. The remainder
 			// in GetRelativePath then starts with the separator.
-			normalized     = normalized.TrimEnd(new char[]{ '\\' });
+			if(normalized != Path.GetPathRoot(normalized))
+				normalized     = normalized.TrimEnd(new char[]{ '\\', '/' });
 			return normalized;
 		}
 

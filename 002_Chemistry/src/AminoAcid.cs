@@ -255,7 +255,7 @@ namespace Chemistry
 				for(int b=0; b<atom.CountBonds; b++)
 				{
 					Bond bond = (Bond)atom.GetBond(b);
-					if(atoms.Contains(bond.AtomB))
+					if(bond.AtomA == atom && atoms.Contains(bond.AtomB))
 					{
 						bonds.Add(bond);
 					}

@@ -135,10 +135,11 @@ namespace Chemistry
         /// </summary>
         public void FindCavities()
         {
-            // FindCavities keeps no state between calls, so the ranking is never cleared here and
-            // a second run inserts into the ranking left by the first.
+            // Each run starts with an empty ranking of the same capacity, so results of an
+            // earlier run are discarded.
             if (peptides == null) throw new InvalidOperationException(
                 "CavityFinder.FindCavities: No peptide defined");
+            cavityRanking = new Ranking<Cavity>(cavityRanking.Capacity, SortOrder.Descending);
             
             // Create the outer radius.
             double radiusOuter = radiusInner + radiusOffset;

@@ -75,14 +75,15 @@ namespace Chemistry.Chemesis
 		public static bool IsRingBond(Atom atomA, Atom atomB, int ringSize) {
 			bool isBond = false;
 			AtomIterator iterator = new AtomIterator(atomA);
+			iterator.atomsProcessed.Add(atomB);
 			Debug.WriteLine("AtomIterator: Iteration started!");
 			while(iterator.Next()) {
 				Debug.WriteLine("Next Atom: " + iterator.Current.ToString());
-				// Reaching atomB at level 1 is the direct bond itself, so it is skipped and the
-				// walk goes on looking for the longer path.
+				// atomB is kept out of the walk, so the direct bond is never followed; the longer
+				// path closes when an atom at level ringSize - 2 is bonded to atomB.
 				if(iterator.Current == atomB && iterator.Level == 1)
 					continue;
-				else if(iterator.Current == atomB && iterator.Level == ringSize - 1) {
+				else if(iterator.Level > 0 && iterator.Level == ringSize - 2 && iterator.Current.IsConnectedTo(atomB)) {
 					isBond = atomA.IsConnectedTo(atomB);
 					break;
 				}

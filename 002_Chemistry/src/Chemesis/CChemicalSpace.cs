@@ -17,6 +17,7 @@ namespace Chemistry.Chemesis
         #region Private Members
         private FragmentDistribution    fragmentDistribution    = null;
         private BondInformation         bondInformation         = null;
+        private int                     nextUnboundAtomID       = 1;
         #endregion
         //
         #region [Public] Dynamic Properties
@@ -194,11 +195,10 @@ namespace Chemistry.Chemesis
                 if(atomA.Element==PeriodicTable.Element.C && atomB.Element==PeriodicTable.Element.O)
                 {
                     // This case is a double bond to O on a carbon that already has a single bond
-                    // to O. Despite the heading, it adds 15 to the score rather than subtracting
-                    // it.
+                    // to O. It subtracts 15 from the score.
                     if(atomA.GetCountBondsFrom2ElectronBonds(BondType.Single, PeriodicTable.Element.O) > 0)
                     {
-                        score               += 15;
+                        score               -= 15;
                     }   
                 }
                 //
@@ -207,7 +207,7 @@ namespace Chemistry.Chemesis
                 {
                     if(atomB.GetCountBondsFrom2ElectronBonds(BondType.Single, PeriodicTable.Element.O) > 0)
                     {
-                        score               += 15;
+                        score               -= 15;
                     }   
                 }
             }
@@ -355,10 +355,10 @@ namespace Chemistry.Chemesis
         /// <summary>Separate auxiliary function for initializing chemical fragments.</summary>
         private Pair<IAbstract[], IInteraction[]> CreateChemicalFragment(Fragment fragment)
         {
-            // Ids start at 1 for every fragment, so atoms from different fragment instances share
-            // the same ids. ToMolecule matches atoms by Id, so those ids must be unique within one
-            // molecule.
-            int                         unboundAtomID       = 1;
+            // Ids continue from the last fragment created in this space, so atoms from different
+            // fragment instances get distinct ids. ToMolecule matches atoms by Id, so those ids
+            // must be unique within one molecule.
+            int                         unboundAtomID       = nextUnboundAtomID;
             // This method builds the atoms of one fragment and any internal bonds, and returns
             // them as a pair of arrays. Bonds are formed through FormInteraction, so the chosen
             // orbital indices have to point to mutable half-filled orbitals.
@@ -715,9 +715,8 @@ namespace Chemistry.Chemesis
 
                     // form bonds
                     IInteraction    interactionAA   = FormInteraction(atomC.GetOrbital(0), atomO1.GetOrbital(2));
-                    // This reuses O1's orbital 2, which was already bonded in the previous call.
-                    // FormInteraction then throws, because that orbital is no longer half-filled.
-                    IInteraction    interactionBC   = FormInteraction(atomC.GetOrbital(1), atomO1.GetOrbital(2));
+                    // The second bond uses O1's orbital 3, completing the C=O double bond.
+                    IInteraction    interactionBC   = FormInteraction(atomC.GetOrbital(1), atomO1.GetOrbital(3));
                     //
                     IInteraction    interactionAD   = FormInteraction(atomC.GetOrbital(2), atomO2.GetOrbital(2));
 
@@ -844,6 +843,7 @@ namespace Chemistry.Chemesis
                 // resource creation.
                 default:    throw new NotImplementedException("CChemicalSpace.CreateChemicalFragment: There is no electronic configuration available for this type of chemical fragment: " + fragment.ToString());
             }
+            nextUnboundAtomID                               = unboundAtomID;
             return new Pair<IAbstract[], IInteraction[]>(newAtoms.ToArray(), newBonds.ToArray());
         }
         /// <summary>See <see cref="Evolution.Lorlavia.Space">Space base class</see> for details.</summary>

@@ -107,9 +107,9 @@ namespace Chemistry.Chemesis
             {
                 CElectron electron = interfaceX as CElectron;
 
-                // Only a core electron accepts a valence electron. The relation is not symmetric:
-                // valence-to-core returns false.
-                return (this.electronType == ElectronType.Core) && (electron.electronType == ElectronType.Valence);
+                // Only two valence electrons are compatible; core electrons never bond.
+                // The relation is symmetric.
+                return (this.electronType == ElectronType.Valence) && (electron.electronType == ElectronType.Valence);
             }
             else
                 return false;

@@ -129,7 +129,7 @@ namespace Chemistry
                 case OpenMode.Write:
                 case OpenMode.Append:
                     if (!File.Exists(path)) { FileStream fileStream = File.Create(path); fileStream.Dispose(); }
-                    outStream = new StreamWriter(path);
+                    outStream = new StreamWriter(path, mode == OpenMode.Append);
                     openMode = mode;
                     break;
                 default:

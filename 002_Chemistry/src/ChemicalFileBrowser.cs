@@ -215,8 +215,8 @@ namespace Chemistry {
         #region Methods from IMoleculeEnumerator
 
         /// <summary>
-        /// On exhaustion only one following file is tried. If that next file is empty, this returns
-        /// false even though later files may still hold molecules.
+        /// On exhaustion the following files are tried in turn, skipping empty ones, until a
+        /// molecule is found or every file has been consumed.
         /// </summary>
         public bool MoveNext() {
             bool moved = false;
@@ -225,9 +225,11 @@ namespace Chemistry {
                 else {
                     CurrentBrowser.Close();
                     browserIndex++;
-                    if (CurrentBrowser != null) {
+                    while (CurrentBrowser != null) {
                         CurrentBrowser.Open();
-                        if (CurrentBrowser.MoveNext()) moved = true;
+                        if (CurrentBrowser.MoveNext()) { moved = true; break; }
+                        CurrentBrowser.Close();
+                        browserIndex++;
                     }
                 }
             }

@@ -67,7 +67,11 @@ namespace Chemistry
 			set {
 				// Assigned only when the value actually changes.
 				if (value != molecularDistanceCalculator.MolecularDescriptorType)
+				{
+					double distance = MaxInClusterDistance;
 					molecularDistanceCalculator.MolecularDescriptorType = value;
+					MaxInClusterDistance = distance;
+				}
 			}
 		}
 
@@ -81,8 +85,7 @@ namespace Chemistry
 		public double MaxInClusterDistance
 		{
 			// A value set while the descriptor is Torsions is stored in radians. If the descriptor
-			// is changed afterwards, the stored number is read back unconverted, so set the
-			// descriptor before this distance.
+			// is changed afterwards, the stored number is converted so the visible value is kept.
 			get { return (MolecularDescriptorType == MolecularDescriptorType3D.Torsions) ?
 					MathExt.ToDegrees(maxInClusterDistance) : maxInClusterDistance; }
 			set {

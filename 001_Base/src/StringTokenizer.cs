@@ -63,9 +63,9 @@ namespace Base
 		public string Token { get { return this.token.ToString(); } }
 
 		/// <summary>
-		/// Parsing uses the current culture and throws for an empty or non-numeric token.
+		/// Parsing uses the invariant culture and throws for an empty or non-numeric token.
 		/// </summary>
-		public double TokenAsDouble { get { return Double.Parse(this.token.ToString()); } }
+		public double TokenAsDouble { get { return Double.Parse(this.token.ToString(), System.Globalization.CultureInfo.InvariantCulture); } }
 
 		public int TokenAsInt { get { return Int32.Parse(this.token.ToString()); } }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 using Base;
@@ -334,7 +335,7 @@ namespace Chemistry
                 long am = (long)atom.AtomMarkers;
 
                 OutStream.WriteLine(
-                    (atom.Id).ToString() + "\t" + PeriodicTable.GetAtomicSymbol(atom.Element) + "\t" + (atom.Charge).ToString("F6") + "\t" +
+                    (atom.Id).ToString() + "\t" + PeriodicTable.GetAtomicSymbol(atom.Element) + "\t" + (atom.Charge).ToString("F6", CultureInfo.InvariantCulture) + "\t" +
                     (string.IsNullOrEmpty(atom.MechanicsType) ? "**" : atom.MechanicsType) + "\t" + (am).ToString() + "\t" + (atom.FormalCharge).ToString());
             }
 
@@ -356,7 +357,7 @@ namespace Chemistry
             {
                 Atom atom = molecule.GetAtom(i);
 
-                OutStream.WriteLine((atom.X).ToString("F6") + "\t" + (atom.Y).ToString("F6") + "\t" + (atom.Z).ToString("F6"));
+                OutStream.WriteLine((atom.X).ToString("F6", CultureInfo.InvariantCulture) + "\t" + (atom.Y).ToString("F6", CultureInfo.InvariantCulture) + "\t" + (atom.Z).ToString("F6", CultureInfo.InvariantCulture));
             }
 
             OutStream.WriteLine("</COORD3D>");
@@ -425,6 +426,15 @@ namespace Chemistry
                 if (String.Compare(tok, "<MOLECULE>") == 0)
                 {
                     DoLoad(molecule);
+                    return true;
+                }
+
+                if (String.Compare(tok, "<PEPTIDE>") == 0)
+                {
+                    Peptide peptide = new Peptide();
+                    DoLoad((Molecule)peptide);
+                    molecule.Name = peptide.Name;
+                    molecule.Merge(peptide, true);
                     return true;
                 }
             }

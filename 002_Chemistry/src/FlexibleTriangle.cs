@@ -1196,8 +1196,8 @@ namespace Chemistry
                 // With 100 steps, a ∈ [0, 2] is sampled every 0.02.
                 int attempts = 100;
 
-                double bStep = (bMax - bMin) / attempts;
-                double aStep = (aMax - aMin) / attempts;
+                double bStep = (bMax > bMin) ? (bMax - bMin) / attempts : double.PositiveInfinity;
+                double aStep = (aMax > aMin) ? (aMax - aMin) / attempts : double.PositiveInfinity;
 
                 for (a = aMin; a <= aMax; a += aStep)
                 {
@@ -1215,9 +1215,9 @@ namespace Chemistry
                 // The coarser 20-step grid keeps the three-dimensional sample count near 21³.
                 int attempts = 20;
 
-                double cStep = (cMax - cMin) / attempts;
-                double bStep = (bMax - bMin) / attempts;
-                double aStep = (aMax - aMin) / attempts;
+                double cStep = (cMax > cMin) ? (cMax - cMin) / attempts : double.PositiveInfinity;
+                double bStep = (bMax > bMin) ? (bMax - bMin) / attempts : double.PositiveInfinity;
+                double aStep = (aMax > aMin) ? (aMax - aMin) / attempts : double.PositiveInfinity;
 
                 for (c = cMin; c <= cMax; c += cStep)
                 {

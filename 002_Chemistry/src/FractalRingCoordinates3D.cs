@@ -849,10 +849,9 @@ namespace Chemistry
                 // Calculate rotation angles
                 double phi1, phi2;
 
-                // The target angle here is a fixed literal and is not taken from alpha, so the
-                // per-vertex bond angles passed to the constructor do not reach the outer
-                // vertices.
-                if (TryCalculateRotationAngle(AB, vS, vT, 1.9106332362490186, out phi1, out phi2))
+                // The target angle is the preset bond angle at the shared vertex B of the
+                // current triangle.
+                if (TryCalculateRotationAngle(AB, vS, vT, GetPredefinedBondAngle(currT.point[ptocB].Id), out phi1, out phi2))
                 {
                     // Fold outer ring vertex about conformational flapping coordinates
                     if (currT.p == 1)
@@ -954,7 +953,7 @@ namespace Chemistry
                 // Calculate rotation angles
                 double phi1, phi2;
 
-                if (TryCalculateRotationAngle(AB, vS, vT, 1.9106332362490186, out phi1, out phi2))
+                if (TryCalculateRotationAngle(AB, vS, vT, GetPredefinedBondAngle(currT.point[ptocA].Id), out phi1, out phi2))
                 {
                     // Fold outer ring vertex about conformational flapping coordinates
                     if (currT.p == 1)

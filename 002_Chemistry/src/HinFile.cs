@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.IO;
 using Base;
@@ -59,8 +60,12 @@ namespace Chemistry
 
             int countResidueRecords = 0;
 
-            while (tokenizer.ReadNextLine())
+            bool lineAlreadyRead = false;
+
+            while (lineAlreadyRead || tokenizer.ReadNextLine())
             {
+                lineAlreadyRead = false;
+
                 tokenizer.ReadNextLineToken();
 
                 string keyword = tokenizer.Token;
@@ -246,7 +251,7 @@ namespace Chemistry
                             connectionTablePerMolecule.AddBondEntryFast(atom.Id, idAtomB, bondType);
                     }
                 }
-                else if (string.Compare(keyword, "formalcharge") == 0)
+                else if (string.Compare(keyword, "formalcharge", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     tokenizer.ReadNextLineToken();
                     int idAtom = tokenizer.TokenAsInt;
@@ -396,14 +401,14 @@ namespace Chemistry
 
                     do
                     {
-                        // A line like "X(3)= 1.0 2.0 3.0" splits into "X", "3", "", "1.0", "2.0",
-                        // "3.0", so the id is at index 1 and x, y, z are at 3 to 5.
-                        string[] words2 = tokenizer.Line.Split(ids1);
+                        // A line like "X(3)= 1.0 2.0 3.0" splits, without empty entries, into "X", "3",
+                        // "1.0", "2.0", "3.0", so the id is at index 1 and x, y, z are at 2 to 4.
+                        string[] words2 = tokenizer.Line.Split(ids1, StringSplitOptions.RemoveEmptyEntries);
 
                         id = int.Parse(words2[1]);
-                        double x = double.Parse(words2[3]);
-                        double y = double.Parse(words2[4]);
-                        double z = double.Parse(words2[5]);
+                        double x = double.Parse(words2[2], CultureInfo.InvariantCulture);
+                        double y = double.Parse(words2[3], CultureInfo.InvariantCulture);
+                        double z = double.Parse(words2[4], CultureInfo.InvariantCulture);
 
                         atom = molecule1.FindAtom(id);
                         atom.Set(x, y, z);
@@ -417,8 +422,10 @@ namespace Chemistry
                     } while (tokenizer.Line.StartsWith("X(", StringComparison.OrdinalIgnoreCase));
 
                     // The conformer is added as a separate molecule after the line that ends the
-                    // coordinates; that line is not processed as a keyword.
+                    // coordinates; that line is processed as a keyword in the next pass.
                     molecularSystem.Add(molecule1);
+
+                    lineAlreadyRead = !tokenizer.Line.StartsWith("X(", StringComparison.OrdinalIgnoreCase);
                 }
             }
         }
@@ -494,6 +501,10 @@ namespace Chemistry
                         OutStream.WriteLine("endres " + idResidue);
                     }
 
+                    for (int i = 0; i < peptide.CountAtoms; i++)
+                        if (peptide.GetAtom(i).FormalCharge != 0)
+                            OutStream.WriteLine("formalCharge " + peptide.GetAtom(i).Id + " " + peptide.GetAtom(i).FormalCharge);
+
                     everythingSaved = true;
                 }
             }
@@ -538,7 +549,7 @@ namespace Chemistry
         }
         /// <summary>
         /// Charge uses default number formatting while coordinates always use six decimals; both
-        /// follow the current culture.
+        /// use the invariant culture.
         /// </summary>
         private static void Write(Atom atom, StringBuilder line)
         {
@@ -550,8 +561,8 @@ namespace Chemistry
                         PeriodicTable.GetAtomicSymbol(atom.Element) + " " +
                         ((string.IsNullOrEmpty(atom.MechanicsType)) ? "**" : atom.MechanicsType) + " " +
                         GetAtomMarker(atom) + " " +
-                        atom.Charge + " " +
-                        atom.X.ToString("F6") + " " + atom.Y.ToString("F6") + " " + atom.Z.ToString("F6") + " ");
+                        atom.Charge.ToString(CultureInfo.InvariantCulture) + " " +
+                        atom.X.ToString("F6", CultureInfo.InvariantCulture) + " " + atom.Y.ToString("F6", CultureInfo.InvariantCulture) + " " + atom.Z.ToString("F6", CultureInfo.InvariantCulture) + " ");
 
             line.Append(atom.CountBonds + " ");
 

@@ -207,6 +207,7 @@ namespace Chemistry
 							case 2:
 								if (countSingleBonds == 2) hybridization = Hybridization.sp3;
 								else if (countSingleBonds == 1 && countDoubleBonds == 1) hybridization = Hybridization.sp2;
+								else if (countAromaticBonds == 2) hybridization = Hybridization.sp25;
 								else valid = false;
 								break;
 							case 3:

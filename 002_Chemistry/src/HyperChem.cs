@@ -23,13 +23,15 @@ namespace Chemistry
 
 		// FILE FUNCTIONS //////////
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?OpenFile@THyperChem@@SA_NPAD@Z", ExactSpelling = true, SetLastError = true, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Auto)]
-		public static extern void OpenFile([MarshalAs(UnmanagedType.LPStr), In]String path);
+		[return: MarshalAs(UnmanagedType.I1)]
+		public static extern Boolean OpenFile([MarshalAs(UnmanagedType.LPStr), In]String path);
 		/// <summary>
-		/// The native export returns a bool flag, but this declaration returns void, so a failed
-		/// write cannot be detected from here.
+		/// The native export returns a bool flag, which this declaration passes back, so a failed
+		/// write can be detected from here.
 		/// </summary>
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?WriteFile@THyperChem@@SA_NPAD@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
-		public static extern void WriteFile([MarshalAs(UnmanagedType.LPStr), In]String path);
+		[return: MarshalAs(UnmanagedType.I1)]
+		public static extern Boolean WriteFile([MarshalAs(UnmanagedType.LPStr), In]String path);
 
 		// SELECTION FUNCTIONS /////////
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?NameSelection@THyperChem@@SA_NPAD@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
@@ -103,11 +105,12 @@ namespace Chemistry
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?RmsGradient@THyperChem@@SANXZ", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
 		public static extern double RmsGradient();
 		/// <summary>
-		/// The native export returns a bool flag, yet this declaration reads the result as a
-		/// double, so the returned value does not carry the bool.
+		/// The native export returns a bool flag, and this declaration reads the result as that
+		/// bool.
 		/// </summary>
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?SetMechanicsMethod@THyperChem@@SA_NH@Z", ExactSpelling = true, SetLastError = true, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Auto)]
-		public static extern double SetMechanicsMethod(int method);
+		[return: MarshalAs(UnmanagedType.I1)]
+		public static extern Boolean SetMechanicsMethod(int method);
 
 		// ATOM PROPERTIES FUNCTIONS ////////
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?AtomCount@THyperChem@@SAHH@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.Cdecl, CharSet = CharSet.Auto)]

@@ -76,7 +76,8 @@ namespace Chemistry
 		/// <returns>Returns the potential energy for the current conformation.</returns>
 		public double CalcEnergy ()
 		{
-			// This only reads the total energy; no new calculation is triggered here.
+			// A single-point run updates the total energy for the current coordinates before it is read.
+			HyperChem.DoSinglePoint();
 			return HyperChem.TotalEnergy();
 		}
 

@@ -431,7 +431,7 @@ namespace Chemistry
 			vertices[1].Set(beta[0], 0, 0);
 
 			// Assign Cartesian coordinates of the initial ring V3.
-			vertices[2].Set(vertices[1]);
+			vertices[2].Set(beta[1], 0, 0);
 			vertices[2].Invert();
 			// Rotating the reversed bond V2→V1 by -α1 gives the bond V2→V3 at angle α1 to the
 			// first bond.
@@ -588,7 +588,7 @@ namespace Chemistry
 			vertices[1].Set(beta[0], 0, 0);
 
 			// Assign Cartesian coordinates of the initial ring V3.
-			vertices[2].Set(vertices[1]);
+			vertices[2].Set(beta[1], 0, 0);
 			vertices[2].Invert();
 			vertices[2].Rotate(CartesianAxis3D.Z, -alpha[1]);
 			vertices[2].Add(vertices[1]);

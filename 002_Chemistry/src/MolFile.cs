@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Base;
 using Space3D;
 
@@ -108,9 +109,9 @@ namespace Chemistry
 
                 // Coordinates take ten characters each, the element symbol is in columns 31 to 34
                 // and the charge field starts at column 36.
-                atom.X = double.Parse(line.Substring(0, 10));
-                atom.Y = double.Parse(line.Substring(10, 10));
-                atom.Z = double.Parse(line.Substring(20, 10));
+                atom.X = double.Parse(line.Substring(0, 10), CultureInfo.InvariantCulture);
+                atom.Y = double.Parse(line.Substring(10, 10), CultureInfo.InvariantCulture);
+                atom.Z = double.Parse(line.Substring(20, 10), CultureInfo.InvariantCulture);
 
                 string elementSymbol = line.Substring(30, 4).Trim();
                 atom.Element = PeriodicTable.GetElement(elementSymbol);
@@ -325,11 +326,11 @@ namespace Chemistry
         }
         /// <summary>
         /// Ten characters with four decimals, for example "    1.2346" for 1.23456; the decimal
-        /// separator follows the current culture.
+        /// separator is always a dot.
         /// </summary>
         private static string FormatDouble10(double value)
         {
-            return string.Format("{0,10:0.0000}", value);
+            return string.Format(CultureInfo.InvariantCulture, "{0,10:0.0000}", value);
         }
 
         #endregion

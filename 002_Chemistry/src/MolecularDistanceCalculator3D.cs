@@ -214,7 +214,7 @@ namespace Chemistry
 
                 // Δ equal to dim is accepted. It makes one shift from 0, so it behaves the same as
                 // Δ = 0.
-                if ((value < 0) || (value > dim))
+                if ((value < 0) || ((dim > 0) && (value > dim)))
                 {
                     throw new ArgumentOutOfRangeException("ShiftIncrement",
                         @"The increment Δ for shifting the components of a descriptor-vector v of dimension dim(v) must satisfy condition: Δ ϵ [0, dim(v)]");
@@ -506,14 +506,17 @@ namespace Chemistry
                     break;
             }
 
-            // New calculators get systems only when both are already set. Otherwise the
-            // MolecularSystemA and MolecularSystemB setters attach them when they are assigned.
+            // New calculators get each system that is already set. The MolecularSystemA and
+            // MolecularSystemB setters attach systems that are assigned later.
             if (molecularDescriptor[0] != null && molecularDescriptor[1] !=  null)
             {
-                if (molecularSystem[0] != null && molecularSystem[1] != null)
+                if (molecularSystem[0] != null)
                 {
                     molecularDescriptor[0].MolecularSystem = molecularSystem[0];
+                }
 
+                if (molecularSystem[1] != null)
+                {
                     molecularDescriptor[1].MolecularSystem = molecularSystem[1];
                 }
             }

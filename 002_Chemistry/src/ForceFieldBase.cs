@@ -579,6 +579,14 @@ namespace Chemistry
 			molecularSystem.CartesianToInternal();
 		}
 
+		/// <summary>Rebuilds what follows the order of the molecules, after the system was reordered.</summary>
+		internal void HandleMoleculesReordered()
+		{
+			SetupNonBondedCache();
+			RecalcMovableAtoms();
+			HandleMoleculeTypeChanged(null);
+		}
+
 		#endregion
 	
 		#region Event handling

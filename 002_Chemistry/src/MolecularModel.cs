@@ -132,6 +132,10 @@ namespace Chemistry
 			// classify all molecules again
 			Classify(molecularSystem);
 
+			// the force field's caches and ligand and target lists follow the new order
+			if (forceField is ForceFieldBase)
+				((ForceFieldBase)forceField).HandleMoleculesReordered();
+
 			// Only molecules without an entry get a new one; existing entries and their
 			// calculators are kept.
 			UpdateMoleculeEntries();

@@ -1127,7 +1127,7 @@ namespace Chemistry
 				if (angle.Contains(atom))
 				{
 					bondAngles.Remove(angle);
-					break;
+					i--;
 				}
 			}
 
@@ -1139,7 +1139,7 @@ namespace Chemistry
 				if (torsion.Contains(atom))
 				{
 					bondTorsions.Remove(torsion);
-					break;
+					i--;
 				}
 			}
 

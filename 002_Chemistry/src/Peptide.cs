@@ -250,7 +250,7 @@ namespace Chemistry {
                     AminoAcid aminoAcid = FindAminoAcid(atom);
                     // FindAminoAcid returns null for an atom that belongs to no residue, and
                     // ActiveSite.Add throws on null.
-                    if (!activeSite.Contains(aminoAcid)) activeSite.Add(aminoAcid); } }
+                    if (aminoAcid != null && !activeSite.Contains(aminoAcid)) activeSite.Add(aminoAcid); } }
         }
 
         /// <summary>

@@ -184,6 +184,9 @@ namespace Chemistry
 				//
 				Atom baseAtom = this.FindShapeVectorBaseAtom(uncoveredAtoms);
 
+				if (baseAtom == null)
+					break;
+
 				// Create a new shape vector
 				//
 				ShapeVector3D newShapeVector = this.CreateShapeVector(baseAtom, sharedVectorCount++);

@@ -165,8 +165,8 @@ namespace Chemistry
 			if(prevRotor == null)
 				throw new ArgumentNullException("prevRotor");
 
-			// c is the expected cosine between the two rotors' X columns. With both bond lengths
-			// equal it is -1.
+			// c is the expected cosine between the two rotors' X columns. It is the negated cosine
+			// of the tetrahedral angle, 1/3.
 			double	a = prevRotor.vRs.X;
 			double	b = vLs.X;
 			double	c = -b / a;

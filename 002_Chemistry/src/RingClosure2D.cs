@@ -454,6 +454,9 @@ namespace Chemistry
                         {
                             function.Add(new Point3D(function.CountPoints + 1, alpha[2], alpha[3], alpha[4]));
                         }
+
+                        // α4 is only read when N >= 5, so a single pass suffices otherwise.
+                        if(N < 5) break;
                     }
                 }
             }

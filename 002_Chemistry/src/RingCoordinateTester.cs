@@ -239,9 +239,8 @@ namespace Chemistry
 				report.AppendLine("Mean deviation (∑Δα[i])/N of each bond angle α[i]:");
 				for(i = 0; i < bondAngleDeviation.Length; i++)
 				{
-					// The mean divides by the configured iteration count. If the run was canceled
-					// early, this count is larger than the number of conformations actually
-					// sampled.
+					// The mean divides by the number of conformations actually sampled, which is
+					// less than the configured count if the run was canceled early.
 					line = "(∑Δα[" + (i + 1).ToString() + "])/N = " + MathExt.ToDegrees(bondAngleDeviation[i]/iterations).ToString("F2") + "°";
 					report.AppendLine(line);
 				}
@@ -530,7 +529,10 @@ namespace Chemistry
 					// Cancellation is only checked when a monitor is set. Statistics already
 					// gathered are kept and reported.
 					if(progressMonitor.Canceled)
+					{
+						this.iterations = i + 1;
 						break;
+					}
 				}
 			}
 

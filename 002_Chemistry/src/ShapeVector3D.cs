@@ -176,7 +176,8 @@ namespace Chemistry
 			if (count > 0)
 			{
 				for (int i = 0; i < count; ++i)
-					if (this.atoms[i].Element != PeriodicTable.Element.C)
+					if (this.atoms[i].Element != PeriodicTable.Element.C &&
+						this.atoms[i].Element != PeriodicTable.Element.H)
 						++sum;
 
 				if (mean)

@@ -622,10 +622,10 @@ namespace Chemistry
 					// get the similarity
 					double similarity = GetRankingSimilarity(ipos);
 
-					// Add throws if the molecule already has an "ID" or score property, for
-					// example one carried over from its input file.
-					mol.Properties.Add("ID", mol.Name);
-					mol.Properties.Add(SimilaritySearchUtils.GetSimilarityScoreName(method), similarity.ToString("F5"));
+					// An existing "ID" or score property, for example one carried over from
+					// its input file, is overwritten.
+					mol.Properties["ID"] = mol.Name;
+					mol.Properties[SimilaritySearchUtils.GetSimilarityScoreName(method)] = similarity.ToString("F5");
 					sdfFile.Append(mol);
 					// Properties are cleared after writing so the ranked molecule is not left
 					// holding the added keys; this also removes any properties it had before.

@@ -250,6 +250,12 @@ namespace Chemistry
                 // Case 1: Atom with tetrahedral chirality or trigonal bipyramidal chirality or octahedral chirality.
                 // Atoms with formal charge
 
+                // Hydrogens bonded to the atom are written as a count inside the bracket.
+                var count_h = 0;
+                for (var b = 0; b < atom.CountBonds; b++)
+                    if (atom.GetBond(b).GetAtomConnectedTo(atom).Element == PeriodicTable.Element.H) count_h++;
+                if (count_h > 0) smiles.Append(count_h > 1 ? "H" + count_h.ToString() : "H");
+
                 // Handle charges
                 var charge = atom.FormalCharge;
                 if (charge != 0)

@@ -236,7 +236,8 @@ namespace Chemistry
         // that have converged.
         this.optimizedStructures.Sort(StructureInfo.CompareByEnergy);
         List<StructureInfo> bottomEnergyStructures = new List<StructureInfo>(this.optimizedStructures.Count);
-        bottomEnergyStructures.Add(this.optimizedStructures[0]);
+        if (this.optimizedStructures[0].Converged || !UseStructureAcceptanceCriterion(StructureAcceptanceCriterion.Converged))
+          bottomEnergyStructures.Add(this.optimizedStructures[0]);
 
         for (int i = 1; i < this.optimizedStructures.Count; ++ i)
         {
@@ -291,7 +292,7 @@ namespace Chemistry
           }
 
           // Structure passed all filters.
-          if (add) 
+          if (add && (c.Converged || !UseStructureAcceptanceCriterion(StructureAcceptanceCriterion.Converged))) 
           {
             bottomEnergyStructures.Add(c);
           }          
@@ -301,9 +302,9 @@ namespace Chemistry
         this.optimizedStructures = bottomEnergyStructures;          
                                   
         // Apply energy window.
-        double upperEnergyBound = this.optimizedStructures[0].Energy + this.energyWindow;
+        double upperEnergyBound = (this.optimizedStructures.Count > 0) ? this.optimizedStructures[0].Energy + this.energyWindow : 0.0;
         // The list is sorted, so trimming from the end removes only structures above the bound.
-        while (this.optimizedStructures[this.optimizedStructures.Count-1].Energy > upperEnergyBound)
+        while (this.optimizedStructures.Count > 0 && this.optimizedStructures[this.optimizedStructures.Count-1].Energy > upperEnergyBound)
           if (this.optimizedStructures.Count > 0) this.optimizedStructures.RemoveAt(this.optimizedStructures.Count-1); else { break; };
         
         // Apply max structures.

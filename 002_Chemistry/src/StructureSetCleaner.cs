@@ -204,8 +204,7 @@ namespace Chemistry {
 
 					// Clear the structure set and add one merged molecular system
 					this.structureSetCleaned.Clear();
-					// After merging, the cleaned set always holds exactly one system and it has no
-					// name, so the exported file name is just the extension.
+					// After merging, the cleaned set always holds exactly one system, with no name.
 					this.structureSetCleaned.Add(mergedMolecularSystems);
 				}
 			}
@@ -227,7 +226,8 @@ namespace Chemistry {
 				IMolecularSystem mm = this.structureSetCleaned[k];
 
 				// ...create new file
-				string fileFullName = Path.Combine(directory, mm.Name + ChemicalFile.GetChemicalFileExtension(ChemicalFileFormat.Hin));
+				string name = string.IsNullOrWhiteSpace(mm.Name) ? "Cleaned" : mm.Name;
+				string fileFullName = Path.Combine(directory, name + ChemicalFile.GetChemicalFileExtension(ChemicalFileFormat.Hin));
 				using (ChemicalFile cf = new HinFile(fileFullName)) {
 					// Systems that are not a concrete MolecularSystem are passed to Save as null.
 					cf.Save(mm as MolecularSystem);

@@ -113,15 +113,20 @@ namespace Chemistry
                     // at a time.
                     fileIndex++; 
 
-                    // Only the next file is tried. If it yields nothing on its first read,
-                    // MoveNext returns false even when more files follow.
-                    if (CurrentFile != null)
+                    // The following files are tried in turn until one yields a descriptor or
+                    // no files remain.
+                    while (!ok && CurrentFile != null)
                     {
                         CurrentFile.Open(TotoDescriptorFile.Mode.Read);
 
                         if (CurrentFile.Read(descriptor, ref smiles)) // read from file
                         {
                             ok = true;
+                        }
+                        else
+                        {
+                            CurrentFile.Close();
+                            fileIndex++;
                         }
                     }
                 }

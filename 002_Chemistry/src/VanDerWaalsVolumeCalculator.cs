@@ -219,10 +219,10 @@ namespace Chemistry
 
 						double s = 0.5 * (radiusA + radiusB + dACB);
 						double radiusIntersect = (2.0 / dACB) * Math.Sqrt(s * (s - radiusA) * (s - radiusB) * (s - dACB));
-						double radiusIn = radiusA - Math.Sqrt(radiusA * radiusB - radiusIntersect * radiusIntersect);
+						double radiusIn = radiusA - Math.Sqrt(radiusA * radiusA - radiusIntersect * radiusIntersect);
 
 						volume = volume - Math.PI * radiusIn * radiusIn * radiusA +
-										  Math.PI / (3.0 * radiusIn * radiusIn * radiusIn);
+										  Math.PI * radiusIn * radiusIn * radiusIn / 3.0;
 					}
 					else if (capHeight > 0.0)
 					{
@@ -243,7 +243,7 @@ namespace Chemistry
 
 							volume = volume - 4.0 / 3.0 * Math.PI * radiusA * radiusA * radiusA +
 											  Math.PI * radiusIn * radiusIn * radiusA -
-											  Math.PI / (3.0 * radiusIn * radiusIn * radiusIn);
+											  Math.PI * radiusIn * radiusIn * radiusIn / 3.0;
 						}
 					}
 					else // (capHeight == 0.0)

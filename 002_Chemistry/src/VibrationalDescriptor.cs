@@ -188,7 +188,8 @@ namespace Chemistry
 
         // The force constant is the mean over heavy-atom bonds only, because bonds to hydrogen
         // were skipped above.
-        atomForceConstant /= countConnections;
+        if (countConnections > 0)
+          atomForceConstant /= countConnections;
         // The mass is averaged over the central atom plus its heavy neighbours, hence the +1. For
         // a carbon with two carbon neighbours this is (12+12+12)/3 = 12.
         reducedMass = (reducedMass / (countConnections + 1));

@@ -190,7 +190,7 @@ namespace Chemistry
                 if (files.Length == 1)
                 {
                     // A dropped file becomes a new model; nothing is merged into the current one.
-                    if (ChemicalFile.IsSupportedChemicalFileFormat(files[0]))
+                    if (this.CanFileOpen() && ChemicalFile.IsSupportedChemicalFileFormat(files[0]))
                     {
                         // Currently, only one chemical object store at once is supported.
                         FileOpen(files[0]);
@@ -467,6 +467,13 @@ namespace Chemistry
                 catch (Exception exception)
                 {
                     MessageHandler.Error(this, SErrorOpenChemSpaceExplorer3D + exception.Message, this.Text, true);
+                    if (chemSpaceExplorer3D != null)
+                    {
+                        FrmChemSpaceExplorer3D explorer = chemSpaceExplorer3D;
+                        chemSpaceExplorer3D = null;
+                        explorer.Dispose();
+                        AdjustGuiOnChemSpaceExplorer3DClosed();
+                    }
                 }
                 finally
                 {

@@ -859,6 +859,14 @@ namespace Chemistry
             }
             catch (Exception ex)
             {
+                if (optimizationRunning)
+                {
+                    buttonCancel.Visible = false;
+                    optimizationCanceled = false;
+                    optimizationRunning = false;
+                    if (!inhibitRedisplay)
+                        EnableGui(true);
+                }
                 MessageHandler.Error(this, SErrorComputeGeometryOptimization + ex.Message, Text, true);
             }
             finally

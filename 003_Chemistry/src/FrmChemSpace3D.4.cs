@@ -151,8 +151,13 @@ namespace Chemistry {
                             this.Refresh();
                             this.ShowCursor(Cursors.WaitCursor);
                             this.EnableGui(false);
-                            CavityFinder result = this.molecularEditor.SearchActiveSites(cavityFinder);
-                            this.EnableGui(true);
+                            CavityFinder result;
+                            try {
+                                result = this.molecularEditor.SearchActiveSites(cavityFinder);
+                            }
+                            finally {
+                                this.EnableGui(true);
+                            }
                             if (result != null) {
                                 // The result window is modeless and owned by this form, so it is
                                 // not disposed here; picking a cavity in it raises CavitySelected,

@@ -143,7 +143,7 @@ namespace Chemistry
 			{
 				numericUpDownMaxIterationCycles.Minimum = 1;
 				numericUpDownMaxIterationCycles.Maximum = 50;
-				maxStructureSearchCycles = 50000;
+				maxStructureSearchCycles = (int)numericUpDownMaxIterationCycles.Value;
 				numericUpDownMaxIterationCycles.Increment = 500;
 			}
 			
@@ -361,8 +361,8 @@ namespace Chemistry
 			if (StructureSearchStart != null)
 				StructureSearchStart(this, new EventArgs());
 			
-			// The count is kept across runs and only lowered by the cycle limit, so a new run
-			// continues from where the last one ended. Each cycle feeds optimizer results back
+			// The count is kept across runs and only lowered by the cycle limit or a search reset,
+			// so a new run continues from where the last one ended. Each cycle feeds optimizer results back
 			// into the explorer, explores, then optimizes; a stop of either stage clears
 			// structureSearchRunning, which ends the loop before the count is advanced.
 			while (countStructureSearchCycles < maxStructureSearchCycles)
@@ -398,6 +398,7 @@ namespace Chemistry
 			{
 				ResetStructureExplorer();
 				ResetStructureOptimizer();
+				countStructureSearchCycles = 0;
 			}
 		}
 			

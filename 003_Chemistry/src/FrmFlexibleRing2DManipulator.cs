@@ -191,6 +191,8 @@ namespace Chemistry
 			numericUpDownRingSize.Minimum = (int)5;
 
 			molecularEditor.Clear();
+			this.flexibleRing = null;
+			CreateNewRing();
 		}
 
 		/// <summary>
@@ -202,6 +204,8 @@ namespace Chemistry
 			numericUpDownRingSize.Minimum = (int)6;
 
 			molecularEditor.Clear();
+			this.flexibleRing = null;
+			CreateNewRing();
 		}
 
 		private void checkBoxShowCoordinateSystem_CheckedChanged(object sender, System.EventArgs e)

@@ -181,9 +181,9 @@ namespace Chemistry
                     // parked at its left end.
                     if (maxValue - minValue != 0)
                     {
-                        // Maps t linearly onto 0..Maximum and truncates toward zero: with [0, 2]
-                        // and Maximum 100, t = 0.5 gives position 25, and t = 0.519 also gives 25.
-                        trackBarParameter.Value = (int)((value - minValue) / (maxValue - minValue) * trackBarParameter.Maximum);
+                        // Maps t linearly onto 0..Maximum and rounds to the nearest step: with [0, 2]
+                        // and Maximum 100, t = 0.5 gives position 25, and t = 0.519 gives 26.
+                        trackBarParameter.Value = (int)Math.Round((value - minValue) / (maxValue - minValue) * trackBarParameter.Maximum);
                     }
                     else
                     {

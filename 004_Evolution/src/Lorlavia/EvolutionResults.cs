@@ -8,11 +8,11 @@ namespace Evolution.Lorlavia
         private ISpace subSpace = null;
         private List<IInteraction> interactions = null;
         /// <summary>
-        /// The bool-only constructor leaves interactions null, so GetInteractions then throws
-        /// NullReferenceException.
+        /// The bool-only constructor leaves interactions empty, so GetInteractions then returns
+        /// an empty array.
         /// </summary>
         private bool terminated = false;
-        public EvolutionResults(bool terminated) { this.terminated = terminated; }
+        public EvolutionResults(bool terminated) { this.terminated = terminated; this.interactions = new List<IInteraction>(); }
         public EvolutionResults(IInteraction[] interactions)
         {
             if (interactions == null) throw new ArgumentNullException("interactions");

@@ -876,6 +876,8 @@ namespace Evolution.Lorlavia
 		{
 			// Requires a pool at currentPoolIndex + 1. Evolute creates these before the loop
 			// starts.
+			if (ranking == null)
+				return;
 			Pool nextPool = pools[currentPoolIndex + 1];
 			for (int i = 0; i < ranking.CountItems; i++)
 			{
@@ -1137,6 +1139,7 @@ namespace Evolution.Lorlavia
             abstractaEmerged.Clear();
             interactionsFormed.Clear();
             pools.Add(new Pool());
+            currentPoolIndex = 0;
         }
 
 

@@ -39,6 +39,7 @@ namespace Evolution
 			// The clone keeps the current result, so it reports the same IsTrue until its next
 			// Check or Initialize.
 			isTrue = toCopy.isTrue;
+			enabled = toCopy.enabled;
 		}
 
 		/// <summary>

@@ -320,12 +320,12 @@ namespace Mathematics
             /* Interval A[]'s upper limit is higher than interval B[]'s lower limit, while
              * interval A[]'s lower limit is below interval B[]'s lower limit.
              */
-            if (cmpLowerToUpper > 0 && cmpLowerToLower < 0) return IntervalRelation.OverlappsLower; /* A.low < B.low */
+            if (cmpLowerToUpper > 0 && cmpLowerToLower < 0 && cmpUpperToUpper <= 0) return IntervalRelation.OverlappsLower; /* A.low < B.low */
 
             /* Interval A[]'s lower limit is lower than interval B[]'s upper limit, while
              * interval A[]'s upper limit is higher than interval B[]'s upper limit.
              */
-            if (cmpUpperToLower < 0 && cmpUpperToUpper > 0) return IntervalRelation.OverlappsUpper; /* A.up > B.up */
+            if (cmpUpperToLower < 0 && cmpUpperToUpper > 0 && cmpLowerToLower >= 0) return IntervalRelation.OverlappsUpper; /* A.up > B.up */
 
             /* Interval A[]'s lower limit is equal to interval B[]'s upper limit. */
             if (cmpUpperToLower == 0) return IntervalRelation.JoinsUpper; /* A.low == B.up */

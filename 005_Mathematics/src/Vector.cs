@@ -78,6 +78,7 @@ namespace Mathematics
 		{
 			// Array.Initialize only runs parameterless constructors of value types; for reference
 			// types and primitives it leaves the elements unchanged.
+			Array.Clear(this.elements, 0, this.elements.Length);
 			this.elements.Initialize();
 		}
 

@@ -214,8 +214,8 @@ namespace Mathematics
             base.OnSizeChanged(e);
 
             // Keeps the projection in step with the client size before the repaint. A zero width
-            // or height, as when the form is minimized, makes SetProjectionDeviceSize throw.
-            ReCalcViewerParams();
+            // or height, as when the form is minimized, keeps the previous projection.
+            if (ClientRectangle.Width > 0 && ClientRectangle.Height > 0) ReCalcViewerParams();
 
             Invalidate();
         }

@@ -12,6 +12,7 @@ namespace Space3D {
 		/// Default center (origin) and extent 2.0 give the bounds -1..1 below.
 		/// </summary>
 		Vector3D center = new Vector3D();
+		Vector3D centerSource = null;
 		double extent = 2.0;
 		
 		double xMin = -1.0;
@@ -39,6 +40,7 @@ namespace Space3D {
 				// Values are copied into the own center, so later changes to the passed vector do
 				// not move the domain until it is set again.
 				center.Set(value);
+				centerSource = value;
 				
 				Recalculate();
 			}
@@ -115,7 +117,7 @@ namespace Space3D {
 				TPoint3D point = points[i];
 				// Skips the center object itself by reference, so the result is never the very
 				// instance the domain is centered on.
-				if((object)point == (object)center) continue;
+				if((object)point == (object)centerSource) continue;
 				
 				if(point.X > xMin && point.X < xMax) {
 					if(point.Y > yMin && point.Y < yMax) {

@@ -187,14 +187,14 @@ namespace Space3D
 			}
 			
 			// create and add surface area
-			for (int ii = 0; ii < countPerBand - 1; ii++)
+			for (int ii = 0; ii < countPerBand; ii++)
 			{
 				for (int jj = 0; jj < bands - 1; jj++)
 				{
 					SurfacePoint3D p1 = points[ii, jj];
 					SurfacePoint3D p2 = points[ii, jj + 1];
-					SurfacePoint3D p3 = points[ii + 1, jj + 1];
-					SurfacePoint3D p4 = points[ii + 1, jj];
+					SurfacePoint3D p3 = points[(ii + 1) % countPerBand, jj + 1];
+					SurfacePoint3D p4 = points[(ii + 1) % countPerBand, jj];
 
 					SurfaceArea3D sa;
 					SurfacePoint3D[] sa_points = new SurfacePoint3D[4];

@@ -211,6 +211,7 @@ namespace Space3D {
 		#region Animation
 
 		private int animationIndex = 0;
+		private bool isTreeStretched = false;
 		private List<Animation3D> animations = new List<Animation3D>();
 
 		/// <summary>
@@ -483,7 +484,10 @@ namespace Space3D {
 			// The tree is stretched and rotated in the center but never moved out, and it is not
 			// added to objects, so the final group rotations leave it alone.
 			PythagorasTree3D tree = FindObject<PythagorasTree3D>();
-			tree.Stretch(2.0);
+			if(!isTreeStretched) {
+				tree.Stretch(2.0);
+				isTreeStretched = true;
+			} //if
 
 			animations.Add(new Animation3D());
 			animations[animations.Count - 1].Add(new TranslationAnimator3D(tree, moveToCenter, Vector3D.Null));

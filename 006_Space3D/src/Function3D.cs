@@ -433,9 +433,9 @@ namespace Space3D {
 					double cos2 = Math.Cos(theta);
 					double sin2 = Math.Sin(theta);
 					
-					// Odd powers of negative cosines or fractional powers of negatives give NaN or
-					// non-positive values; such samples are dropped below.
-					double value = Math.Pow(cos2, r) + Math.Pow(sin2, r) * (Math.Pow(cos1, r) + Math.Pow(sin1, r));
+					// Absolute values keep the powers defined for any n; samples that still give
+					// NaN or non-positive values are dropped below.
+					double value = Math.Pow(Math.Abs(cos2), r) + Math.Pow(Math.Abs(sin2), r) * (Math.Pow(Math.Abs(cos1), r) + Math.Pow(Math.Abs(sin1), r));
 					value = Math.Pow(value, 1 / r);
 					
 					if(value > 0 && !double.IsNaN(value)) {

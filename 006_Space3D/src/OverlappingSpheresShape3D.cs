@@ -28,6 +28,14 @@ namespace Space3D {
       /// </param>
       ///
       public OverlappingSpheresShape3D(OverlappingSpheres3D overlappingSpheres) : base(overlappingSpheres) {
+         // The points on the rays +X, +Y, -X, -Y are the dome's extreme points in X and Y.
+         for (int i = 0; i < overlappingSpheres.CountPoints; i++) {
+            SurfacePoint3D a = overlappingSpheres.GetPoint(i);
+            if (pointPosX == null || a.X > pointPosX.X) pointPosX = a;
+            if (pointPosY == null || a.Y > pointPosY.Y) pointPosY = a;
+            if (pointNegX == null || a.X < pointNegX.X) pointNegX = a;
+            if (pointNegY == null || a.Y < pointNegY.Y) pointNegY = a;
+         }
       }
       #endregion
 

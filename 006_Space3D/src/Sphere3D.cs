@@ -216,7 +216,7 @@ namespace Space3D
 			{
 				Spherics3D spherics = new Spherics3D();
 
-				int bands = (int)(Math.Sqrt(radius) * pointDensity);
+				int bands = Math.Max(2, (int)(Math.Sqrt(radius) * pointDensity));
 
 				// the number of bands must be even
 				if (MathExt.IsOdd(bands))

@@ -176,12 +176,28 @@ namespace Space3D
     {
       if (point == null)
         throw new ArgumentNullException("point");
-      Vector3D TCircumCenter = CalcCircumCenter();
+      Vector3D TCircumCenter = CalcSphereCenter();
       double TDistance = Vector3D.CalcDistance(TCircumCenter, point);
       double TCircumRadius = CalcCircumRadius();
       // A strict comparison: a point exactly at the radius counts as outside. Distance is measured
-      // from CalcCircumCenter's point.
+      // from the circumcenter of the triangle.
       return TDistance < TCircumRadius;
+    }
+    /// <summary>
+    /// Calculates the geometric circumcenter of the triangle points.
+    /// </summary>
+    private Vector3D CalcSphereCenter()
+    {
+      double TAx = points[0].X - points[2].X, TAy = points[0].Y - points[2].Y, TAz = points[0].Z - points[2].Z;
+      double TBx = points[1].X - points[2].X, TBy = points[1].Y - points[2].Y, TBz = points[1].Z - points[2].Z;
+      double TAA = TAx * TAx + TAy * TAy + TAz * TAz;
+      double TBB = TBx * TBx + TBy * TBy + TBz * TBz;
+      double TNx = TAy * TBz - TAz * TBy, TNy = TAz * TBx - TAx * TBz, TNz = TAx * TBy - TAy * TBx;
+      double TNN = 2.0 * (TNx * TNx + TNy * TNy + TNz * TNz);
+      double TUx = TAA * TBx - TBB * TAx, TUy = TAA * TBy - TBB * TAy, TUz = TAA * TBz - TBB * TAz;
+      return new Vector3D(points[2].X + (TUy * TNz - TUz * TNy) / TNN,
+                          points[2].Y + (TUz * TNx - TUx * TNz) / TNN,
+                          points[2].Z + (TUx * TNy - TUy * TNx) / TNN);
     }
     /// <summary>
     /// Tests if the given point is a triangle point (i.e. is a triangle vertex A, B or C).

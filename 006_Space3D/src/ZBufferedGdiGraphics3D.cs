@@ -114,7 +114,7 @@ namespace Space3D
 				pen.EndCap   = GraphicsOptions.LineEndCap;
 				pen.StartCap = GraphicsOptions.LineStartCap;
 				pen.DashStyle = GraphicsOptions.LineDashStyle;
-				if (GraphicsOptions.LineDashPattern != null) pen.DashPattern = GraphicsOptions.LineDashPattern;
+				if (GraphicsOptions.LineDashPattern != null && GraphicsOptions.LineDashStyle == DashStyle.Custom) pen.DashPattern = GraphicsOptions.LineDashPattern;
 			}
 		}
 
@@ -127,8 +127,8 @@ namespace Space3D
 			public Color             Color;
 			public int               Radius;
 			/// <summary>
-			/// This flag is set to true by the reflex overload and never reset here. A pooled
-			/// object reused by the plain FillCircle keeps whatever value it last had.
+			/// This flag is set to true by the reflex overload and never reset here. The plain
+			/// FillCircle sets it back to false on a reused pooled object.
 			/// </summary>
 			public bool              UseReflex = false;
 			public Point3D           Reflex    = new Point3D();
@@ -248,6 +248,7 @@ namespace Space3D
 					points2D[i].X = Points[i].XDevice;
 					points2D[i].Y = Points[i].YDevice;
 				}
+				ApplyPenOptions();
 				DrawPolygonOperation.pen.Color = Color;
 				DrawPolygonOperation.pen.Width = LineWidth;
 				graphics.DrawPolygon(pen, points2D);
@@ -796,6 +797,7 @@ namespace Space3D
             fillCircleOperation.GraphicsOptions = CurrentGraphicsOptions;
             fillCircleOperation.Center.CopyFrom(center);
             fillCircleOperation.Radius = radius;
+            fillCircleOperation.UseReflex = false;
             // The colour is faded now, from the depth at queue time, using the viewer's current Z
             // range.
             fillCircleOperation.Color = DepthCueing 

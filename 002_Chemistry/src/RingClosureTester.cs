@@ -420,8 +420,8 @@ namespace Chemistry {
 
             EventArgs eventArgsOnNextIteration = new EventArgs();
             int lastProgressMade = 0;
-            // This stores the requested count even if the run is later cancelled, so the report
-            // can overstate the conformations actually generated.
+            // This stores the requested count; a cancelled run lowers it to the conformations
+            // actually generated.
             this.iterations = iterations;
             for (int i = 0; i < this.iterations; i++) {
                 // Generate a conformation by randomization.
@@ -450,7 +450,10 @@ namespace Chemistry {
                     // Cancelling stops the loop but still falls through to GenerateReport, so
                     // partial counts get reported.
                     if (this.progressMonitor.Canceled)
+                    {
+                        this.iterations = i + 1;
                         break;
+                    }
                 }
             }
 

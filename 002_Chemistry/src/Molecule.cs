@@ -1788,7 +1788,8 @@ namespace Chemistry
 				for (int i = 0; i < rings.Count; i++)
 				{
 					Ring ring = rings[i];
-					ring.InternalToCartesian();
+					if (ring.HasRingCoordinates)
+						ring.InternalToCartesian();
 				}
 
 				if (!coordinateTransformer.StereoDescriptorsUpdated)

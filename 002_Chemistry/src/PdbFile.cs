@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using Base;
 using static Chemistry.PeriodicTable;
@@ -101,20 +102,20 @@ namespace Chemistry
 
 			public double X
 			{
-				get { return double.Parse(x); }
-				set { x = FixedString(value.ToString("F3"), 8, true); }
+				get { return double.Parse(x, CultureInfo.InvariantCulture); }
+				set { x = FixedString(value.ToString("F3", CultureInfo.InvariantCulture), 8, true); }
 			}
 
 			public double Y
 			{
-				get { return double.Parse(y); }
-				set { y = FixedString(value.ToString("F3"), 8, true); }
+				get { return double.Parse(y, CultureInfo.InvariantCulture); }
+				set { y = FixedString(value.ToString("F3", CultureInfo.InvariantCulture), 8, true); }
 			}
 
 			public double Z
 			{
-				get { return double.Parse(z); }
-				set { z = FixedString(value.ToString("F3"), 8, true); }
+				get { return double.Parse(z, CultureInfo.InvariantCulture); }
+				set { z = FixedString(value.ToString("F3", CultureInfo.InvariantCulture), 8, true); }
 			}
 
 			public Element Element

@@ -93,6 +93,16 @@ namespace Tests
 			Assert.Equal(41, peptide.GetCountAtomsExclusive(PeriodicTable.Element.H));
 			Assert.Equal(75, peptide.CountAtoms);
 			Assert.Equal(1.449, peptide[0].FindAtom("CA").X, 3);
+
+			// An atom outside every residue (an added ion) joins the active site without a residue.
+			Atom ion = new Atom();
+			ion.Id = peptide.CountAtoms + 1;
+			ion.Element = PeriodicTable.Element.Na;
+			ion.Set(peptide.Center);
+			peptide.Add(ion);
+			peptide.MakeActiveSite(peptide.Center, 50.0);
+			Assert.Equal(76, peptide.ActiveSite.CountAtoms);
+			Assert.Equal(4, peptide.ActiveSite.CountAminoAcids);
 		}
 
 		[Fact]
@@ -127,6 +137,14 @@ namespace Tests
 			reader.Smiles = "[Sc]";
 			reader.Read(molecule);
 			Assert.Equal("Sc1", Formula(molecule));
+
+			// A bracket atom is written with its hydrogen count.
+			molecule = new Molecule();
+			reader.Smiles = "C[NH3+1]";
+			reader.Read(molecule);
+			molecule.AddHydrogens(false);
+			molecule.SetupInternalCoordinates();
+			Assert.Equal("C[NH3+1]", new SmilesWriter().Write(molecule));
 		}
 
 		[Fact]
@@ -182,6 +200,60 @@ namespace Tests
 			Assert.Equal("C12", Formula(ligand[0]));
 			Assert.Equal(BondType.Aromatic, ligand[0].GetAtom(0).FindBondTo(ligand[0].GetAtom(1)).BondType);
 			Assert.Equal(BondType.Single, ligand[0].GetAtom(10).FindBondTo(ligand[0].GetAtom(11)).BondType);
+		}
+
+		[Fact]
+		public void FilesInACommaDecimalCultureAreReadAndWrittenWithADot()
+		{
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(1.39, Read(DataPath("toluene.mol"))[0].GetAtom(0).X, 4);
+				Assert.Equal(3.7326, Read(DataPath("ethylnaphthalene.hin"))[0].GetAtom(10).X, 4);
+				foreach (string extension in new[] { ".hin", ".csf", ".mol", ".pdb" })
+				{
+					Write(Read(DataPath("ethylnaphthalene.hin")), TempPath("culture" + extension));
+					Assert.Equal(3.7326, Read(TempPath("culture" + extension))[0].GetAtom(10).X, 3);
+				}
+			}
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		}
+
+		[Fact]
+		public void HinKeepsFormalChargesAndReadsEachConformation()
+		{
+			MolecularSystem system = Read(DataPath("methanol.hin"));
+			system[0].GetAtom(1).FormalCharge = -1;
+			Write(system, TempPath("charged.hin"));
+			Assert.Equal(-1, Read(TempPath("charged.hin"))[0].GetAtom(1).FormalCharge);
+
+			string path = TempPath("conformations.hin");
+			File.WriteAllText(path, "mol 1 m\natom 1 - C CT - 0 0 0 0 0\nendmol 1\n[Conformation 1]\nX(1)= 1.0 2.0 3.0\n[Conformation 2]\nX(1)= 4.0 5.0 6.0\n");
+			MolecularSystem conformations = Read(path);
+			Assert.Equal(3, conformations.CountMolecules);
+			Assert.Equal(4.0, conformations[2].GetAtom(0).X, 6);
+		}
+
+		[Fact]
+		public void MoleculesAppendedToAFileAndFilesAfterAnEmptyOneAreAllBrowsed()
+		{
+			MolecularSystem system = Read(DataPath("molecules.sdf"));
+			string path = TempPath("appended.sdf"), empty = TempPath("empty.sdf");
+			File.Delete(path);
+			File.WriteAllText(empty, "");
+			for (int i = 0; i < 2; i++)
+				using (ChemicalFile file = ChemicalFile.CreateChemicalFile(path))
+				{
+					file.Open(ChemicalObjectStore.OpenMode.Append);
+					file.Append(system[i]);
+				}
+			MultiChemicalFileBrowser browser = new MultiChemicalFileBrowser(new[] { path, empty, DataPath("molecules.sdf") });
+			browser.Open();
+			int count = 0;
+			while (browser.MoveNext()) count++;
+			browser.Close();
+			Assert.Equal(4, count);
 		}
 
 		[Fact]
@@ -270,6 +342,9 @@ namespace Tests
 			Assert.Equal("ethylnaphthalene", search.Ranking[0].Molecule.Name);
 			Assert.Equal(0.0, search.SmallestDistanceFound, 6);
 			search.Close();
+
+			Write(Read(DataPath("peptide.pdb")), TempPath("peptide.csf"));
+			Assert.Equal(75, ChemicalFileUtils.LoadMolecules(TempPath("peptide.csf"), false)[0].CountAtoms);
 		}
 
 		[Fact]
@@ -283,6 +358,10 @@ namespace Tests
 			Assert.Equal(6, molecule.GetRing(1).GetCountBonds(BondType.Aromatic));
 			Assert.Equal(2, molecule.GetCountRotatableBonds());
 			Assert.False(molecule.IsRotatableBond(molecule.GetAtom(1).FindBondTo(molecule.GetAtom(0))));
+
+			// Ring coordinates go to flexible rings only; the rigid aromatic rings keep their atoms.
+			molecule.RingCoordinatesType = RingCoordinatesType.FractalRecursive;
+			molecule.InternalToCartesian();
 
 			// Toluene is read without hydrogens; eight are added, 1.09 Å from their carbons.
 			Molecule toluene = Read(DataPath("toluene.mol"))[0];
@@ -299,6 +378,16 @@ namespace Tests
 			MolecularAligner.AlignToOrigin(copy);
 			for (int i = 0; i < molecule.CountAtoms; i++)
 				Assert.True(Vector3D.CalcDistance(molecule.GetAtom(i), copy.GetAtom(i)) < 1e-6);
+		}
+
+		[Fact]
+		public void VanDerWaalsVolumeOfPentaneIsNearBondisValue()
+		{
+			VanDerWaalsVolumeCalculatorSAC calculator = new VanDerWaalsVolumeCalculatorSAC();
+			calculator.MolecularSystem = Read(DataPath("pentane.hin"))[0];
+			calculator.Calculate();
+			// Bondi's group volumes give 96 Å³ for pentane.
+			Assert.InRange(calculator.GetResult(), 93.0, 99.0);
 		}
 	}
 }

@@ -254,6 +254,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void MergingATargetKeepsTheLigandEnergyAndTheForceFieldSettings()
+		{
+			MolecularModel model = OpenModel("methanol.hin");
+			((Amber)model.ForceField).DielectricScaleFactor = 2.0;
+			MolecularSystem peptide = new MolecularSystem();
+			using (PdbFile file = new PdbFile(DataPath("peptide.pdb")))
+			{
+				file.Open(ChemicalObjectStore.OpenMode.Read);
+				file.Load(peptide);
+			}
+			model.Merge(peptide);
+			Assert.Equal(2.0, ((Amber)model.ForceField).DielectricScaleFactor);
+			double ligandEnergy = model.CalcLigandEnergy();
+			MolecularModel fresh = new MolecularModel(model.MolecularSystem);
+			((Amber)fresh.ForceField).DielectricScaleFactor = 2.0;
+			Assert.Equal(fresh.CalcLigandEnergy(), ligandEnergy, 9);
+		}
+
+		[Fact]
 		public void OneFourPairsAreScaledAsAmberScalesThem()
 		{
 			MolecularModel model = OpenTypedModel("paracetamol.hin");

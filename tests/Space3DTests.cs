@@ -24,6 +24,7 @@ namespace Tests
 				{
 					Assert.Equal("Shape", node.Nodes[0].Text);
 					if (node.Tag is Sphere3D) sphereNode = node;
+					if (node.Tag is Ellipsoid3D ellipsoid) Assert.Equal(24 * 22, ellipsoid.CountSurfaceAreas); // closed from pole to pole
 				}
 				ObjectViewer3D editor = Priv.Get<ObjectViewer3D>(form, "editor");
 				IShape3D shape = editor.GetShape(editor.IndexOf(sphereNode.Tag));
@@ -33,6 +34,9 @@ namespace Tests
 				Assert.True(shape.Visible);
 				PropertyGrid grid = Priv.Get<PropertyGrid>(form, "propertyGrid");
 				Assert.Same(sphereNode.Tag, grid.SelectedObject);
+				// a tiny radius still gives a mesh
+				((Sphere3D)sphereNode.Tag).Radius = 0.005;
+				Assert.Equal(4, ((Sphere3D)sphereNode.Tag).CountPoints);
 
 				// leaving the node hides its shape again
 				tree.SelectedNode = root;
@@ -66,6 +70,13 @@ namespace Tests
 				Priv.Get<ToolStripMenuItem>(form, "menuItemDemosAnimation1Limits").PerformClick();
 				Assert.False(Priv.Get<Timer>(form, "timerAnimation").Enabled);
 				AssertSphereEndsAtFirstEndPosition(form);
+
+				// a replay keeps the tree at its size
+				ObjectViewer3D editor = Priv.Get<ObjectViewer3D>(form, "editor");
+				PythagorasTree3D tree = (PythagorasTree3D)editor.GetObject(7);
+				double size = Vector3D.CalcDistance(tree.GetPoint(0), tree.GetPoint(1));
+				Priv.Call(form, "SetupAnimation1");
+				Assert.Equal(size, Vector3D.CalcDistance(tree.GetPoint(0), tree.GetPoint(1)), 6);
 			}
 		}
 

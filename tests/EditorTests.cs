@@ -445,6 +445,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FailedOptimizationGivesTheWorkbenchBack()
+		{
+			using (FrmChemSpace3D form = Open("paracetamol.hin"))
+			{
+				Menu(form, "menuItemBuildCalcMechanicsParameters_Click");
+				// an output frequency of 0, as typed into the minimizer's grid, fails on the second cycle
+				Editor(form).MolecularModel.EnergyMinimizer.EnergyOutputFrequency = 0;
+				EventHandler close = (sender, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; } };
+				Application.Idle += close;
+				Menu(form, "menuItemComputeGeometryOptimization_Click");
+				Application.Idle -= close;
+				Assert.False(Priv.Get<bool>(form, "optimizationRunning"));
+				Assert.True(Priv.Get<MenuStrip>(form, "menuStripMain").Enabled);
+			}
+		}
+
+		[Fact]
 		public void DefinedActiveSiteGivesTheLigandTargetEnergyAndThePeptidesActiveSite()
 		{
 			using (FrmChemSpace3D form = Open("peptide.pdb", "methanol.hin"))

@@ -181,6 +181,19 @@ namespace Tests
 			Assert.Equal(StructureExplorationType.DockingFlexibleLigandFixed, ExplorerView.StructureExplorer.StructureExplorationType);
 			Assert.All(items, item => Assert.False(ComputeItem(item).Enabled));
 			Assert.False(Priv.Get<ToolStripButton>(this.form, "toolStripButtonMouseToolSelect").Enabled);
+			// the search runs the cycles its box shows
+			Assert.Equal((int)Priv.Get<NumericUpDown>(this.explorer, "numericUpDownMaxIterationCycles").Value, Priv.Get<int>(this.explorer, "maxStructureSearchCycles"));
+		}
+
+		[Fact]
+		public void ExplorerThatFailsToOpenLeavesTheWorkbenchFree()
+		{
+			// the three SMILES molecules have no pivot atoms for the genetic algorithm's alignment
+			Load("molecules.smi");
+			WithDialogs(box => box.Close(), () => ComputeItem("menuItemComputeConformationalSearchByGeneticAlgorithm").PerformClick());
+			Assert.StartsWith("Error while", MessageHandler.Log.Entries.Last().Text);
+			Assert.Null(Priv.Get<FrmChemSpaceExplorer3D>(this.form, "chemSpaceExplorer3D"));
+			Assert.True(ComputeItem("menuItemComputeConformationalSearchByRandomSearch").Enabled);
 		}
 
 		[Fact]

@@ -324,6 +324,7 @@ namespace Tests
 			Priv.Call(this.form, "treeViewMolecularModels_NodeMouseDoubleClick", null, new TreeNodeMouseClickEventArgs(calculator, MouseButtons.Left, 2, 0, 0));
 			FrmChemicalCalculator window = this.form.OwnedForms.OfType<FrmChemicalCalculator>().Single();
 			Assert.True(window.Visible);
+			new ChemicalCalculatorViewer().Size = System.Drawing.Size.Empty;   // as in a minimized window
 		}
 
 		[Fact]

@@ -145,10 +145,10 @@ namespace Space3D
 			{
 				if (UseReflex)
 				{
-					int elevationNorthCEX   = Center.XDevice - Radius;
-					int elevationNorthCEY   = Center.YDevice - Radius;
+					int cRectX   = Center.XDevice - Radius;
+					int cRectY   = Center.YDevice - Radius;
 					GraphicsPath.Reset();
-					GraphicsPath.AddEllipse(elevationNorthCEX, elevationNorthCEY, 2 * Radius, 2 * Radius);
+					GraphicsPath.AddEllipse(cRectX, cRectY, 2 * Radius, 2 * Radius);
 					// A new gradient brush is built for each circle because its shape depends on
 					// this path. It is disposed after the fill to release the GDI+ handle.
 					PathGradientBrush brush = new PathGradientBrush(GraphicsPath);
@@ -158,7 +158,7 @@ namespace Space3D
 					brush.CenterColor = Color.FromArgb(255, ReflexColor);
 					Color[] color = new Color[]{Color};
 					brush.SurroundColors = color;
-					graphics.FillEllipse(brush, elevationNorthCEX, elevationNorthCEY, 2 * Radius, 2 * Radius);
+					graphics.FillEllipse(brush, cRectX, cRectY, 2 * Radius, 2 * Radius);
 					brush.Dispose();
 				}
 				else

@@ -439,21 +439,21 @@ namespace Space3D
                 
                 // Number of concentric strokes. Width 7 gives 3 strokes at widths 7, 5 and 3. Each
                 // pass draws 2 pixels narrower, so the narrowest stroke is always 3 wide.
-                int      german = (width-1)/2;
+                int      strokes = (width-1)/2;
 				// Step added to the shade factor per stroke, so factors run from 0.3 toward 0.8.
-				// Example: german = 3 gives step 1/6 and factors 0.3, 0.467 and 0.633.
-				double            fff = 0.5/german;
+				// Example: strokes = 3 gives step 1/6 and factors 0.3, 0.467 and 0.633.
+				double            strokeNorm = 0.5/strokes;
                 // Every stroke is half transparent, so the inner, narrower strokes blend over the
                 // outer ones and give the shaded look.
                 int alpha = 128;
-				Color             colorLLA = Color.FromArgb(alpha, ColorA.R, ColorA.G, ColorA.B);
-                Color             colorLLB = Color.FromArgb(alpha, ColorB.R, ColorB.G, ColorB.B);
+				Color             baseColorA = Color.FromArgb(alpha, ColorA.R, ColorA.G, ColorA.B);
+                Color             baseColorB = Color.FromArgb(alpha, ColorB.R, ColorB.G, ColorB.B);
 
-                for (int i=0;  i < german;  i++)
+                for (int i=0;  i < strokes;  i++)
                 {
-                    double f = 0.3 + i * fff;
-				    Color drawStickColorA = Graphics3D.GetDrawStickColor(colorLLA, f);
-				    Color drawStickColorB = Graphics3D.GetDrawStickColor(colorLLB, f);
+                    double f = 0.3 + i * strokeNorm;
+				    Color drawStickColorA = Graphics3D.GetDrawStickColor(baseColorA, f);
+				    Color drawStickColorB = Graphics3D.GetDrawStickColor(baseColorB, f);
                     if (DepthCueing) 
 				    {
 					    drawStickColorA = Graphics3D.GetDepthCueColor(drawStickColorA, DepthCueA);
@@ -497,15 +497,15 @@ namespace Space3D
                 
                 // Same stroke count as the two-coloured stick: width 5 gives 2 strokes at widths 5
                 // and 3.
-                int      german = (width-1)/2;
-                double            fff = 0.5/german;
+                int      strokes = (width-1)/2;
+                double            strokeNorm = 0.5/strokes;
                 int alpha = 128;
-                Color             colorLLA = Color.FromArgb(alpha, ColorA.R, ColorA.G, ColorA.B);
+                Color             baseColorA = Color.FromArgb(alpha, ColorA.R, ColorA.G, ColorA.B);
 
-                for (int i=0;  i < german;  i++)
+                for (int i=0;  i < strokes;  i++)
                 {
-                    double f = 0.3 + i * fff;
-                    Color drawStickColorA = Graphics3D.GetDrawStickColor(colorLLA, f);
+                    double f = 0.3 + i * strokeNorm;
+                    Color drawStickColorA = Graphics3D.GetDrawStickColor(baseColorA, f);
                     if (DepthCueing) 
                     {
                         drawStickColorA = Graphics3D.GetDepthCueColor(drawStickColorA, DepthCueA);

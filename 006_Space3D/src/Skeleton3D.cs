@@ -262,12 +262,12 @@ namespace Space3D {
 			for(int i = 0; i < other.points.Count; i++) {
 				TPoint3D pointToMerge = other.points[i];
 				
-				TPoint3D otherPoint = this.FindFirstPointAt(pointToMerge, 0.001);
+				TPoint3D existingPoint = this.FindFirstPointAt(pointToMerge, 0.001);
 				
 				// Redirects other's connections to the matching existing point before they are
 				// copied, so merged connections never refer to discarded points.
-				if(otherPoint != null)
-					other.Replace(i, otherPoint);
+				if(existingPoint != null)
+					other.Replace(i, existingPoint);
 				else
 					points.Add(pointToMerge);
 			}

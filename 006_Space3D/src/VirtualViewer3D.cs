@@ -46,7 +46,7 @@ namespace Space3D
 			MouseWheel+=new MouseEventHandler(VirtualViewer3D_MouseWheel);
 			MouseDoubleClick+=new MouseEventHandler(VirtualViewer3D_MouseDoubleClick);
             KeyDown+=new KeyEventHandler(VirtualViewer3D_KeyDown);
-			PreviewKeyDown+=new PreviewKeyDownEventHandler(Viewer3Panel_PreviewKeyDown);
+			PreviewKeyDown+=new PreviewKeyDownEventHandler(VirtualViewer3D_PreviewKeyDown);
 
 			// By default, dragging turns the view. The tool is given no cursor, so the panel
 			// cursor stays as it is.
@@ -319,7 +319,7 @@ namespace Space3D
 			
 		}
 
-		private void Viewer3Panel_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+		private void VirtualViewer3D_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
 		{
 			switch(e.KeyCode)
 			{

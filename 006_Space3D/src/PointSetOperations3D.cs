@@ -35,7 +35,7 @@ namespace Space3D
         double TTotalMass = 0.0;
         for (int K = 0; K < points.Count; K++)
         {
-          Point3D point = (Point3D)points[K];
+          Point3D point = points[K];
           double TM_K = point.Mass;
           TX += TM_K * point.X;
           TY += TM_K * point.Y;

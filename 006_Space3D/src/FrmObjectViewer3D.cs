@@ -138,72 +138,51 @@ namespace Space3D {
 		} //SetObjectVisible
 
 		private static Cone3D CreateCone() {
-			Cone3D model = new Cone3D();
-
-			return model;
+			return new Cone3D();
 		} //CreateCone
 
 		private static Cube3D CreateCube() {
-			Cube3D model = new Cube3D(10.0);
-
-			return model;
+			return new Cube3D(10.0);
 		} //CreateCube
 
 		private static CuboidGrid3D CreateCuboidGrid() {
-			CuboidGrid3D model = new CuboidGrid3D();
-			return model;
+			return new CuboidGrid3D();
 		} //CreateCuboidGrid
 
 		private static Cylinder3D CreateCylinder() {
-			Cylinder3D model = new Cylinder3D();
-
-			return model;
+			return new Cylinder3D();
 		} //CreateCylinder
 
 		private static DiamondLattice3D CreateDiamondLattice() {
-			DiamondLattice3D model = new DiamondLattice3D();
-			return model;
+			return new DiamondLattice3D();
 		} //CreateDiamondLattice
 
 		private static ElementaryCell3D CreateElementaryCell() {
-			ElementaryCell3D model = DiamondLattice3D.CreateElementaryCell();
-
-			return model;
+			return DiamondLattice3D.CreateElementaryCell();
 		} //CreateElementaryCell
 
 		private static Ellipsoid3D CreateEllipsoid() {
-			Ellipsoid3D model = new Ellipsoid3D();
-
-			return model;
+			return new Ellipsoid3D();
 		} //CreateEllipsoid
 
 		private static PythagorasTree3D CreatePythagorasTree() {
-			PythagorasTree3D model = new PythagorasTree3D();
-
-			return model;
+			return new PythagorasTree3D();
 		} //CreatePythagorasTree
 
 		private static Sphere3D CreateSphere() {
-			Sphere3D model = new Sphere3D(5.0, 12, false, false);
-
-			return model;
+			return new Sphere3D(5.0, 12, false, false);
 		} //CreateSphere
 
 		private static Torus3D CreateTorus() {
-			Torus3D model = new Torus3D();
-
-			return model;
+			return new Torus3D();
 		} //CreateTorus
 
 		private static Tetrahedron3D CreateTetrahedron() {
-			Tetrahedron3D model = new Tetrahedron3D();
-			
-			return model;
+			return new Tetrahedron3D();
 		} //CreateTetrahedron
 
 		private static OverlappingSpheres3D CreateOverlappingSpheres() {
-			OverlappingSpheres3D model = new OverlappingSpheres3D();
-			return model;
+			return new OverlappingSpheres3D();
 		} //CreateOverlappingSpheres
 
 		#endregion

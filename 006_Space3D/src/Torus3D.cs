@@ -149,8 +149,8 @@ namespace Space3D {
 			ps[1] = points[0, pointsY - 1];
 			ps[2] = points[0, 0];
 			ps[3] = points[pointsX - 1, 0];
-			SurfaceArea3D areaa = new SurfaceArea3D(ps);
-			this.Add(areaa);
+			SurfaceArea3D cornerArea = new SurfaceArea3D(ps);
+			this.Add(cornerArea);
 		}
 		#endregion
 	}

@@ -191,12 +191,12 @@ namespace Chemistry {
 				// both slots are filled because slot 0 is named unconditionally further down.
 				switch(this.structureExportMode) {
 					case StructureExportMode.Optimizeds:
-						processingMolecularSystems[0] = (MolecularSystem)this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
+						processingMolecularSystems[0] = this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
 						break;
 					case StructureExportMode.Natives: 
 					case StructureExportMode.NativesAndOptimizeds:
-						processingMolecularSystems[0] = (MolecularSystem)this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
-						processingMolecularSystems[1] = (MolecularSystem)this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
+						processingMolecularSystems[0] = this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
+						processingMolecularSystems[1] = this.molecularMechanics.MolecularModel.MolecularSystem.Clone();
 						break;
 				}
 
@@ -276,7 +276,7 @@ namespace Chemistry {
 
 						chemicalFile.Close();
 					} finally {
-						if (chemicalFile != null) ((IDisposable)chemicalFile).Dispose();
+						if (chemicalFile != null) chemicalFile.Dispose();
 					}
 				}
 			}

@@ -48,7 +48,7 @@ namespace Chemistry {
 		}
 
 		public void Initialize(MolecularModel molecularModel) {
-			this.molecularModel = molecularModel as MolecularModel;
+			this.molecularModel = molecularModel;
 		}
 
 		[System.ComponentModel.Browsable(false)]

@@ -183,7 +183,7 @@ namespace Chemistry
                 // This is the Dice coefficient over multiplicities. For example, this store holds
                 // x×2 and y×1, and the other holds x×1 and z×3. Then common = 1 and totals = 3 +
                 // 4, so similarity = 2·1/7 ≈ 0.286, and CalcDistance gives ≈ 0.714.
-                similarity = (2.0 * commonMultiples) / (double)(totalMultiples + totalMultiplesOfD);
+                similarity = (2.0 * commonMultiples) / (totalMultiples + totalMultiplesOfD);
             }
 
             return similarity;

@@ -344,7 +344,7 @@ namespace Chemistry
 		/// <returns>Returns a digit in the range 0 to 9. If there was no digit to read -1 is returned.</returns>
 		private int ParseDigit()
 		{
-			var digit = -1;
+			var digit = NotADigit;
 			if (tokenType == TokenType.Digit)
 			{
 				digit = CharToDigit(token[0]);

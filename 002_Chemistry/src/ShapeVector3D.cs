@@ -363,17 +363,13 @@ namespace Chemistry
 
 		public double CalcVdwVolume()
 		{
-			double result = 0.0;
-
 			Molecule molecule = Molecule.FromAtomicEnsemble(this);
 
 			VanDerWaalsVolumeCalculatorSAC calc = new VanDerWaalsVolumeCalculatorSAC();
 			calc.MolecularSystem = molecule;
 			calc.Calculate();
 
-			result = calc.GetResult();
-
-			return result;
+			return calc.GetResult();
 		}
 
 		#endregion

@@ -295,8 +295,7 @@ namespace Chemistry
 		{
 			// Maps a polarity onto the scale fixed by the model: with the linear model, polarity
 			// 0.2681 gives -1 and polarity 0.0558 gives +1.
-			double sigma = polaritySlope*(polarity-polarity0);
-			return sigma;
+			return polaritySlope*(polarity-polarity0);
 		}
 
 		/// <summary>

@@ -346,8 +346,7 @@ namespace Chemistry
 							}
 							else
 							{
-								Atom targetAtom = queryAtomChild;
-								Atom mappedAtom = structureMapping.GetAtomB(targetAtom);
+								Atom mappedAtom = structureMapping.GetAtomB(queryAtomChild);
 								if (mappedAtom != trialAtomChild)
 								{
 									mappingSuccess = false;

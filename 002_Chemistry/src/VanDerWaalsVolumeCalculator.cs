@@ -119,7 +119,7 @@ namespace Chemistry
             int bondCount = molecule.CountBonds;
 			
 			int aromaticRingCount = 0;
-			int conjungatedRingCount = 0;
+			int nonAromaticRingCount = 0;
 			
 			for (int j = 0; j < molecule.CountRings; ++j)
 			{
@@ -128,12 +128,12 @@ namespace Chemistry
 				if (ring.IsAromatic())
 					++aromaticRingCount;
 				else
-					++conjungatedRingCount;
+					++nonAromaticRingCount;
 			}
 
 			// Subtracts 5.92 Å³ per bond, 14.7 per aromatic ring and 3.8 per other ring; for
 			// example, 6 bonds and 1 aromatic ring remove 35.52 + 14.7 = 50.22.
-			result -= (5.92 * bondCount + 14.7 * aromaticRingCount + 3.8 * conjungatedRingCount);
+			result -= (5.92 * bondCount + 14.7 * aromaticRingCount + 3.8 * nonAromaticRingCount);
 
 			return result;
 		}

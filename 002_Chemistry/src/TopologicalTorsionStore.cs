@@ -83,11 +83,11 @@ namespace Chemistry
             trialToto.Calculate(atomA, atomB, atomC, atomD);
 
             // Find looks up both hash orientations, so a reversed atom order finds the same entry.
-            TopologicalTorsion cloneToto = Find(trialToto);
+            TopologicalTorsion foundToto = Find(trialToto);
 
-            if (cloneToto != null) // found similar toto, just increment the multiplicity
+            if (foundToto != null) // found similar toto, just increment the multiplicity
             {
-                cloneToto.Multiplicity++;
+                foundToto.Multiplicity++;
             }
             else // create new toto and store it
             {
@@ -114,13 +114,13 @@ namespace Chemistry
         /// </summary>
         private TopologicalTorsion Find(TopologicalTorsion toto)
         {
-            TopologicalTorsion cloneToto = null;
+            TopologicalTorsion foundToto = null;
 
             // since only one of the reverse topological torsions is a proper one we need to try both hash indexes
-            if (!totoHashTable.TryGetValue(toto.HashIndex, out cloneToto))
-                totoHashTable.TryGetValue(toto.HashIndexReverse, out cloneToto);
+            if (!totoHashTable.TryGetValue(toto.HashIndex, out foundToto))
+                totoHashTable.TryGetValue(toto.HashIndexReverse, out foundToto);
 
-            return cloneToto;
+            return foundToto;
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace Chemistry
 		/// </summary>
 		private double CalcVarU(int j, bool useSine)
 		{
-			double u = 0.0;
+			double uj = 0.0;
 
 			// u[j] sums the unweighted trigonometric terms of all parameters; no amplitudes are
 			// held here.
@@ -93,15 +93,15 @@ namespace Chemistry
 			if( useSine )
 			{
 				for( int k = 1; k <= m; k++ )
-					u += CalcSinTerm(j, k);
+					uj += CalcSinTerm(j, k);
 			}
 			else
 			{
 				for( int k = 1; k <= m; k++ )
-					u += CalcCosTerm(j, k);
+					uj += CalcCosTerm(j, k);
 			}
 
-			return u;
+			return uj;
 		}
 
 		/// <summary>

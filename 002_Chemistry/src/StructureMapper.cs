@@ -25,7 +25,7 @@ namespace Chemistry
 		/// </summary>
 		private bool strictBondTypeMatch = true;
 		/// <summary>
-		/// Never set in the shown code, so Map always collects every mapping from every trial start
+		/// Never set, so Map always collects every mapping from every trial start
 		/// atom.
 		/// </summary>
 		private bool terminateOnFirstMapping = false;

@@ -159,7 +159,7 @@ public class CMolecule : Molecule, IAbstract
   /// <summary>
   /// The Processed flag is held in mark bit 64, so other flags must not use that bit.
   /// </summary>
-  public bool Processed { get { return HasMark(64L); } set { if (value) Mark(64L); else Unmark(64L); } }
+  public bool Processed { get { return HasMark(MoleculeProcessed); } set { if (value) Mark(MoleculeProcessed); else Unmark(MoleculeProcessed); } }
   public int CountInterfaces { get { return atomicOrbitals.Count; } }
   public double State { get { return 0.0; } }
   public int Type { get { return 3; } }

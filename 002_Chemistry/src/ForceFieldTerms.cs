@@ -24,7 +24,7 @@ namespace Chemistry
             {
                 // Molecules carrying mark 2 are left out of every term; the same test guards the
                 // forces and both inter-molecular loops.
-                if (!molecularSystem[i].HasMark(2L))
+                if (!molecularSystem[i].HasMark(Molecule.MoleculeMechanicsInactive))
                     energy += CalcEnergy(molecularSystem[i]);
             }
 
@@ -38,7 +38,7 @@ namespace Chemistry
 
             for (int i = 0; i < molecularSystem.CountMolecules; ++i)
             {
-                if (!molecularSystem[i].HasMark(2L))
+                if (!molecularSystem[i].HasMark(Molecule.MoleculeMechanicsInactive))
                     CalcForces(molecularSystem[i]);
             }
         }
@@ -77,7 +77,7 @@ namespace Chemistry
             {
                 Molecule molecule = molecularSystem[i];
 
-                if (!molecule.HasMark(2L))
+                if (!molecule.HasMark(Molecule.MoleculeMechanicsInactive))
                     energy += CalcEnergy(molecule);
             }
 
@@ -97,7 +97,7 @@ namespace Chemistry
             {
                 Molecule molecule = molecularSystem[i];
 
-                if (!molecule.HasMark(2L))
+                if (!molecule.HasMark(Molecule.MoleculeMechanicsInactive))
                     CalcForces(molecule);
             }
 
@@ -111,7 +111,7 @@ namespace Chemistry
                 {
                     Molecule moleculeB = molecularSystem[j];
 
-                    if (!moleculeA.HasMark(2L) && !moleculeB.HasMark(2L))
+                    if (!moleculeA.HasMark(Molecule.MoleculeMechanicsInactive) && !moleculeB.HasMark(Molecule.MoleculeMechanicsInactive))
                         CalcForcesInter(moleculeA, moleculeB);
                 }
             }
@@ -132,7 +132,7 @@ namespace Chemistry
                 {
                     Molecule moleculeB = molecularSystem[j];
 
-                    if (!moleculeA.HasMark(2L) && !moleculeB.HasMark(2L))
+                    if (!moleculeA.HasMark(Molecule.MoleculeMechanicsInactive) && !moleculeB.HasMark(Molecule.MoleculeMechanicsInactive))
                         energy += CalcEnergyInter(moleculeA, moleculeB);
                 }
             }

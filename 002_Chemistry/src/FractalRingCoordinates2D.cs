@@ -449,7 +449,7 @@ namespace Chemistry
                     {
                         triangle.flexible[(int)TriangleSide.a] = true;
                         // The minimum is kept just above zero to avoid a zero-length side.
-                        triangle.lmin[(int)TriangleSide.a] = 0.000001;
+                        triangle.lmin[(int)TriangleSide.a] = SideLengthNull;
                         triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
                     }
                     else
@@ -462,7 +462,7 @@ namespace Chemistry
                     if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.b, nativeTriangle))
                     {
                         triangle.flexible[(int)TriangleSide.b] = true;
-                        triangle.lmin[(int)TriangleSide.b] = 0.000001;
+                        triangle.lmin[(int)TriangleSide.b] = SideLengthNull;
                         triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
                     }
                     else
@@ -481,7 +481,7 @@ namespace Chemistry
                     if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.a, nativeTriangle))
                     {
                         triangle.flexible[(int)TriangleSide.a] = true;
-                        triangle.lmin[(int)TriangleSide.a] = 0.000001;
+                        triangle.lmin[(int)TriangleSide.a] = SideLengthNull;
                         triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
                     }
                     else
@@ -494,7 +494,7 @@ namespace Chemistry
                     if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.b, nativeTriangle))
                     {
                         triangle.flexible[(int)TriangleSide.b] = true;
-                        triangle.lmin[(int)TriangleSide.b] = 0.000001;
+                        triangle.lmin[(int)TriangleSide.b] = SideLengthNull;
                         triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
                     }
                     else

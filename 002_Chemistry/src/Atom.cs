@@ -328,7 +328,7 @@ namespace Chemistry
         {
             get
             {
-                return (int) PeriodicTable.GetCountShellElectrons(Element);
+                return PeriodicTable.GetCountShellElectrons(Element);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Chemistry
                 {
                     // ... how many electron are in the bond?
                     // aromatic bonds are handled outside the for-loop
-                    Bond bond = (Bond) bonds[i];
+                    Bond bond = bonds[i];
                     switch (bond.BondType)
                     {
                         case BondType.Single:
@@ -881,7 +881,7 @@ namespace Chemistry
                 int count = 0;
                 for (int index = 0; index < bonds.Count; ++index)
                 {
-                    Bond b = (Bond) bonds[index];
+                    Bond b = bonds[index];
                     if ((b.BondType == BondType.Double) || (b.BondType == BondType.Triple) ||
                         (b.BondType == BondType.Aromatic))
                     {
@@ -904,7 +904,7 @@ namespace Chemistry
             {
                 int count = 0;
                 for (int index = 0; index < bonds.Count; ++index)
-                    if ((bonds[index] as Bond).HasMark(BondMarkers.Ring))
+                    if (bonds[index].HasMark(BondMarkers.Ring))
                         ++count;
                 return count;
             }
@@ -997,7 +997,7 @@ namespace Chemistry
             List<Atom> atoms = new List<Atom>(6);
             for (int i = 0; i < this.bonds.Count; ++i)
             {
-                Bond b = (Bond) bonds[i];
+                Bond b = bonds[i];
                 Atom a = b.GetAtomConnectedTo(this);
                 if (atoms.Contains(a))
                 {
@@ -1029,7 +1029,7 @@ namespace Chemistry
             Bond foundBond = null;
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 // Returns the first matching bond in insertion order, or null when the atoms are
                 // not bonded.
                 if (bond.Connects(this, atom))
@@ -1055,7 +1055,7 @@ namespace Chemistry
             Bond foundBond = null;
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 // Compares by identifier rather than reference, so an atom that shares this Id
                 // also matches.
                 if (bond.Connects(Id, atomId))
@@ -1082,7 +1082,7 @@ namespace Chemistry
         {
             // An index outside 0 to CountBonds - 1 raises ArgumentOutOfRangeException from the
             // list.
-            return (Bond) bonds[index];
+            return bonds[index];
         }
         /// <overloads>
         /// Gets the bonds that are connected to the atom in a list-like manner.
@@ -1097,7 +1097,7 @@ namespace Chemistry
         {
             // The list is copied into a new array, so changing the array does not change the
             // atom's bonds.
-            return (Bond[]) bonds.ToArray();
+            return bonds.ToArray();
         }
         /// <summary>
         /// Gets all bond objects that are connected to the atom, except all connections to hydrogen atoms.
@@ -1112,7 +1112,7 @@ namespace Chemistry
             List<Bond> nonHydrogenBonds = new List<Bond>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 if (atom.Element != PeriodicTable.Element.H)
                 {
@@ -1143,7 +1143,7 @@ namespace Chemistry
             List<Bond> exceptToBonds = new List<Bond>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 // Atoms are excluded by membership in the given array; an empty array returns
                 // every bond.
@@ -1163,7 +1163,7 @@ namespace Chemistry
         /// </param>
         public Atom GetConnectedAtom(int bondIndex)
         {
-            return ((Bond) bonds[bondIndex]).GetAtomConnectedTo(this);
+            return bonds[bondIndex].GetAtomConnectedTo(this);
         }
         /// <summary>
         /// Gets the count of the atoms of a specific element connected to the atom.
@@ -1221,7 +1221,7 @@ namespace Chemistry
             List<Atom> connectedAtoms = new List<Atom>(6);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 connectedAtoms.Add(atom);
             }
@@ -1241,7 +1241,7 @@ namespace Chemistry
             List<Atom> connectedAtoms = new List<Atom>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 if (atom.element == chemicalElement)
                 {
@@ -1265,7 +1265,7 @@ namespace Chemistry
             List<Atom> connectedAtoms = new List<Atom>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 if (atom.element != chemicalElement)
                 {
@@ -1297,7 +1297,7 @@ namespace Chemistry
             List<Atom> connectedAtoms = new List<Atom>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 if (bond.BondType == bondType)
                 {
                     Atom atom = bond.GetAtomConnectedTo(this);
@@ -1328,7 +1328,7 @@ namespace Chemistry
             List<Atom> connectedAtoms = new List<Atom>(4);
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 Atom atom = bond.GetAtomConnectedTo(this);
                 // With exclusive set, the test is inverted and only neighbours without the marker
                 // are returned.
@@ -1356,7 +1356,7 @@ namespace Chemistry
             int numberBonds = 0;
             for (int bond = 0; bond < bonds.Count; bond++)
             {
-                if (((Bond) bonds[bond]).BondType == bondType)
+                if (bonds[bond].BondType == bondType)
                     numberBonds++;
             }
             return numberBonds;
@@ -1383,7 +1383,7 @@ namespace Chemistry
             int count = 0;
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 if (bond.BondType == bondType)
                 {
                     Atom atom = bond.GetAtomConnectedTo(this);
@@ -1407,20 +1407,20 @@ namespace Chemistry
 
             // 1-2 connection
             for (int i = 0; i < bonds.Count; ++i)
-                if (ReferenceEquals(((Bond) bonds[i]).GetAtomConnectedTo(this), atom))
+                if (ReferenceEquals(bonds[i].GetAtomConnectedTo(this), atom))
                     return Connectivity.Connected12;
 
             // 1-3 connection
             for (int thisAtomBond = 0; thisAtomBond < bonds.Count; ++thisAtomBond)
             {
-                Atom neighbour = ((Bond) bonds[thisAtomBond]).GetAtomConnectedTo(this);
+                Atom neighbour = bonds[thisAtomBond].GetAtomConnectedTo(this);
                 for (int neighbourAtomBond = 0; neighbourAtomBond < neighbour.bonds.Count; 
                      ++neighbourAtomBond)
                 {
                     // The path walks back through the neighbour's own bonds, so this atom itself
                     // is found at 1-3; asking for this atom returns Connected13 when it has any
                     // bonds.
-                    Atom thisAtom = ((Bond) neighbour.bonds[neighbourAtomBond]).GetAtomConnectedTo(neighbour);
+                    Atom thisAtom = neighbour.bonds[neighbourAtomBond].GetAtomConnectedTo(neighbour);
                     if (ReferenceEquals(thisAtom, atom))
                         return Connectivity.Connected13;
                 }
@@ -1428,7 +1428,7 @@ namespace Chemistry
             // 1-4 connection
             for (int thisAtomBond = 0; thisAtomBond < bonds.Count; ++thisAtomBond)
             {
-                Atom neighbour = ((Bond) bonds[thisAtomBond]).GetAtomConnectedTo(this);
+                Atom neighbour = bonds[thisAtomBond].GetAtomConnectedTo(this);
                 for (int neighbourAtomBond = 0; neighbourAtomBond < neighbour.bonds.Count; 
                      ++neighbourAtomBond)
                 {
@@ -1436,11 +1436,11 @@ namespace Chemistry
                     // this-neighbour-this-neighbour counts as a 1-4 link to that neighbour only if
                     // no shorter match was found first.
                     Atom neighbour2 = 
-                        (((Bond) neighbour.bonds[neighbourAtomBond])).GetAtomConnectedTo(neighbour);
+                        neighbour.bonds[neighbourAtomBond].GetAtomConnectedTo(neighbour);
                     for (int neighbour2AtomBond = 0; neighbour2AtomBond < neighbour2.bonds.Count; 
                          ++neighbour2AtomBond)
                     {
-                        Atom thisAtom = ((Bond) neighbour2.bonds[neighbour2AtomBond]).
+                        Atom thisAtom = neighbour2.bonds[neighbour2AtomBond].
                             GetAtomConnectedTo(neighbour2);
                         if (ReferenceEquals(thisAtom, atom))
                             return Connectivity.Connected14;
@@ -1541,7 +1541,7 @@ namespace Chemistry
             bool result = false;
             for (int i = 0; i < bonds.Count; ++i)
             {
-                Bond bond = (Bond) bonds[i];
+                Bond bond = bonds[i];
                 if (bond.BondType == bondType)
                 {
                     Atom atom = bond.GetAtomConnectedTo(this);
@@ -1574,7 +1574,7 @@ namespace Chemistry
             bool result = false;
             for (int i = 0; i < bonds.Count; ++i)
             {
-                if (atoms.Contains(((Bond) bonds[i]).GetAtomConnectedTo(this)))
+                if (atoms.Contains(bonds[i].GetAtomConnectedTo(this)))
                 {
                     result = true;
                     break;
@@ -1815,7 +1815,7 @@ namespace Chemistry
         {
             // With no list yet, any index returns null instead of throwing; once the list exists,
             // a bad index throws.
-            return (this.hydrogenBonds != null) ? (Bond) this.hydrogenBonds[index] : null;
+            return (this.hydrogenBonds != null) ? this.hydrogenBonds[index] : null;
         }
         /// <summary>
         /// Remove a specific hydrogen bond from the atom.

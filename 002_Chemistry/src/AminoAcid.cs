@@ -52,7 +52,7 @@ namespace Chemistry
 		[Browsable(false)]
 		public Atom this[int index]
 		{
-			get {return (Atom)atoms[index];}
+			get {return atoms[index];}
 		}
 
 		/// <summary>
@@ -67,9 +67,9 @@ namespace Chemistry
 			Atom ret = null;
 			for(int i=0; i<atoms.Count; i++)
 			{
-				if(String.Compare(((Atom)atoms[i]).Name, name)==0)
+				if(String.Compare(atoms[i].Name, name)==0)
 				{
-					ret = (Atom)atoms[i];
+					ret = atoms[i];
 					break;
 				}
 			}
@@ -155,7 +155,7 @@ namespace Chemistry
 		{
 			int count = 0;
 			for(int i=0; i<atoms.Count; i++)
-				if(((Atom)atoms[i]).Element != element) count++;
+				if(atoms[i].Element != element) count++;
 
 			return count;
 		}
@@ -169,7 +169,7 @@ namespace Chemistry
 
 			for(int i=0; i<atoms.Count; i++)
 			{
-				Atom atom = (Atom)atoms[i];
+				Atom atom = atoms[i];
 			
 				if(atom.Element == PeriodicTable.Element.C)
 				{
@@ -249,12 +249,12 @@ namespace Chemistry
 			// Loop over atoms
 			for(int i=0; i<atoms.Count; i++)
 			{
-				Atom atom = (Atom)atoms[i];
+				Atom atom = atoms[i];
 
 				// For each atom, loop over its bonds
 				for(int b=0; b<atom.CountBonds; b++)
 				{
-					Bond bond = (Bond)atom.GetBond(b);
+					Bond bond = atom.GetBond(b);
 					if(bond.AtomA == atom && atoms.Contains(bond.AtomB))
 					{
 						bonds.Add(bond);

@@ -42,15 +42,15 @@ namespace Chemistry
             geometricCenters = new List<GeometricCenter>(multiValentCenters.Count);
             for (int i = 0; i < multiValentCenters.Count; i++)
             {
-                Atom atom = (Atom)multiValentCenters[i];
+                Atom atom = multiValentCenters[i];
                 GeometricCenter geomCenter = new GeometricCenter();
                 geometricCenters.Add(geomCenter);
                 geomCenter.Initialize(molecule, atom);
             }
             for (int i = 0; i < geometricCenters.Count; i++)
-                ((GeometricCenter)geometricCenters[i]).FindChildren(geometricCenters);
+                geometricCenters[i].FindChildren(geometricCenters);
             for (int i = 0; i < geometricCenters.Count; i++)
-                ((GeometricCenter)geometricCenters[i]).FindTorsion(molecule);
+                geometricCenters[i].FindTorsion(molecule);
             // Fixed orientation is only enforced when three pivot atoms were found; otherwise
             // InternalToCartesian places centers in their own frames without restoring the
             // molecule's global pose.
@@ -79,7 +79,7 @@ namespace Chemistry
             // Each call recomputes zSign for every ligand beyond the second, so it must run while
             // Cartesian positions still reflect the wanted stereo configuration.
             for (int i = 0; i < geometricCenters.Count; i++)
-                ((GeometricCenter)geometricCenters[i]).AnalyseLocalConfiguration();
+                geometricCenters[i].AnalyseLocalConfiguration();
             stereoDescriptorsUpdated = true;
         }
 
@@ -182,7 +182,7 @@ namespace Chemistry
 					Space3D.Vector3D vL = new Space3D.Vector3D();
 					for (int i = 2; i < ligands.Count; i++)
 					{
-						GeometricLigand ligand = (GeometricLigand)ligands[i];
+						GeometricLigand ligand = ligands[i];
 						vL.SetToDifference(ligand.atom, center);
 						// A cosine of exactly zero (ligand in the reference plane) counts as +1.
 						ligand.zSign = (vN.GetCosOfInternalAngle(vL) < 0.0) ? -1 : 1;
@@ -194,10 +194,10 @@ namespace Chemistry
             {
                 for (int i = 0; i < ligands.Count; i++)
                 {
-                    GeometricLigand ligand = (GeometricLigand)ligands[i];
+                    GeometricLigand ligand = ligands[i];
                     for (int j = 0; j < geometricCenters.Count; j++)
                     {
-                        GeometricCenter geomCenter = (GeometricCenter)geometricCenters[j];
+                        GeometricCenter geomCenter = geometricCenters[j];
                         // The first center that lists a given center as ligand becomes its parent;
                         // later matches leave it unchanged, so the order of geometricCenters
                         // determines the tree. A center never becomes its own parent's parent: the
@@ -282,7 +282,7 @@ namespace Chemistry
 					GeometricLigand reference2 = null;
 					for (int i = 0; i < bondAngles.Count; i++)
 					{
-						BondAngle bondAngle = (BondAngle)bondAngles[i];
+						BondAngle bondAngle = bondAngles[i];
 						if (i == 0)
 						{
 							reference = new GeometricLigand(bondAngle.AtomA);
@@ -411,7 +411,7 @@ namespace Chemistry
                         double yA = _coor[2].Y;
                         for (int i = 2; i < ligands.Count; i++)
                         {
-                            GeometricLigand ligand = (GeometricLigand)ligands[i];
+                            GeometricLigand ligand = ligands[i];
                             double dB = ligand.bond.Value;
                             double aL = ligand.bondAngles[0].Value;
                             double aR = ligand.bondAngles[1].Value;

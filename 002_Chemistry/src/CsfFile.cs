@@ -109,7 +109,7 @@ namespace Chemistry
 
                     peptide.MoleculeType = MoleculeType.Peptide;
 
-                    DoLoad((Molecule)peptide);
+                    DoLoad(peptide);
 
                     molecularSystem.Add(peptide);
                 }
@@ -204,7 +204,7 @@ namespace Chemistry
                             inFile.ReadNextToken();
                             double d3 = inFile.TokenAsDouble;
 
-                            ((Space3D.Vector3D)molecule.GetAtom(i)).Set(d1, d2, d3);
+                            molecule.GetAtom(i).Set(d1, d2, d3);
                         }
 
                         inFile.ReadNextToken();
@@ -432,7 +432,7 @@ namespace Chemistry
                 if (String.Compare(tok, "<PEPTIDE>") == 0)
                 {
                     Peptide peptide = new Peptide();
-                    DoLoad((Molecule)peptide);
+                    DoLoad(peptide);
                     molecule.Name = peptide.Name;
                     molecule.Merge(peptide, true);
                     return true;

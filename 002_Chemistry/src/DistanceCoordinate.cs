@@ -86,7 +86,7 @@ namespace Chemistry
             // Each atom is converted to a Space3D vector, so the result reflects atom positions at
             // call time; swapping the atoms gives the same distance.
             return
-				Space3D.Vector3D.CalcDistance((Space3D.Vector3D)this.atoms[0], (Space3D.Vector3D)this.atoms[1]);
+				Space3D.Vector3D.CalcDistance(this.atoms[0], this.atoms[1]);
         }
 
         /// <summary>

@@ -164,8 +164,8 @@ namespace Chemistry
 			double[] phi = RegularPolygon.GetPolarAngles(n);
 
 			// assign the point coordinates of the planar ring
-			((Vector3D)GetPoint(0)).Set( 0.0, 0.0, 0.0 );
-			((Vector3D)GetPoint(1)).Set( bondLength, 0.0, 0.0 );
+			GetPoint(0).Set( 0.0, 0.0, 0.0 );
+			GetPoint(1).Set( bondLength, 0.0, 0.0 );
 			// The polygon is built by walking edges: each new vertex is the previous vertex plus
 			// one bond vector of length bondLength.
 			Point3D prec = GetPoint(1);

@@ -346,7 +346,7 @@ namespace Chemistry.Chemesis
 			// would leave nothing to copy from.
 			moleculeB.Clear();
 
-			return new IAbstract[] {(IAbstract) moleculeAB};
+			return new IAbstract[] {moleculeAB};
 		}
 
 		#endregion

@@ -105,8 +105,7 @@ namespace Chemistry
 				throw new System.ArgumentException("This connection table already contains an entry for chemical bond: "+
 					idAtomA.ToString()+"-"+idAtomB.ToString());
 
-			var bond_entry = new BondEntry(idAtomA, idAtomB, bondType);
-			bondList.Add(bond_entry);
+			bondList.Add(new BondEntry(idAtomA, idAtomB, bondType));
 		}
 
 		/// <summary>
@@ -116,8 +115,7 @@ namespace Chemistry
 		/// </summary>
 		internal void AddBondEntryFast(int idAtomA, int idAtomB, BondType bondType)
 		{
-			var bond_entry = new BondEntry(idAtomA, idAtomB, bondType);
-			bondList.Add(bond_entry);
+			bondList.Add(new BondEntry(idAtomA, idAtomB, bondType));
 		}
 
 		/// <summary>
@@ -219,8 +217,7 @@ namespace Chemistry
 			for (var a = 0; a < bondList.Count; a++)
 			{
 				var be = bondList[a];
-				var s = be.IdAtomA+"\t" + be.IdAtomB + "\t" + be.BondType;
-				outStream.WriteLine(s);
+				outStream.WriteLine(be.IdAtomA+"\t" + be.IdAtomB + "\t" + be.BondType);
 			}
 		}
 	}

@@ -39,8 +39,7 @@ namespace Chemistry.Chemesis
 				throw new ArgumentOutOfRangeException("temperature", "A temperature given in kelvin [K] must satisfy condition: T ≥ 0");
 
 			// This is 1/(k_B·T) with k_B in J/K, so at 300 K beta ≈ 2.41e20 per joule.
-			double betaParameter = 1.0f / (1.380649e-23 * temperature);
-			return betaParameter;
+			return 1.0f / (1.380649e-23 * temperature);
 		}
 		#endregion
 	}

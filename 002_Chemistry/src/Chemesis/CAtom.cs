@@ -173,8 +173,7 @@ namespace Chemistry.Chemesis {
         public IInteraction GetInteraction(int index) {
             Bond bond = GetBond(index);
             if (!(bond is CBond)) throw new InvalidOperationException("CAtom.GetInteraction: The requested valence bond of this CAtom-instance is not of expected type [CBond]");
-            CBond cBond = bond as CBond;
-            return cBond;
+            return bond as CBond;
         }
         #endregion
 

@@ -294,8 +294,7 @@ namespace Chemistry.Chemesis
 			orbitalA.OrbitalState = OrbitalState.TwoValenceElectrons;
 			orbitalB.OrbitalState = OrbitalState.TwoValenceElectrons;
 
-			CBond bondAB = new CBond(orbitalA, orbitalB);
-			return bondAB;
+			return new CBond(orbitalA, orbitalB);
 		}
 
 		#endregion

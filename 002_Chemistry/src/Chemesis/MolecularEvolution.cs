@@ -126,8 +126,8 @@ namespace Chemistry.Chemesis
         {
             this.chemicalSpace.Initialize(this.fragmentDistribution, this.bondInformation);
 
-            EvolutionParameters parameters2 = new EvolutionParameters(1, true);
-            this.chemicalSpace.Evolute(parameters2);
+            EvolutionParameters parameters = new EvolutionParameters(1, true);
+            this.chemicalSpace.Evolute(parameters);
 
             for (int i = 0; i < this.chemicalSpace.CountPools; i++)
             {

@@ -360,7 +360,7 @@ namespace Chemistry.Chemesis
 		/// </summary>
 		private Pair<IAbstract[], IInteraction[]> CreateChemicalFragment(Fragment fragment)
 		{
-			int     atomicNumber = 1;
+			int     atomId = 1;
 			List<IAbstract> chemicalFragment        = new List<IAbstract>(4);
 			List<IInteraction> chemicalFragmentBond = new List<IInteraction>(4);
 
@@ -378,7 +378,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -393,7 +393,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -408,7 +408,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -423,7 +423,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -438,7 +438,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -453,7 +453,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -468,7 +468,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -483,7 +483,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -498,7 +498,7 @@ namespace Chemistry.Chemesis
 					elementState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom chemicalElement = new CAtom(elementState);
 
-					chemicalElement.Id    = atomicNumber++;
+					chemicalElement.Id    = atomId++;
 
 					chemicalFragment.Add(chemicalElement);
 					break;
@@ -515,8 +515,8 @@ namespace Chemistry.Chemesis
 					
 					CAtom oxygen1 = new CAtom(Element.O, true);
 
-					carbon1.Id = atomicNumber++;
-					oxygen1.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					oxygen1.Id = atomId++;
 
 					// Internal bonds use FormInteraction, so every orbital index chosen here must
 					// point at a mutable orbital with one valence electron or the call throws.
@@ -535,8 +535,8 @@ namespace Chemistry.Chemesis
 					CAtom carbon1 = new CAtom(Element.C, true);
 					CAtom oxygen1 = new CAtom(Element.O, true);
 
-					carbon1.Id = atomicNumber++;
-					oxygen1.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					oxygen1.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(0), oxygen1.GetOrbital(2));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(1), oxygen1.GetOrbital(3));
@@ -553,8 +553,8 @@ namespace Chemistry.Chemesis
 					CAtom carbon1 = new CAtom(Element.C, true);
 					CAtom oxygen1 = new CAtom(Element.O, true);
 
-					carbon1.Id = atomicNumber++;
-					oxygen1.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					oxygen1.Id = atomId++;
 
 					ElectronicState oxygenState = new ElectronicState();
 					oxygenState.Element = PeriodicTable.Element.O;
@@ -564,7 +564,7 @@ namespace Chemistry.Chemesis
 					oxygenState.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom oxygen2 = new CAtom(oxygenState);
 
-					oxygen2.Id = atomicNumber++;
+					oxygen2.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(0), oxygen1.GetOrbital(2));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(1), oxygen1.GetOrbital(3));
@@ -585,9 +585,9 @@ namespace Chemistry.Chemesis
 					CAtom oxygen1 = new CAtom(Element.O, true);
 					CAtom oxygen2 = new CAtom(Element.O, true);
 
-					carbon1.Id = atomicNumber++;
-					oxygen1.Id = atomicNumber++;
-					oxygen2.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					oxygen1.Id = atomId++;
+					oxygen2.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(0), oxygen1.GetOrbital(2));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(1), oxygen1.GetOrbital(3));
@@ -620,8 +620,8 @@ namespace Chemistry.Chemesis
 					carbon2_State.Add(OrbitalType.Mutable, OrbitalState.OneValenceElectron);
 					CAtom carbon2 = new CAtom(carbon2_State);
 
-					carbon1.Id = atomicNumber++;
-					carbon2.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					carbon2.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(1), carbon2.GetOrbital(1));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(2), carbon2.GetOrbital(2));
@@ -645,8 +645,8 @@ namespace Chemistry.Chemesis
 
 					CAtom nitrogen1 = new CAtom(Element.N, true);
 
-					carbon1.Id   = atomicNumber++;
-					nitrogen1.Id = atomicNumber++;
+					carbon1.Id   = atomId++;
+					nitrogen1.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(1), nitrogen1.GetOrbital(1));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(2), nitrogen1.GetOrbital(2));
@@ -663,8 +663,8 @@ namespace Chemistry.Chemesis
 					CAtom carbon1 = new CAtom(Element.C, true);
 					CAtom carbon2 = new CAtom(Element.C, true);
 
-					carbon1.Id = atomicNumber++;
-					carbon2.Id = atomicNumber++;
+					carbon1.Id = atomId++;
+					carbon2.Id = atomId++;
 
 					IInteraction bond1 = FormInteraction(carbon1.GetOrbital(0), carbon2.GetOrbital(0));
 					IInteraction bond2 = FormInteraction(carbon1.GetOrbital(1), carbon2.GetOrbital(1));

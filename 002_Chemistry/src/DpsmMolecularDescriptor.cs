@@ -619,7 +619,7 @@ namespace Chemistry
             }
 
             double w = 0;                   // Parameter weighting
-            double W1 = 0, M2 = 0, M3 = 0;  // Mean, 2nd and 3rd Moments
+            double M1 = 0, M2 = 0, M3 = 0;  // Mean, 2nd and 3rd Moments
 
             int k = 0;      // x array index
 
@@ -631,12 +631,12 @@ namespace Chemistry
 
             // Aggregate length of shape vectors
             w = this.weightings[ 3 ];
-            // W1, M2 and M3 are reused for every block; each call overwrites all three before they
+            // M1, M2 and M3 are reused for every block; each call overwrites all three before they
             // are read.
-            Statistics.CalcCentralMoments( L, ref W1, ref M2, ref M3 );
+            Statistics.CalcCentralMoments( L, ref M1, ref M2, ref M3 );
             // Each block writes mean, 2nd and 3rd central moment in that fixed order, so the
             // positions in x depend on the ShapeVectorParameters order.
-            x[ k++ ] = w * W1;  // Mean
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
@@ -644,64 +644,64 @@ namespace Chemistry
             w = this.weightings[ 4 ];
             // Disabled parameters have all-zero arrays here, and their weighting of 0 zeroes the
             // entries again.
-            Statistics.CalcCentralMoments( W, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( W, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Aggregate heights of shape vectors
             w = this.weightings[ 5 ];
-            Statistics.CalcCentralMoments( H, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( H, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Aggregate angles of shape vector to its neighbors
             w = this.weightings[ 6 ];
-            Statistics.CalcCentralMoments( Or, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( Or, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Volume contributions
             w = this.weightings[ 7 ];
-            Statistics.CalcCentralMoments( Vol, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( Vol, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Pi electron contributions
             w = this.weightings[ 8 ];
-            Statistics.CalcCentralMoments( Pie, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( Pie, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Branching atoms contributions
             w = this.weightings[ 9 ];
-            Statistics.CalcCentralMoments( Br, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( Br, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Nitrogen atom contributions
             w = this.weightings[ 10 ];
-            Statistics.CalcCentralMoments( N, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( N, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Chalcogen atom contributions
             w = this.weightings[ 11 ];
-            Statistics.CalcCentralMoments( Ch, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( Ch, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
 
             // Halogen atom contributions
             w = this.weightings[ 12 ];
-            Statistics.CalcCentralMoments( X, ref W1, ref M2, ref M3 );
-            x[ k++ ] = w * W1;  // Mean
+            Statistics.CalcCentralMoments( X, ref M1, ref M2, ref M3 );
+            x[ k++ ] = w * M1;  // Mean
             x[ k++ ] = w * M2;  // 2nd moment
             x[ k++ ] = w * M3;  // 3rd moment
         }

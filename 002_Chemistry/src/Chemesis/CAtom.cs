@@ -17,9 +17,9 @@ namespace Chemistry.Chemesis {
             int shellElectronMax = CountShellElectrons;
             orbitals = new List<COrbital>(shellElectronMax);
 
-            ElectronicState advancingES = new ElectronicState(element, mutableOrbitals);
-            for (int i = 0; i < advancingES.CountOrbitals; i++) {
-                COrbital orbital = new COrbital(this, advancingES.GetOrbitalType(i), advancingES.GetOrbitalState(i));
+            ElectronicState electronicState = new ElectronicState(element, mutableOrbitals);
+            for (int i = 0; i < electronicState.CountOrbitals; i++) {
+                COrbital orbital = new COrbital(this, electronicState.GetOrbitalType(i), electronicState.GetOrbitalState(i));
                 orbitals.Add(orbital);
             }
         }
@@ -45,9 +45,9 @@ namespace Chemistry.Chemesis {
         private CAtom(CAtom toCopy) : base(toCopy) {
             orbitals = new List<COrbital>(toCopy.orbitals.Count);
             for (int i = 0; i < toCopy.orbitals.Count; i++) {
-                COrbital copyA = toCopy.orbitals[i];
-                COrbital copyB = new COrbital(this, copyA.OrbitalType, copyA.OrbitalState);
-                orbitals.Add(copyB);
+                COrbital original = toCopy.orbitals[i];
+                COrbital copy = new COrbital(this, original.OrbitalType, original.OrbitalState);
+                orbitals.Add(copy);
             }
         }
 

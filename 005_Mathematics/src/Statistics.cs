@@ -15,16 +15,16 @@ namespace Mathematics
 			if (values == null)
 				throw new ArgumentNullException("values");
 
-			int desired_total = values.Length;
+			int countValues = values.Length;
 
 			// An empty array returns 0 rather than NaN.
-			if (desired_total > 0)
+			if (countValues > 0)
 			{
 				double arithmeticMean = 0.0;
-				for (int i = 0; i < desired_total; i++)
+				for (int i = 0; i < countValues; i++)
 					arithmeticMean += values[i];
 
-				return arithmeticMean / desired_total;
+				return arithmeticMean / countValues;
 			}
 			else
 				return 0.0;
@@ -38,18 +38,18 @@ namespace Mathematics
 			if (values == null)
 				throw new ArgumentNullException("values");
 
-			int desired_total = values.Length;
+			int countValues = values.Length;
 
-			if (desired_total > 0)
+			if (countValues > 0)
 			{
 				// The product may overflow or underflow before the root is taken. A negative
 				// product with an even count gives NaN from Math.Pow.
 				double geometricMean = 1.0;
-				for (int i = 0; i < desired_total; i++)
+				for (int i = 0; i < countValues; i++)
 					geometricMean *= values[i];
 
 				/* In the case of 1 value set, the elements are simple multiplied, otherwise a power */
-				return (desired_total > 1) ? Math.Pow(geometricMean, 1.0 / desired_total) : geometricMean;
+				return (countValues > 1) ? Math.Pow(geometricMean, 1.0 / countValues) : geometricMean;
 			}
 			else
 				return 0.0;
@@ -113,23 +113,23 @@ namespace Mathematics
 			// The ref outputs are reset first, so an empty array yields zeros for all three.
 			mean = variance = skewness = 0.0;
 
-			int desired_total = values.Length;
-			if (desired_total > 0)
+			int countValues = values.Length;
+			if (countValues > 0)
 			{
-				for (int i = 0; i < desired_total; i++)
+				for (int i = 0; i < countValues; i++)
 					mean += values[i];
 
-				mean /= desired_total;
+				mean /= countValues;
 
-				for (int i = 0; i < desired_total; i++)
+				for (int i = 0; i < countValues; i++)
 				{
 					variance += (values[i] - mean) * (values[i] - mean);
 					skewness += (values[i] - mean) * (values[i] - mean) * (values[i] - mean);
 				}
 
 				// Population moments divide by n, not n - 1.
-				variance /= desired_total;
-				skewness /= desired_total;
+				variance /= countValues;
+				skewness /= countValues;
 
 				// A zero variance (all values equal) gives skewness 0 rather than a division by
 				// zero.

@@ -300,38 +300,37 @@ namespace Mathematics
             if (intervalA == null) throw new ArgumentNullException("intervalA");
             if (intervalB == null) throw new ArgumentNullException("intervalB");
 
-            // Despite the names, this compares A's upper limit to B's lower limit, and the next
-            // line A's lower limit to B's upper limit. The tests below depend on their order:
-            // after the first two returns A.upper > B.lower holds, and after the next group
-            // A.lower < B.upper holds before the containment tests run.
-            int cmpLowerToUpper = Compare(intervalA.upper, intervalB.lower);
-            int cmpUpperToLower = Compare(intervalA.lower, intervalB.upper);
+            // The tests below depend on their order: after the first two returns A.upper >
+            // B.lower holds, and after the next group A.lower < B.upper holds before the
+            // containment tests run.
+            int cmpUpperToLower = Compare(intervalA.upper, intervalB.lower);
+            int cmpLowerToUpper = Compare(intervalA.lower, intervalB.upper);
             int cmpLowerToLower = Compare(intervalA.lower, intervalB.lower);
             int cmpUpperToUpper = Compare(intervalA.upper, intervalB.upper);
 
             /**** INTERVALS OUTSIDE OF INTERVALB[] ****/
 
             /* Interval A[] is completely below interval B[]. */
-            if (cmpLowerToUpper < 0) return IntervalRelation.IsBefore; /* A[x] < B[x] */
+            if (cmpUpperToLower < 0) return IntervalRelation.IsBefore; /* A[x] < B[x] */
 
             /* Interval A[]'s upper limit is equal to interval B[]'s lower limit. */
-            else if (cmpLowerToUpper == 0) return IntervalRelation.JoinsLower; /* A.up == B.low */
+            else if (cmpUpperToLower == 0) return IntervalRelation.JoinsLower; /* A.up == B.low */
 
             /* Interval A[]'s upper limit is higher than interval B[]'s lower limit, while
              * interval A[]'s lower limit is below interval B[]'s lower limit.
              */
-            if (cmpLowerToUpper > 0 && cmpLowerToLower < 0 && cmpUpperToUpper <= 0) return IntervalRelation.OverlappsLower; /* A.low < B.low */
+            if (cmpUpperToLower > 0 && cmpLowerToLower < 0 && cmpUpperToUpper <= 0) return IntervalRelation.OverlappsLower; /* A.low < B.low */
 
             /* Interval A[]'s lower limit is lower than interval B[]'s upper limit, while
              * interval A[]'s upper limit is higher than interval B[]'s upper limit.
              */
-            if (cmpUpperToLower < 0 && cmpUpperToUpper > 0 && cmpLowerToLower >= 0) return IntervalRelation.OverlappsUpper; /* A.up > B.up */
+            if (cmpLowerToUpper < 0 && cmpUpperToUpper > 0 && cmpLowerToLower >= 0) return IntervalRelation.OverlappsUpper; /* A.up > B.up */
 
             /* Interval A[]'s lower limit is equal to interval B[]'s upper limit. */
-            if (cmpUpperToLower == 0) return IntervalRelation.JoinsUpper; /* A.low == B.up */
+            if (cmpLowerToUpper == 0) return IntervalRelation.JoinsUpper; /* A.low == B.up */
 
             /* Interval A[] is completely above interval B[]. */
-            if (cmpUpperToLower > 0) return IntervalRelation.IsAfter; /* A.low > B.up */
+            if (cmpLowerToUpper > 0) return IntervalRelation.IsAfter; /* A.low > B.up */
 
             /**** INTERVALS WHICH FIT INTO INTERVALB[] ****/
 

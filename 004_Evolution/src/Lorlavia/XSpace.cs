@@ -719,11 +719,11 @@ namespace Evolution.Lorlavia
                 IAbstract abstractB = abstractPair.ItemB;
 
                 // use recombination mechanism level L2 to form an interaction
-				var compatibLize = SelectCompatibleInterfacePair(abstractA, abstractB, true);
-                if (compatibLize != null)
+				var interfacePair = SelectCompatibleInterfacePair(abstractA, abstractB, true);
+                if (interfacePair != null)
 				{
-                    IInterface interfaceA = compatibLize.ItemA;
-                    IInterface interfaceB = compatibLize.ItemB;
+                    IInterface interfaceA = interfacePair.ItemA;
+                    IInterface interfaceB = interfacePair.ItemB;
 
                     // use recombination mechanism level L3 to set up an interaction
 					IInteraction interaction = FindInteraction(interfaceA, interfaceB);

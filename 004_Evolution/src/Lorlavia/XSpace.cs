@@ -633,13 +633,13 @@ namespace Evolution.Lorlavia
 
 					// method: reduced roulette wheel
 
-					double n1 = 1.0;
-					double n2 = 1.0;
+					double noise = 1.0;
+					double relativeSize = 1.0;
 
-					// In DiscretePairs mode n2 has no effect, and both contestants are drawn from
-					// the whole ranking.
+					// In DiscretePairs mode relativeSize has no effect, and both contestants are drawn
+					// from the whole ranking.
 					int max = (pairBuildingMode == PairBuildingMode.DiscretePairs) ?
-						ranking.CountItems : (int)(n2 * ranking.CountItems);
+						ranking.CountItems : (int)(relativeSize * ranking.CountItems);
 
 					int index1 = EvolutionRandom.Next(max);
 					int index2 = EvolutionRandom.Next(max);
@@ -648,7 +648,7 @@ namespace Evolution.Lorlavia
 					double score2 = ranking.GetScore(index2);
 
 
-					if (EvolutionRandom.NextDouble() < n1)
+					if (EvolutionRandom.NextDouble() < noise)
 					{
 						if (score1 > score2)
 							result = ranking[index1];

@@ -772,11 +772,11 @@ namespace Evolution.Lorlavia
                                     interfaceA.ToString() + "-" + interfaceB.ToString());
 
 
-						        IAbstract[] queue = TriggerInteraction(interaction);
+						        IAbstract[] products = TriggerInteraction(interaction);
 
-						        if (queue != null)
+						        if (products != null)
 						        {
-						            abstractaEmerged.AddRange(queue);
+						            abstractaEmerged.AddRange(products);
 						            interactionsFormed.Add(interaction);
 
 						            // Removal happens only when TriggerInteraction produced a

@@ -269,23 +269,23 @@ namespace Evolution
             for (i = 0; i < size; i++) 
             {
                 Individual ind = this.individuals[i];
-                this.totalFitness[0] += ind.Fitness[0];
-                this.totalFitness[1] += ind.Fitness[1];
-                this.totalFitness[2] += ind.Fitness[2];
+                this.totalFitness[Fitness.Raw] += ind.Fitness[Fitness.Raw];
+                this.totalFitness[Fitness.Mapped] += ind.Fitness[Fitness.Mapped];
+                this.totalFitness[Fitness.Final] += ind.Fitness[Fitness.Final];
 
                 // The mean is summed as fitness divided by size per individual. For fitnesses 2, 4
                 // and 6 that gives 2/3 + 4/3 + 6/3 = 4. The division never runs when size is 0.
-                this.meanFitness[0]  += ind.Fitness[0] / size;
-                this.meanFitness[1]  += ind.Fitness[1] / size;
-                this.meanFitness[2]  += ind.Fitness[2] / size;
+                this.meanFitness[Fitness.Raw]  += ind.Fitness[Fitness.Raw] / size;
+                this.meanFitness[Fitness.Mapped]  += ind.Fitness[Fitness.Mapped] / size;
+                this.meanFitness[Fitness.Final]  += ind.Fitness[Fitness.Final] / size;
 
-                if (ind.Fitness[0] > this.maxFitness[0]) this.maxFitness[0] = ind.Fitness[0];
-                if (ind.Fitness[1] > this.maxFitness[1]) this.maxFitness[1] = ind.Fitness[1];
-                if (ind.Fitness[2] > this.maxFitness[2]) this.maxFitness[2] = ind.Fitness[2];
+                if (ind.Fitness[Fitness.Raw] > this.maxFitness[Fitness.Raw]) this.maxFitness[Fitness.Raw] = ind.Fitness[Fitness.Raw];
+                if (ind.Fitness[Fitness.Mapped] > this.maxFitness[Fitness.Mapped]) this.maxFitness[Fitness.Mapped] = ind.Fitness[Fitness.Mapped];
+                if (ind.Fitness[Fitness.Final] > this.maxFitness[Fitness.Final]) this.maxFitness[Fitness.Final] = ind.Fitness[Fitness.Final];
 
-                if (ind.Fitness[0] < this.minFitness[0]) this.minFitness[0] = ind.Fitness[0];
-                if (ind.Fitness[1] < this.minFitness[1]) this.minFitness[1] = ind.Fitness[1];
-                if (ind.Fitness[2] < this.minFitness[2]) this.minFitness[2] = ind.Fitness[2];
+                if (ind.Fitness[Fitness.Raw] < this.minFitness[Fitness.Raw]) this.minFitness[Fitness.Raw] = ind.Fitness[Fitness.Raw];
+                if (ind.Fitness[Fitness.Mapped] < this.minFitness[Fitness.Mapped]) this.minFitness[Fitness.Mapped] = ind.Fitness[Fitness.Mapped];
+                if (ind.Fitness[Fitness.Final] < this.minFitness[Fitness.Final]) this.minFitness[Fitness.Final] = ind.Fitness[Fitness.Final];
             }    
         }
 

@@ -56,9 +56,9 @@ namespace Evolution
 				double walk = 0.0;
 				for (int i = 0; i < this.population.Size; i++) 
 				{
-					// Index 2 is the final fitness, the same slot the total is read from. Negative
+					// The final fitness is the same slot the total is read from. Negative
 					// fitnesses break the proportional walk.
-					walk += this.population[i].Fitness[2];
+					walk += this.population[i].Fitness[Fitness.Final];
 					if (walk >= ball) 
 					{
 						offspring = this.population[i];

@@ -46,8 +46,8 @@ namespace Evolution
                 int a = EvolutionRandom.Next(this.population.Size);
                 int b = EvolutionRandom.Next(this.population.Size);
 
-                double fitnessA = this.population[a].Fitness[2];
-                double fitnessB = this.population[b].Fitness[2];
+                double fitnessA = this.population[a].Fitness[Fitness.Final];
+                double fitnessB = this.population[b].Fitness[Fitness.Final];
 
                 // Higher final fitness wins, and a tie is settled by a coin toss.
                 if (fitnessA > fitnessB)

@@ -17,7 +17,7 @@ namespace Evolution
     /// <summary>
     /// Preallocated for up to 200 individuals; it grows further below when needed.
     /// </summary>
-    private double[] share = new double[200];
+    private double[] share = new double[Population.DefaultSize];
 
     #endregion
 

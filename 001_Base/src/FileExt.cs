@@ -106,8 +106,7 @@ namespace Base
 				throw new ArgumentException("Der neue Dateiname enthält unzulässige Zeichen", "newFileName"); 
 
 			var folder   = Path.GetDirectoryName(path);
-			var fullName = Path.Combine(folder, newFileName);
-			return fullName;
+			return Path.Combine(folder, newFileName);
 		}
 
 		#endregion ---------------------------------------------------------------------------------
@@ -237,8 +236,7 @@ namespace Base
 		{
 			if(path == null) throw new ArgumentNullException("path");
 
-			var sourceFolder = new DirectoryInfo(path);
-			return sourceFolder.Name;
+			return new DirectoryInfo(path).Name;
 		}
 
 		/// <summary>Moves a given source folder to a target folder</summary>

@@ -49,16 +49,13 @@ namespace Base
 		/// </summary>
 		public T Provide()
 		{
-		  T result;
-
 			// The index reaching Count means every pooled object has been handed out since the
 			// last Recycle. The pool grows only here and never shrinks.
 			if(this.recycleIndex == this.recycleContainer.Count)
 			{
 				// No more objects in the recycle container:
 				// Create and add a new one
-				result = new T();
-				this.recycleContainer.Add(result);
+				this.recycleContainer.Add(new T());
 			}
 
 			// Objects come back in the same order after each Recycle, with their old state kept.

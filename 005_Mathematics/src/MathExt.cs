@@ -312,11 +312,7 @@ namespace Mathematics
 			if (Math.Abs(delta) > Math.Abs(limit))
 				throw new ArgumentException("The partition of a symmetric interval must not exceed the limits of the interval and must satisfy condition:  ∆ ≤ L");
 
-			int countStates = 0;
-
-			countStates = (2 * (int)(limit / delta)) + 1;
-
-			return countStates;
+			return (2 * (int)(limit / delta)) + 1;
 		}
 
 		#endregion

@@ -40,12 +40,10 @@ namespace Evolution
 
 		public override double CalcFitness(Individual individual)
 		{
-			Individual individualX = individual;
-
 			double min = -10.0;
 			double max = 10.0;
 
-			double x = ToDouble(individualX, min, max);
+			double x = ToDouble(individual, min, max);
 
 			return CalcFunctionValue(x);
 		}

@@ -56,8 +56,7 @@ namespace Evolution
 
 				for (int i = 0; i < this.populations.Count; i++)
 				{
-					Population _population = this.populations[i];
-					_population.CreateIndividuals();
+					this.populations[i].CreateIndividuals();
 				}
 			}
 			get

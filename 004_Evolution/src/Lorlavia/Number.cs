@@ -130,8 +130,7 @@ namespace Evolution.Lorlavia
 
 		public override string ToString()
 		{
-			string toOut = "Number N = " + this.numericValue.ToString("F2");
-			return toOut;
+			return "Number N = " + this.numericValue.ToString("F2");
 		}
 
 		public void Add(IAbstract _abstract)

@@ -104,8 +104,7 @@ namespace Evolution.Lorlavia
 
 		public override string ToString()
 		{
-			string toOut = "Numeric Operator O(N) := <" + this.numericOperatorType.ToString() + ">(N)";
-			return toOut;
+			return "Numeric Operator O(N) := <" + this.numericOperatorType.ToString() + ">(N)";
 		}
 
 		public void DebugOut()

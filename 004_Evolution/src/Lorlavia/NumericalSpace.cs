@@ -77,8 +77,7 @@ namespace Evolution.Lorlavia
 				throw new InvalidOperationException("NumericalSpace.SetupInteraction: Numeric operators O(A) and O(B) are not compatible, because of a different operator type");
 			}
 
-			IInteraction interaction = new NumericOperation(numericOperatorA, numericOperatorB);
-			return interaction;
+			return new NumericOperation(numericOperatorA, numericOperatorB);
 		}
 
 		/// <summary>

@@ -498,8 +498,7 @@ namespace Evolution.Lorlavia
         /// <param name="normalize">Whether to normalize the provided score to the interval [-1, 1].</param>
         protected virtual Double CalculateInteractionScore(IAbstract abstractA, IAbstract abstractB, Boolean normalize)
         {
-            Double result = Double.NaN;
-            return result;
+            return Double.NaN;
         }
 
         /// <summary>
@@ -640,9 +639,7 @@ namespace Evolution.Lorlavia
         /// <returns></returns>
         private Boolean CanPerformNextEvolutionCycle()
         {
-            Boolean yes = true;
-
-            return yes;
+            return true;
         }
 
         /// <summary>
@@ -828,8 +825,7 @@ namespace Evolution.Lorlavia
                             Base.Ranking<Base.Pair<IAbstract, IAbstract>> ranking = ValidatePairs(abstractPairs);
                             if (ranking != null)
                             {
-                                Base.Pair<IAbstract, IAbstract> result = SelectPair(ranking);
-                                return result;
+                                return SelectPair(ranking);
                             }
                             else return null;
                         }
@@ -1150,8 +1146,7 @@ namespace Evolution.Lorlavia
         protected virtual void InitializeSubSpace(Space subSpace, Int32 subSpaceSize, Boolean nonFinalized)
         {
             IList<IAbstract> selection = nonFinalized ? GetAbstracts(1, subSpaceSize, true) : GetAbstracts();
-            Int32 size = subSpaceSize;
-            List<IAbstract> abstracts = SelectSubSetByRandom(size, selection);
+            List<IAbstract> abstracts = SelectSubSetByRandom(subSpaceSize, selection);
             IList<IInteraction> interactions = GetInteractions();
             IList<IInteraction> subSpaceInteractions = ExtractSubSpaceInteractions(abstracts);
 

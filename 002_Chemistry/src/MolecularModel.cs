@@ -183,28 +183,28 @@ namespace Chemistry
 				Molecule molecule = molecularSystem[i];
 
                 // assign bond types for non-specified bonds
-				if (molecule.HasMark(32L))
+				if (molecule.HasMark(Molecule.MoleculeNeedsBondTypes))
 				{
 					// Bond types are assigned before any hydrogens are added or placed.
 					MolecularModeller.AssignBondTypes(molecule);
-					molecule.Unmark(32L);
+					molecule.Unmark(Molecule.MoleculeNeedsBondTypes);
 				}
 
                 // calculate coordinates of non-specified H atoms
-                if (molecule.HasMark(8L))
+                if (molecule.HasMark(Molecule.MoleculeNeedsHydrogenCoordinates))
                 {
                     MolecularModeller.CalculateHydrogenCoordinates3D(molecule);
-                    molecule.Unmark(8L);
+                    molecule.Unmark(Molecule.MoleculeNeedsHydrogenCoordinates);
                 }
 
 				// assign hydrogens
-				if (molecule.HasMark(16L))
+				if (molecule.HasMark(Molecule.MoleculeNeedsHydrogens))
 				{
 					// Coordinates are computed right after adding hydrogens, because the added
 					// atoms have no positions of their own.
 					MolecularModeller.AddHydrogens(molecule);
 					MolecularModeller.CalculateHydrogenCoordinates3D(molecule);
-					molecule.Unmark (16L);
+					molecule.Unmark (Molecule.MoleculeNeedsHydrogens);
 				}
 			}
 

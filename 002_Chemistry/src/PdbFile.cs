@@ -737,7 +737,7 @@ namespace Chemistry
 					Peptide peptide = DoLoadPeptideChain(pdbRecords, ref recIndex, ref hydrogensProvided, atomMap);
 					// Marks 8, 32 and 16 are set for peptides, non-water hetero molecules and
 					// water respectively.
-					peptide.Mark(8L);
+					peptide.Mark(Molecule.MoleculeNeedsHydrogenCoordinates);
 					molecules.Add(peptide);
 				}
 				else if (pdbRecords[recIndex].RecordType == RecordType.HetAtm)
@@ -747,12 +747,12 @@ namespace Chemistry
 					bool water = string.Compare(molecule.Name, WaterName) == 0;
 					if(!water)
 					{
-						molecule.Mark(32L);
+						molecule.Mark(Molecule.MoleculeNeedsBondTypes);
 					}
 					
 					if(water)
 					{
-						molecule.Mark(16L);
+						molecule.Mark(Molecule.MoleculeNeedsHydrogens);
 					}
 					
 					molecules.Add(molecule);

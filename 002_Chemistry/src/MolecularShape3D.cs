@@ -821,10 +821,10 @@ namespace Chemistry
 					bond.Mark(BondMarkers.Selected);
 			} // for i
 			// switch selection
-			if (molecule.HasMark(1))
-				molecule.Unmark(1);
+			if (molecule.HasMark(Molecule.MoleculeSelected))
+				molecule.Unmark(Molecule.MoleculeSelected);
 			else
-				molecule.Mark(1);
+				molecule.Mark(Molecule.MoleculeSelected);
 		}
  
 		/// <summary>
@@ -911,7 +911,7 @@ namespace Chemistry
 						if (!atomHit.HasMark(AtomMarkers.Hidden))
 						{
 							// switch selection
-							if (molecule.HasMark(1))
+							if (molecule.HasMark(Molecule.MoleculeSelected))
 								UnselectAll();
 							else
 								SelectAll();
@@ -938,7 +938,7 @@ namespace Chemistry
 				molecule.GetBond(i).Mark(BondMarkers.Selected);
 			// Marker 1 on the molecule records that the whole molecule is selected. Select at the
 			// Molecules level reads it to decide the next toggle.
-			molecule.Mark(1);
+			molecule.Mark(Molecule.MoleculeSelected);
 		}
 	
 		/// <summary>
@@ -950,7 +950,7 @@ namespace Chemistry
 				molecule.GetAtom(i).Unmark(AtomMarkers.Selected);
 			for (int i = 0; i < molecule.CountBonds; i++)
 				molecule.GetBond(i).Unmark(BondMarkers.Selected);
-			molecule.Unmark(1);
+			molecule.Unmark(Molecule.MoleculeSelected);
 			// The group lists are cleared as well, so measurement overlays vanish with the marks.
 			ClearSelectedGroups();
 		}

@@ -2453,7 +2453,7 @@ namespace Chemistry
 
 							// Only rings found flexible at threshold 0.25 get ring coordinates;
 							// rigid rings are left as they are.
-							if (ring.IsFlexible(0.25))
+							if (ring.IsFlexible(Ring.DefaultFlexibilityLimit))
 							{
 								System.Diagnostics.Debug.Assert(ring.Size >= 6 /* !!!benzene */,
 									"Molecule.RingCoordinatesType: Ring size is too small for a flexible ring");
@@ -2798,7 +2798,7 @@ namespace Chemistry
 							Ring ring = rings[i];
 							if (ring.IsRingBond(bond))
 							{
-								hasFlexibleRing = ring.IsFlexible(0.25);
+								hasFlexibleRing = ring.IsFlexible(Ring.DefaultFlexibilityLimit);
 								if (hasFlexibleRing)
 								{
 									break;

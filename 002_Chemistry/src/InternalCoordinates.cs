@@ -39,7 +39,7 @@ namespace Chemistry
 		/// <returns></returns>
 		public T this[int index]
 		{
-			get { return (T)this.coordinates[index]; }
+			get { return this.coordinates[index]; }
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Chemistry
 			if (coordinate.IsDeterministic)
 			{
 				// insert deterministics at the beginning of the list
-				this.coordinates.Insert(this.countDeterministics, (T)coordinate);
+				this.coordinates.Insert(this.countDeterministics, coordinate);
 				this.countDeterministics++;
 			}
 			else 

@@ -941,9 +941,9 @@ namespace Chemistry
                             if (useLigandPivotAtom)
                             {
                                 
-                                x = Math.Abs(((Vector3D)pivotAtomsLigand[1]).X - centerOfBindingSite.X);
-                                y = Math.Abs(((Vector3D)pivotAtomsLigand[1]).Y - centerOfBindingSite.Y);
-                                z = Math.Abs(((Vector3D)pivotAtomsLigand[1]).Z - centerOfBindingSite.Z);
+                                x = Math.Abs(pivotAtomsLigand[1].X - centerOfBindingSite.X);
+                                y = Math.Abs(pivotAtomsLigand[1].Y - centerOfBindingSite.Y);
+                                z = Math.Abs(pivotAtomsLigand[1].Z - centerOfBindingSite.Z);
                                 if (MathExt.IsGreater(x, translationalRange, 1e-3) ||
                                     MathExt.IsGreater(y, translationalRange, 1e-3) ||
                                     MathExt.IsGreater(z, translationalRange, 1e-3))
@@ -994,7 +994,7 @@ namespace Chemistry
                         if (encodeTranslations)
                         {
                             // Move back to origin
-                            vR.Set((Vector3D)pivotAtoms[iMol][1]);
+                            vR.Set(pivotAtoms[iMol][1]);
                             vR.Invert();
                             mol1.Translate(vR);
 

@@ -772,14 +772,14 @@ namespace Chemistry
 					int source = connect.Serial;
 					// A serial that is not in the map, such as a skipped hydrogen, is skipped.
 					if (!atomMap.ContainsKey(source)) { records++; continue; }
-					Atom sourceAtom = ((object[]) atomMap[source])[0] as Atom;
-					Molecule sourceMolecule = ((object[]) atomMap[source])[1] as Molecule;
+					Atom sourceAtom = atomMap[source][0] as Atom;
+					Molecule sourceMolecule = atomMap[source][1] as Molecule;
 					for (int i = 0; i < connect.CountSerialsBonded; i++)
 					{
 						int dest = connect.GetSerialBonded(i);
 						if (!atomMap.ContainsKey(dest)) continue;
-						Atom destAtom = ((object[]) atomMap[dest])[0] as Atom;
-						Molecule destMolecule = ((object[]) atomMap[dest])[1] as Molecule;
+						Atom destAtom = atomMap[dest][0] as Atom;
+						Molecule destMolecule = atomMap[dest][1] as Molecule;
 						// Bonds between different molecules are not stored. Only a warning is
 						// issued.
 						if (sourceMolecule == destMolecule)

@@ -242,7 +242,7 @@ namespace Chemistry {
             activeSite.Center = center;
             for (int i = 0; i < CountAtoms; i++) {
                 Atom atom = GetAtom(i);
-                double distance = Vector3D.CalcDistance(center, (Vector3D)atom);
+                double distance = Vector3D.CalcDistance(center, atom);
                 // The comparison is strict, so an atom lying exactly on the sphere is left out.
                 // Each residue is added once, even when several of its atoms fall inside.
                 if (distance < sphereRadius) {

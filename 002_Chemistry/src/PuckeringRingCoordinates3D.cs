@@ -202,7 +202,7 @@ namespace Chemistry
 				// The last amplitude q[N/2-2] is the alternating crown term, +q/√N on odd-numbered
 				// atoms and -q/√N on even ones. With N=4 there is no harmonic loop and only this
 				// term remains.
-				double mInner = 1.0/Math.Sqrt( (double)n ) * this.q[n/2-2];
+				double mInner = 1.0/Math.Sqrt( n ) * this.q[n/2-2];
 				if( (j-1)%2 != 0 )
 					mInner *= -1.0;
 				zValue += mInner;

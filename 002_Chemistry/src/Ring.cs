@@ -428,12 +428,12 @@ namespace Chemistry
 
 		public Atom GetAtom(int index)
 		{
-			return (Atom)atoms[index];
+			return atoms[index];
 		}
 
 		public Bond GetBond(int index)
 		{
-			return (Bond)bonds[index];
+			return bonds[index];
 		}
 
 		public int GetCountBonds(BondType bondType)
@@ -460,7 +460,7 @@ namespace Chemistry
 
 			for (int j = 0; j < this.bonds.Count; j++)
 			{
-				Bond bond = (Bond)bonds[j];
+				Bond bond = bonds[j];
 				if (bond.Contains(atom))
 				{
 					ringBonds[count++] = bond;

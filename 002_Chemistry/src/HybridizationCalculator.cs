@@ -44,9 +44,7 @@ namespace Chemistry
 		public override ResultType[] GetResultTypes()
 		{
 			// The array holds one null entry.
-			ResultType[] resultTypes = new ResultType[1];
-
-			return resultTypes;
+			return new ResultType[1];
 		}
 
 		/// <summary>

@@ -42,9 +42,7 @@ namespace Chemistry
 		/// <returns>A list of result types.</returns>
 		public override ResultType[] GetResultTypes()
 		{
-			ResultType[] resultTypes = new ResultType[1];
-
-			return resultTypes;
+			return new ResultType[1];
 		}
 
 		/// <summary>

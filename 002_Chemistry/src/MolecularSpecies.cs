@@ -441,8 +441,7 @@ namespace Chemistry
 
         public override bool Initialize(Individuals individuals)
         {
-            bool ok = true;
-            return ok;
+            return true;
         }
 
         /// <summary>

@@ -148,8 +148,7 @@ namespace Chemistry
 
 		protected override CompositeSurfaceShape3D DoCreateShape()
 		{
-			MolecularSurfaceShape shape = new MolecularSurfaceShape(this);
-			return shape;
+			return new MolecularSurfaceShape(this);
 		}
 
 		public void Calculate()

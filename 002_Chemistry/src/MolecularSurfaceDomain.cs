@@ -25,8 +25,7 @@ namespace Chemistry
 
 		public override IShape3D CreateShape()
 		{
-			SurfaceShape3D shape = new SurfaceShape3D(this);
-			return shape;
+			return new SurfaceShape3D(this);
 		}
 	}
 }

@@ -58,7 +58,7 @@ namespace Chemistry
 
 		#region Event - MoleculeAdded
 
-		private EventHandler<MoleculeAddedEventArgs> _AtomAdded = null;
+		private EventHandler<MoleculeAddedEventArgs> _MoleculeAdded = null;
 
 		/// <summary>Occurs when a molecule is added to the molecular system.</summary>
 		public event EventHandler<MoleculeAddedEventArgs> MoleculeAdded
@@ -73,10 +73,10 @@ namespace Chemistry
 					// Lock-free subscribe: read the current invocation list, build a combined one,
 					// and publish it only if no other thread replaced the field in between;
 					// otherwise retry with the newer list.
-					oldHandler = this._AtomAdded;
+					oldHandler = this._MoleculeAdded;
 					newHander = (EventHandler<MoleculeAddedEventArgs>)Delegate.Combine(oldHandler, value);
 				}
-				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeAddedEventArgs>>(ref this._AtomAdded, newHander, oldHandler));
+				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeAddedEventArgs>>(ref this._MoleculeAdded, newHander, oldHandler));
 			}
 			remove
 			{
@@ -87,10 +87,10 @@ namespace Chemistry
 				{
 					// Same compare-and-swap retry as in add, so a concurrent subscribe or
 					// unsubscribe is never lost.
-					oldHandler = this._AtomAdded;
+					oldHandler = this._MoleculeAdded;
 					newHander = (EventHandler<MoleculeAddedEventArgs>)Delegate.Remove(oldHandler, value);
 				}
-				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeAddedEventArgs>>(ref this._AtomAdded, newHander, oldHandler));
+				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeAddedEventArgs>>(ref this._MoleculeAdded, newHander, oldHandler));
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace Chemistry
 
 		#region Event - MoleculeRemoved
 
-		private EventHandler<MoleculeRemovedEventArgs> _AtomRemoved = null;
+		private EventHandler<MoleculeRemovedEventArgs> _MoleculeRemoved = null;
 
 		/// <summary>Occurs when a molecule is removed from the molecular system.</summary>
 		public event EventHandler<MoleculeRemovedEventArgs> MoleculeRemoved
@@ -110,10 +110,10 @@ namespace Chemistry
 
 				do
 				{
-					oldHandler = this._AtomRemoved;
+					oldHandler = this._MoleculeRemoved;
 					newHander = (EventHandler<MoleculeRemovedEventArgs>)Delegate.Combine(oldHandler, value);
 				}
-				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeRemovedEventArgs>>(ref this._AtomRemoved, newHander, oldHandler));
+				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeRemovedEventArgs>>(ref this._MoleculeRemoved, newHander, oldHandler));
 			}
 			remove
 			{
@@ -122,10 +122,10 @@ namespace Chemistry
 
 				do
 				{
-					oldHandler = this._AtomRemoved;
+					oldHandler = this._MoleculeRemoved;
 					newHander = (EventHandler<MoleculeRemovedEventArgs>)Delegate.Remove(oldHandler, value);
 				}
-				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeRemovedEventArgs>>(ref this._AtomRemoved, newHander, oldHandler));
+				while (oldHandler != System.Threading.Interlocked.CompareExchange<EventHandler<MoleculeRemovedEventArgs>>(ref this._MoleculeRemoved, newHander, oldHandler));
 			}
 		}
 
@@ -679,8 +679,8 @@ namespace Chemistry
 
 			// MoleculeAdded is raised only after the molecule is in the list, so handlers already
 			// see it as part of the system.
-			if (this._AtomAdded != null)
-				this._AtomAdded(this, new MoleculeAddedEventArgs(this, molecule));
+			if (this._MoleculeAdded != null)
+				this._MoleculeAdded(this, new MoleculeAddedEventArgs(this, molecule));
 		}
 
 		#endregion
@@ -836,7 +836,7 @@ namespace Chemistry
 			if ( ! this.Contains(molecule)) throw new InvalidOperationException("MolecularSystem.Remove: The specified molecule is not part of this molecular system: " + molecule.Name);
 
 			this.DoRemove(molecule);
-			if (this._AtomRemoved != null) this._AtomRemoved(this, new MoleculeRemovedEventArgs(this, molecule));
+			if (this._MoleculeRemoved != null) this._MoleculeRemoved(this, new MoleculeRemovedEventArgs(this, molecule));
 		}
 
 		#endregion

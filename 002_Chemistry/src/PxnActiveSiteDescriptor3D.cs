@@ -307,7 +307,7 @@ namespace Chemistry
                 len[ i ] = this.shapeVectors[ i ].Length;
             }
 
-            double For = 0, M2r = 0, M3r = 0;
+            double M1r = 0, M2r = 0, M3r = 0;
             double p1 = 1, p2 = 0, p3 = 0;
 
             x[ 0 ] = p1 * nV;
@@ -318,8 +318,8 @@ namespace Chemistry
             double w = 1;
             // These are the truncated surface lengths from CalcShapeVectorParameters of the main
             // shape vectors only, not raw base vector lengths.
-            Statistics.CalcCentralMoments( len, ref For, ref M2r, ref M3r );
-            x[ 3 ] = w * For;
+            Statistics.CalcCentralMoments( len, ref M1r, ref M2r, ref M3r );
+            x[ 3 ] = w * M1r;
             x[ 4 ] = w * M2r;
             x[ 5 ] = w * M3r;
         }

@@ -2026,17 +2026,15 @@ namespace Chemistry
 
 				// 2) Initialize bonds
 				this.bonds.Clear();
-				// From here on, the name bonds is a local counter. The bond collection is reached
-				// only through this.bonds.
-				int bonds = 0;
+				int bondIndex = 0;
 				int[] bondAtoms;
 
 				// Deterministic bonds are added first and additional ones after, so the first
 				// CountDeterministics entries are the ones that fix the geometry. The recalculate
 				// loops and the torsion value getters index on that order.
-				for (; bonds < graphAnalyser.CountDeterministicBonds; bonds++)
+				for (; bondIndex < graphAnalyser.CountDeterministicBonds; bondIndex++)
 				{
-					bondAtoms = graphAnalyser.GetDeterministicBond(bonds);
+					bondAtoms = graphAnalyser.GetDeterministicBond(bondIndex);
 
 					// The molecule's bond list was cleared just above, so the lookup has to go
 					// through the atoms' own bond lists (useBondList false). Searching this.bonds
@@ -2066,14 +2064,14 @@ namespace Chemistry
 				// 3) Initialize bond angles
 				this.bondAngles.Clear();
 
-				int angles = 0;
+				int angleIndex = 0;
 				int[] angleAtoms;
 				Atom atomA, atomB, atomC;
 				BondAngle angle;
 
-				for (; angles < graphAnalyser.CountDeterministicBondAngles; angles++)
+				for (; angleIndex < graphAnalyser.CountDeterministicBondAngles; angleIndex++)
 				{
-					angleAtoms = graphAnalyser.GetDeterministicBondAngle(angles);
+					angleAtoms = graphAnalyser.GetDeterministicBondAngle(angleIndex);
 
 					// The analyser reports atoms by their 1-based Id, and the Id is taken as list
 					// position + 1. That only holds after index-based numbering; with other Ids
@@ -2102,14 +2100,14 @@ namespace Chemistry
 				// 4) Initialize bond torsions
 				this.bondTorsions.Clear();
 
-				int torsions = 0;
+				int torsionIndex = 0;
 				int[] torsionAtoms;
 				Atom atomD;
 				BondTorsion torsion;
 
-				for (; torsions < graphAnalyser.CountDeterministicBondTorsions; torsions++)
+				for (; torsionIndex < graphAnalyser.CountDeterministicBondTorsions; torsionIndex++)
 				{
-					torsionAtoms = graphAnalyser.GetDeterministicBondTorsion(torsions);
+					torsionAtoms = graphAnalyser.GetDeterministicBondTorsion(torsionIndex);
 
 					atomA = this.atoms[torsionAtoms[0] - 1];
 					atomB = this.atoms[torsionAtoms[1] - 1];
@@ -2137,13 +2135,12 @@ namespace Chemistry
 				// Initialize rings
 				this.rings.Clear();
 
-				// From here on, rings is a local counter; the ring list is this.rings.
-				int rings = 0;
+				int ringIndex = 0;
 				int[] ringAtoms;
 
-				for (; rings < graphAnalyser.CountRingsSSSR; rings++)
+				for (; ringIndex < graphAnalyser.CountRingsSSSR; ringIndex++)
 				{
-					ringAtoms = graphAnalyser.GetRingSSSR(rings);
+					ringAtoms = graphAnalyser.GetRingSSSR(ringIndex);
 					Ring ring = new Ring(this, ringAtoms);
 					this.rings.Add(ring);
 				}

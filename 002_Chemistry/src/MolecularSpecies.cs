@@ -806,9 +806,9 @@ namespace Chemistry
         /// </summary>
         private void ExpressToMolecularSystem(Individual individual)
         {
-            MolecularIndividual mol = AsMolecularIndividual(individual);
+            MolecularIndividual molecularIndividual = AsMolecularIndividual(individual);
             // Get the pointer to the array of the decoded evolutionary states
-            IGenome state = mol.Genome;
+            IGenome state = molecularIndividual.Genome;
             int k = 0;
 
             // Expresses bond torsion coordinates
@@ -819,13 +819,13 @@ namespace Chemistry
             int countTorsionAngles = 0;
             for (int iMol = 0; iMol < MolecularSystem.CountMolecules; iMol++)
             {
-                Molecule mol1 = MolecularSystem[iMol];
+                Molecule molecule = MolecularSystem[iMol];
 
                 #region Set torsion angles
 
                 bool encodeTorsions = structureExplorationType == StructureExplorationType.DockingFlexibleLigand ||
                                       structureExplorationType == StructureExplorationType.DockingFlexibleLigandFixed ?
-                                      this.encodeTorsions && mol1.MoleculeType == MoleculeType.Ligand : this.encodeTorsions;
+                                      this.encodeTorsions && molecule.MoleculeType == MoleculeType.Ligand : this.encodeTorsions;
                 if (encodeTorsions)
                 {
                     for (int iTorsion = 0; iTorsion < torsionIndex[iMol].Count; iTorsion++)
@@ -833,9 +833,9 @@ namespace Chemistry
                         double t = state.GetGenomeElementValue(k++);
                         double angle = BondTorsion.ConfParamToTorsion(t);
                         int iT = torsionIndex[iMol][iTorsion];
-                        mol1.SetValueBondTorsion(iT, angle, false);
+                        molecule.SetValueBondTorsion(iT, angle, false);
 
-                        mol.torsionParams[countTorsionParams++] = angle;
+                        molecularIndividual.torsionParams[countTorsionParams++] = angle;
                     }
                 }
 
@@ -845,7 +845,7 @@ namespace Chemistry
 
                 bool encodeRings = structureExplorationType == StructureExplorationType.DockingFlexibleLigand ||
                                    structureExplorationType == StructureExplorationType.DockingFlexibleLigandFixed ? 
-                                   this.encodeTorsions && mol1.MoleculeType == MoleculeType.Ligand : this.encodeRings;
+                                   this.encodeTorsions && molecule.MoleculeType == MoleculeType.Ligand : this.encodeRings;
                 if (encodeRings)
                 {
                     for (int iRing = 0; iRing < rings[iMol].Count; iRing++)
@@ -856,14 +856,14 @@ namespace Chemistry
                             double q = state.GetGenomeElementValue(k++);
                             double p = q;
                             ring.SetRingCoordinate(i, q);
-                            mol.ringParams[countRingParams++] = p;
+                            molecularIndividual.ringParams[countRingParams++] = p;
                         }
                         for (int i = 0; i < ring.CountPseudoRingCoordinates; i++)
                         {
                             int q = state.GetGenomeElementState(k++);
                             double qi = q == 1 ? -1.0 : +1.0;
                             ring.SetPseudoRingCoordinate(i, qi);
-                            mol.ringParams[countRingParams++] = qi;
+                            molecularIndividual.ringParams[countRingParams++] = qi;
                         }
                     }
                 }
@@ -873,8 +873,8 @@ namespace Chemistry
                 // Variations of torsions and rings require re-calcualtion of Cartesian coordinates
                 if (encodeTorsions || encodeRings)
                 {
-                    mol1.InternalToCartesian();
-                    mol1.CartesianToInternal();
+                    molecule.InternalToCartesian();
+                    molecule.CartesianToInternal();
                 }
 
                 /// <summary>
@@ -886,11 +886,11 @@ namespace Chemistry
                 if (structureExplorationType == StructureExplorationType.DockingRigidLigand ||
                     structureExplorationType == StructureExplorationType.DockingFlexibleLigand)
                 {
-                    if (mol1.MoleculeType == MoleculeType.Ligand)
+                    if (molecule.MoleculeType == MoleculeType.Ligand)
                     {
                         if (encodeRotations)
                         {
-                            MolecularAligner.AlignToOrigin(mol1, pivotAtomsLigand[0], pivotAtomsLigand[1], pivotAtomsLigand[2]);
+                            MolecularAligner.AlignToOrigin(molecule, pivotAtomsLigand[0], pivotAtomsLigand[1], pivotAtomsLigand[2]);
                             double r = state.GetGenomeElementValue(k++);
                             double theta = BondTorsion.ConfParamToTorsion(r);
                             r = state.GetGenomeElementValue(k++);
@@ -901,25 +901,25 @@ namespace Chemistry
                             double psi = BondTorsion.ConfParamToTorsion(r);
                             if (useLigandPivotAtom)
                             {
-                                mol1.RotateEuler(pivotAtomsLigand[1], theta, phi, psi);
+                                molecule.RotateEuler(pivotAtomsLigand[1], theta, phi, psi);
                                 // Following assertion is valid, because the molecule was aligned to origin beforehand
                                 System.Diagnostics.Debug.Assert(pivotAtomsLigand[1].IsEqual(Vector3D.Null, 1e-6));
                             }
                             else
                             {
-                                mol1.RotateEuler(theta, phi, psi);
+                                molecule.RotateEuler(theta, phi, psi);
                             }
 
-                            mol.rotationParams[countRotationParams++] = theta;
-                            mol.rotationParams[countRotationParams++] = phi;
-                            mol.rotationParams[countRotationParams++] = psi;
+                            molecularIndividual.rotationParams[countRotationParams++] = theta;
+                            molecularIndividual.rotationParams[countRotationParams++] = phi;
+                            molecularIndividual.rotationParams[countRotationParams++] = psi;
                         }
 
                         if (encodeTranslations)
                         {
                             if (!useLigandPivotAtom)
                             {
-                                mol1.SetCenter(Vector3D.Null);
+                                molecule.SetCenter(Vector3D.Null);
                             }
                             double dx = translationalRange;
                             double offsetX = -dx;
@@ -935,7 +935,7 @@ namespace Chemistry
                             double z = offsetZ + rangeZ * state.GetGenomeElementValue(k++);
                             vR.Set(centerOfBindingSite);
                             vR.Add(x, y, z);
-                            mol1.Translate(vR);
+                            molecule.Translate(vR);
 #if DEBUG
                             if (useLigandPivotAtom)
                             {
@@ -951,9 +951,9 @@ namespace Chemistry
                                 }
                             }
 #endif
-                            mol.translationParams[countTranslationParams++] = vR.X;
-                            mol.translationParams[countTranslationParams++] = vR.Y;
-                            mol.translationParams[countTranslationParams++] = vR.Z;
+                            molecularIndividual.translationParams[countTranslationParams++] = vR.X;
+                            molecularIndividual.translationParams[countTranslationParams++] = vR.Y;
+                            molecularIndividual.translationParams[countTranslationParams++] = vR.Z;
 
                         }
                     }
@@ -973,7 +973,7 @@ namespace Chemistry
                         if (encodeRotations)
                         {
 
-                            MolecularAligner.AlignToOrigin(mol1, pivotAtoms[iMol][0], pivotAtoms[iMol][1], pivotAtoms[iMol][2]);
+                            MolecularAligner.AlignToOrigin(molecule, pivotAtoms[iMol][0], pivotAtoms[iMol][1], pivotAtoms[iMol][2]);
                             double r = state.GetGenomeElementValue(k++);
                             double theta = BondTorsion.ConfParamToTorsion(r);
                             r = state.GetGenomeElementValue(k++);
@@ -982,11 +982,11 @@ namespace Chemistry
                                          BondTorsion.ConfParamToTorsion(r);
                             r = state.GetGenomeElementValue(k++);
                             double psi = BondTorsion.ConfParamToTorsion(r);
-                            mol1.RotateEuler(theta, phi, psi);
+                            molecule.RotateEuler(theta, phi, psi);
 
-                            mol.rotationParams[countRotationParams++] = theta;
-                            mol.rotationParams[countRotationParams++] = phi;
-                            mol.rotationParams[countRotationParams++] = psi;
+                            molecularIndividual.rotationParams[countRotationParams++] = theta;
+                            molecularIndividual.rotationParams[countRotationParams++] = phi;
+                            molecularIndividual.rotationParams[countRotationParams++] = psi;
                         }
 
                         // Decode translational parameters
@@ -995,7 +995,7 @@ namespace Chemistry
                             // Move back to origin
                             vR.Set(pivotAtoms[iMol][1]);
                             vR.Invert();
-                            mol1.Translate(vR);
+                            molecule.Translate(vR);
 
                             double dx = translationalRange;
                             double offsetX = -dx;
@@ -1010,11 +1010,11 @@ namespace Chemistry
                             double rangeZ = 2.0 * dz;
                             double z = offsetZ + rangeZ * state.GetGenomeElementValue(k++);
                             vR.Set(x, y, z);
-                            mol1.Translate(vR);
+                            molecule.Translate(vR);
 
-	                        mol.translationParams[countTranslationParams++] = vR.X;
-                            mol.translationParams[countTranslationParams++] = vR.Y;
-                            mol.translationParams[countTranslationParams++] = vR.Z;
+	                        molecularIndividual.translationParams[countTranslationParams++] = vR.X;
+                            molecularIndividual.translationParams[countTranslationParams++] = vR.Y;
+                            molecularIndividual.translationParams[countTranslationParams++] = vR.Z;
                         }
                     }
                 }
@@ -1023,9 +1023,9 @@ namespace Chemistry
 
                 if (encodeTorsions || encodeRings)
                 {
-                    for (int iTorsion = 0; iTorsion < mol1.CountDeterministicBondTorsions; iTorsion++)
+                    for (int iTorsion = 0; iTorsion < molecule.CountDeterministicBondTorsions; iTorsion++)
                     {
-                        mol.torsionAngles[countTorsionAngles++] = mol1.GetValueBondTorsion(iTorsion);
+                        molecularIndividual.torsionAngles[countTorsionAngles++] = molecule.GetValueBondTorsion(iTorsion);
                     }
                 }
 
@@ -1037,15 +1037,15 @@ namespace Chemistry
                 if (storeCartesians[iMol])
                 {
                     int ixyzCount = 0;
-                    for (int iAtom = 0; iAtom < mol1.CountAtoms; iAtom++)
+                    for (int iAtom = 0; iAtom < molecule.CountAtoms; iAtom++)
                     {
-                        Atom at = mol1.GetAtom(iAtom);
+                        Atom at = molecule.GetAtom(iAtom);
 
                         if (at.Element != PeriodicTable.Element.H)
                         {
-                            mol.xyz[ixyzCount++] = at.X;
-                            mol.xyz[ixyzCount++] = at.Y;
-                            mol.xyz[ixyzCount++] = at.Z;
+                            molecularIndividual.xyz[ixyzCount++] = at.X;
+                            molecularIndividual.xyz[ixyzCount++] = at.Y;
+                            molecularIndividual.xyz[ixyzCount++] = at.Z;
                         }
                     }
                 }

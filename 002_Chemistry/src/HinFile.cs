@@ -373,14 +373,14 @@ namespace Chemistry
                     if (molecularSystem.CountMolecules < 1)
                         throw new System.IO.FileFormatException(@"Missing molecule expected to be previously defined in the [HIN System Description] block");
 
-                    Molecule molecule1 = molecularSystem[0].Clone() as Molecule;
+                    Molecule conformation = molecularSystem[0].Clone() as Molecule;
 
                     tokenizer.ReadNextLineToken();
 
-                    char[] ids = { ']' };
+                    char[] closingBracket = { ']' };
                     // The conformation number is the text before "]" in the token after
                     // "[Conformation".
-                    string[] words = tokenizer.Token.Split(ids);
+                    string[] words = tokenizer.Token.Split(closingBracket);
 
                     int id = int.Parse(words[0]);
 
@@ -391,11 +391,11 @@ namespace Chemistry
                         tokenizer.ReadNextLine();
 
                         if (tokenizer.Line.StartsWith("Energy=", StringComparison.OrdinalIgnoreCase))
-                            molecule1.Name = molecule1.Name + "_Conformation" + id + "_" + tokenizer.Line.Substring(7);
+                            conformation.Name = conformation.Name + "_Conformation" + id + "_" + tokenizer.Line.Substring(7);
 
                     } while (!tokenizer.Line.StartsWith("X(", StringComparison.OrdinalIgnoreCase));
 
-                    char[] ids1 = { ' ', '(', ')', '=' };
+                    char[] coordinateSeparators = { ' ', '(', ')', '=' };
 
                     Atom atom;
 
@@ -403,14 +403,14 @@ namespace Chemistry
                     {
                         // A line like "X(3)= 1.0 2.0 3.0" splits, without empty entries, into "X", "3",
                         // "1.0", "2.0", "3.0", so the id is at index 1 and x, y, z are at 2 to 4.
-                        string[] words2 = tokenizer.Line.Split(ids1, StringSplitOptions.RemoveEmptyEntries);
+                        string[] words2 = tokenizer.Line.Split(coordinateSeparators, StringSplitOptions.RemoveEmptyEntries);
 
                         id = int.Parse(words2[1]);
                         double x = double.Parse(words2[2], CultureInfo.InvariantCulture);
                         double y = double.Parse(words2[3], CultureInfo.InvariantCulture);
                         double z = double.Parse(words2[4], CultureInfo.InvariantCulture);
 
-                        atom = molecule1.FindAtom(id);
+                        atom = conformation.FindAtom(id);
                         atom.Set(x, y, z);
 
                         // Stopping at end of stream leaves the last line unchanged, so the loop
@@ -423,7 +423,7 @@ namespace Chemistry
 
                     // The conformer is added as a separate molecule after the line that ends the
                     // coordinates; that line is processed as a keyword in the next pass.
-                    molecularSystem.Add(molecule1);
+                    molecularSystem.Add(conformation);
 
                     lineAlreadyRead = !tokenizer.Line.StartsWith("X(", StringComparison.OrdinalIgnoreCase);
                 }

@@ -893,9 +893,9 @@ namespace Chemistry
 
 						// The chain id comes from the "Chain" property set on load, with "X" as
 						// the default.
-						string currentChainId = "Chain";
+						string chainPropertyKey = "Chain";
 						string chainId;
-						if (molecule.Properties.TryGetValue(currentChainId, out chainId))
+						if (molecule.Properties.TryGetValue(chainPropertyKey, out chainId))
 							record.ChainId = chainId;
 						else
 							record.ChainId = "X";

@@ -203,8 +203,8 @@ namespace Chemistry
                         double x = bondLength * (1.0 + Math.Cos(i) + Math.Cos(j));
                         double y = bondLength * (         Math.Sin(i) + Math.Sin(j));
                         
-                        double isClosed = Math.Sqrt(x * x + y * y);
-                        if (MathExt.IsEqual(bondLength, isClosed, 0.001))
+                        double closingLength = Math.Sqrt(x * x + y * y);
+                        if (MathExt.IsEqual(bondLength, closingLength, 0.001))
                         {
                             // The z value is unused for N = 4 and stays 0.
                             Point3D point = new Point3D(function.CountPoints + 1, i, j, 0.0);
@@ -226,8 +226,8 @@ namespace Chemistry
                             double x = bondLength * (1.0 + Math.Cos(i) + Math.Cos(j) + Math.Cos(k));
                             double y = bondLength * (         Math.Sin(i) + Math.Sin(j) + Math.Sin(k));
                             
-                            double isClosed = Math.Sqrt(x * x + y * y);
-                            if (MathExt.IsEqual(bondLength, isClosed, 0.001))
+                            double closingLength = Math.Sqrt(x * x + y * y);
+                            if (MathExt.IsEqual(bondLength, closingLength, 0.001))
                             {
                                 Point3D point = new Point3D(function.CountPoints + 1, i, j, k);
                                 function.Add(point);
@@ -323,8 +323,8 @@ namespace Chemistry
                         }
 
                         // (2.8)
-                        double isClosed = Math.Sqrt(x * x + y * y);
-                        if (MathExt.IsEqual(bondLength, isClosed, 0.001))
+                        double closingLength = Math.Sqrt(x * x + y * y);
+                        if (MathExt.IsEqual(bondLength, closingLength, 0.001))
                         {
                             Point3D point = normalizeAngles ? 
                                 new Point3D(function.CountPoints + 1, theta[2], theta[3], 0.0) :
@@ -376,8 +376,8 @@ namespace Chemistry
                             }
 
                             // (2.8)
-                            double isClosed = Math.Sqrt(x * x + y * y);
-                            if (MathExt.IsEqual(bondLength, isClosed, 0.001))
+                            double closingLength = Math.Sqrt(x * x + y * y);
+                            if (MathExt.IsEqual(bondLength, closingLength, 0.001))
                             {
                                 Point3D point = normalizeAngles ? 
                                     new Point3D(function.CountPoints + 1, theta[2], theta[3], theta[4]) :

@@ -522,9 +522,9 @@ namespace Chemistry
 				{
 					// Each multiple or aromatic bond counts once. For example, a six-ring with one
 					// double bond gives 1 - 2 * (1/6) ≈ 0.67; three double bonds give 0.
-					double n = GetCountBonds(BondType.Double) + GetCountBonds(BondType.Triple) + GetCountBonds(BondType.Aromatic);
-					double m = this.bonds.Count;
-					double flexibility = 1.0 - 2.0 * (n / m);
+					double ncd = GetCountBonds(BondType.Double) + GetCountBonds(BondType.Triple) + GetCountBonds(BondType.Aromatic);
+					double n = this.bonds.Count;
+					double flexibility = 1.0 - 2.0 * (ncd / n);
 					// Clamped so that more than half unsaturated bonds still yields 0 and stays
 					// inside [0, 1].
 					if (flexibility < 0.0) flexibility = 0.0;

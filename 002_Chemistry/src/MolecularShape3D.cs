@@ -2040,8 +2040,8 @@ namespace Chemistry
 						{
 							// Hydrogen labels are skipped while hydrogens are hidden, matching the
 							// atom drawing.
-							bool c1 = showHydrogens || atom.Element != PeriodicTable.Element.H;
-							if (c1)
+							bool isVisible = showHydrogens || atom.Element != PeriodicTable.Element.H;
+							if (isVisible)
 							{
 								// Labels on ghosted atoms take the ghost color, so they fade along
 								// with the atom.
@@ -2254,8 +2254,8 @@ namespace Chemistry
 				Bond bond = molecule.GetBond(i);
 				Atom a = bond.AtomA;
 				Atom b = bond.AtomB;
-				bool c1 = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
-				if (c1)
+				bool isVisible = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
+				if (isVisible)
 				{
 					if (!a.HasMark(AtomMarkers.Hidden) && !b.HasMark(AtomMarkers.Hidden))
 					{
@@ -2293,8 +2293,8 @@ namespace Chemistry
 				Bond bond = molecule.GetBond(i);
 				Atom a = bond.AtomA;
 				Atom b = bond.AtomB;
-				bool c1 = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
-				if (c1)
+				bool isVisible = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
+				if (isVisible)
 				{
 					// The dash style is applied before the hidden check, so hidden bonds still set
 					// it. It must be set per bond because GetDashStyle varies with the bond type.
@@ -2332,8 +2332,8 @@ namespace Chemistry
 				Bond bond = molecule.GetBond(i);
 				Atom a = bond.AtomA;
 				Atom b = bond.AtomB;
-				bool c1 = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
-				if (c1)
+				bool isVisible = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
+				if (isVisible)
 				{
 					graphics.LineDashStyle = GetDashStyle(bond.BondType);
 					if (!a.HasMark(AtomMarkers.Hidden) && !b.HasMark(AtomMarkers.Hidden))
@@ -2366,8 +2366,8 @@ namespace Chemistry
 			{
 				AtomBall ball = atomBalls[i];
 				// Balls here ignore the Hidden mark and are filtered only by the hydrogen setting.
-				bool c1 = showHydrogens || ball.atom.Element != PeriodicTable.Element.H;
-				if (c1)
+				bool isVisible = showHydrogens || ball.atom.Element != PeriodicTable.Element.H;
+				if (isVisible)
 				{
 					switch (ballRendering)
 					{
@@ -2384,8 +2384,8 @@ namespace Chemistry
 			for (int i = 0; i < bondSticks.Count; i++)
 			{
 				BondStick stick = bondSticks[i];
-				bool c1 = showHydrogens || (stick.bond.AtomA.Element != PeriodicTable.Element.H && stick.bond.AtomB.Element != PeriodicTable.Element.H);
-				if (c1)
+				bool isVisible = showHydrogens || (stick.bond.AtomA.Element != PeriodicTable.Element.H && stick.bond.AtomB.Element != PeriodicTable.Element.H);
+				if (isVisible)
 				{
 					switch (stickRendering)
 					{
@@ -2480,8 +2480,8 @@ namespace Chemistry
 				Atom atom = molecule.GetAtom(i);
 				if (atom.HasMark(AtomMarkers.Selected) && !atom.HasMark(AtomMarkers.Hidden))
 				{
-					bool c1 = showHydrogens || atom.Element != PeriodicTable.Element.H;
-					if (c1)
+					bool isVisible = showHydrogens || atom.Element != PeriodicTable.Element.H;
+					if (isVisible)
 					{
 						// Selection rings skip hidden atoms and, while hydrogens are off, hydrogen
 						// atoms.
@@ -2507,8 +2507,8 @@ namespace Chemistry
 					Atom b = bond.AtomB;
 					if (!a.HasMark(AtomMarkers.Hidden) && !b.HasMark(AtomMarkers.Hidden))
 					{
-						bool c1 = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
-						if (c1)
+						bool isVisible = showHydrogens || (a.Element != PeriodicTable.Element.H && b.Element != PeriodicTable.Element.H);
+						if (isVisible)
 						{
 							graphics.DrawSelection(a, b, selectColor, 4);
 						}

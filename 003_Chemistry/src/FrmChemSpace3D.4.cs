@@ -407,33 +407,33 @@ namespace Chemistry {
         private void toolStripButtonMouseToolRotateViewer_Click(object sender, EventArgs e) {
             // Cursor slots are shared by the mouse tools: 0 for select and model tools, 1 for
             // rotation, 4 for translation and 5 for spatial-area operations.
-            this.molecularEditor.MouseTool = new RotationTool(this.molecularEditor, this.mouseToolCursors[1]);
+            this.molecularEditor.MouseTool = new RotationTool(this.molecularEditor, this.mouseToolCursors[CursorRotateXZ]);
         }
 
         private void toolStripButtonMouseToolTranslateViewer_Click_1(object sender, EventArgs e) {
-            this.molecularEditor.MouseTool = new TranslationTool(this.molecularEditor, this.mouseToolCursors[4]);
+            this.molecularEditor.MouseTool = new TranslationTool(this.molecularEditor, this.mouseToolCursors[CursorTranslate]);
         }
 
         private void toolStripButtonMouseToolSelect_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new SelectTool(this.molecularEditor, this.mouseToolCursors[0]);
+            this.molecularEditor.MouseTool = new SelectTool(this.molecularEditor, this.mouseToolCursors[CursorSelectAim]);
         }
 
         private void toolStripButtonModifyBondLengthTool_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[0], ModelAction.ModifyBondLength);
+            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[CursorSelectAim], ModelAction.ModifyBondLength);
         }
 
         private void toolStripButtonModifyBondAngleTool_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[0], ModelAction.ModifyBondAngle);
+            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[CursorSelectAim], ModelAction.ModifyBondAngle);
         }
 
         private void toolStripButtonModifyBondTorsionTool_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[0], ModelAction.ModifyBondTorsion);
+            this.molecularEditor.MouseTool = new ModelTool(this.molecularEditor, this.mouseToolCursors[CursorSelectAim], ModelAction.ModifyBondTorsion);
         }
 
         private void toolStripDropDownButtonSpatialAreaAction_Click(object sender, System.EventArgs e) {
             // The tool performs whichever SpatialAreaOperation is currently chosen in this
             // drop-down.
-            this.molecularEditor.MouseTool = new SpatialAreaOperationTool(this.molecularEditor, this.mouseToolCursors[5]);
+            this.molecularEditor.MouseTool = new SpatialAreaOperationTool(this.molecularEditor, this.mouseToolCursors[CursorSpatialArea]);
         }
 
         private void toolStripMenuItemSelectInside_Click(object sender, System.EventArgs e) {
@@ -470,11 +470,11 @@ namespace Chemistry {
         }
 
         private void toolStripButtonMouseToolRotateMolecularObject_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new MolecularObjectRotationTool(this.molecularEditor, this.mouseToolCursors[1]);
+            this.molecularEditor.MouseTool = new MolecularObjectRotationTool(this.molecularEditor, this.mouseToolCursors[CursorRotateXZ]);
         }
 
         private void toolStripButtonMouseToolTranslateMolecularObject_Click(object sender, System.EventArgs e) {
-            this.molecularEditor.MouseTool = new MolecularObjectTranslationTool(this.molecularEditor, this.mouseToolCursors[4]);
+            this.molecularEditor.MouseTool = new MolecularObjectTranslationTool(this.molecularEditor, this.mouseToolCursors[CursorTranslate]);
         }
 
         private void toolStripButtonComputeSinglePoint_Click(object sender, System.EventArgs e) {

@@ -427,7 +427,7 @@ namespace Chemistry
             }
             catch (Exception ex)
             {
-                MessageHandler.Error(this, "Error while changing visibility of hydrogens: " + ex.Message, Text, true);
+                MessageHandler.Error(this, SErrorViewToggleShowHydrogens + ex.Message, Text, true);
             }
         }
         private void ViewToggleShowHydrogenBonds()

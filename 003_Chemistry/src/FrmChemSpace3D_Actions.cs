@@ -342,7 +342,7 @@ namespace Chemistry
         }
         catch (Exception exception)
         {
-          MessageHandler.Error(this, @"Error while changing visibility of hydrogens: " + exception.Message, this.Text);
+          MessageHandler.Error(this, SErrorToggleShowHydrogens + exception.Message, this.Text);
         }
       }
     }

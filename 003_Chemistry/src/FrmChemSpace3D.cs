@@ -265,11 +265,10 @@ namespace Chemistry
     private const string SErrorHighlightResidues = "Error while highlighting residues: ";
     private const string SErrorUnhighlightResidues = "Error while unhighlighting residues: ";
     /// <summary>
-    /// These are the error counterparts of SActionHideAll and SActionShowAll. Their names start
-    /// with SErro rather than SError, so a search for the SError prefix does not find them.
+    /// These are the error counterparts of SActionHideAll and SActionShowAll.
     /// </summary>
-    private const string SErroHideAll = "Error while changing visibility of all molecules to invisible: ";
-    private const string SErroShowAll = "Error while changing visibility of all molecules to visible: ";
+    private const string SErrorHideAll = "Error while changing visibility of all molecules to invisible: ";
+    private const string SErrorShowAll = "Error while changing visibility of all molecules to visible: ";
     #endregion
     #endregion
     #region HyperChem

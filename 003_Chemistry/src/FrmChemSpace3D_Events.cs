@@ -394,7 +394,7 @@ namespace Chemistry
         MessageHandler.Information(this, SHintTestNotConnectedToHyperChem, this.Text);
     }
     
-    private void TestHyperChemNomBondedDefaultParams()
+    private void TestHyperChemNonBondedDefaultParams()
     {
       // Definition of nonbonded interaction parameters
       if (!connectedToHyperChem)
@@ -463,7 +463,7 @@ namespace Chemistry
 
     private void menuItemTestHyperChemNonBondedDefaultParams_Click(object sender, EventArgs e)
     {
-      TestHyperChemNomBondedDefaultParams();
+      TestHyperChemNonBondedDefaultParams();
     }
 
     /// <summary>

@@ -1118,16 +1118,16 @@ namespace Chemistry
                         {
                             // Create next menu item.
                             fileCount++;
-                            ToolStripMenuItem recemtMenuItem = new ToolStripMenuItem();
+                            ToolStripMenuItem recentMenuItem = new ToolStripMenuItem();
                             // Associate path string with sub menu item and set up its index or alias.                        
-                            recemtMenuItem.Text = fileCount.ToString() + " " + filePath;
-                            recemtMenuItem.Tag = filePath;
+                            recentMenuItem.Text = fileCount.ToString() + " " + filePath;
+                            recentMenuItem.Tag = filePath;
 
                             // Add action method to sub menu item.
-                            recemtMenuItem.Click += menuItemFileOpenRecentFile_Click;
+                            recentMenuItem.Click += menuItemFileOpenRecentFile_Click;
 
                             // Insert sub menu item into main menu.
-                            this.menuItemFileRecentFiles.DropDownItems.Add(recemtMenuItem);
+                            this.menuItemFileRecentFiles.DropDownItems.Add(recentMenuItem);
                         }
                         else
                         {

@@ -368,7 +368,7 @@ namespace Chemistry
         MolecularSystem molecularSystem = molecularEditor.MolecularModel.MolecularSystem;
         // Torsion names run across all molecules rather than per molecule. Two rotatable torsions
         // in the first molecule and one in the second give T1, T2, T3.
-        int iTorsheader = 1;
+        int torsionNumber = 1;
         for (int i = 0; i < molecularSystem.CountMolecules; i++)
         {
           Molecule molecule = molecularSystem[i];
@@ -383,8 +383,8 @@ namespace Chemistry
               HyperChem.SelectAtom(bondTorsion.AtomB.Id, i + 1);
               HyperChem.SelectAtom(bondTorsion.AtomC.Id, i + 1);
               HyperChem.SelectAtom(bondTorsion.AtomD.Id, i + 1);
-              HyperChem.NameSelection(@"T" + iTorsheader.ToString());
-              iTorsheader++;
+              HyperChem.NameSelection(@"T" + torsionNumber.ToString());
+              torsionNumber++;
             }
           }
         }

@@ -188,7 +188,7 @@ namespace Chemistry
 		private void radioButton2D_CheckedChanged(object sender, System.EventArgs e)
 		{
 			ringClosure3D = false;
-			numericUpDownRingSize.Minimum = (int)5;
+			numericUpDownRingSize.Minimum = 5;
 
 			molecularEditor.Clear();
 			this.flexibleRing = null;
@@ -201,7 +201,7 @@ namespace Chemistry
 		private void radioButton3D_CheckedChanged(object sender, System.EventArgs e)
 		{
 			ringClosure3D = true;
-			numericUpDownRingSize.Minimum = (int)6;
+			numericUpDownRingSize.Minimum = 6;
 
 			molecularEditor.Clear();
 			this.flexibleRing = null;

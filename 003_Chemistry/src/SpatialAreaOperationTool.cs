@@ -57,7 +57,7 @@ namespace Chemistry
         // 0.5, then reapplies the operation so it covers the new size.
         if (MolecularEditor.ShowSpatialArea)
         {
-          double angleIncrement = (double)0.5*Math.Sign(e.Delta);
+          double angleIncrement = 0.5*Math.Sign(e.Delta);
           MolecularEditor.ExpandSpatialArea(angleIncrement, true);
           MolecularEditor.PerformSpatialAreaOperation(false);
         }

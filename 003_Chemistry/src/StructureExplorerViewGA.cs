@@ -93,8 +93,8 @@ namespace Chemistry
 			//
 			// Appearance
 			//
-			splitterH.BackColor = Color.FromArgb((int)214, (int)219, (int)233);
-			splitterV.BackColor = Color.FromArgb((int)214, (int)219, (int)233);
+			splitterH.BackColor = Color.FromArgb(214, 219, 233);
+			splitterV.BackColor = Color.FromArgb(214, 219, 233);
 
 			// Disable export button
 			buttonExport.Enabled = false;

@@ -62,9 +62,9 @@ namespace Chemistry
             molecularEditor.GeometryChanged += new EventHandler(MolecularEditor3D_GeometryChanged);
             molecularEditor.SelectClick += new EventHandler<SelectClickEventArgs>(MolecularEditor3D_SelectClick);
             molecularEditor.SpatialAreaOperationPerformed += new EventHandler<SpatialAreaOperationEventArgs>(MolecularEditor3D_SpatialAreaOperationPerformed);
-            ((Control)molecularEditor).DragEnter += new DragEventHandler(MolecularEditor3D_DragEnter);
-            ((Control)molecularEditor).DragDrop += new DragEventHandler(MolecularEditor3D_DragDrop);
-            ((Control)molecularEditor).AllowDrop = true;
+            molecularEditor.DragEnter += new DragEventHandler(MolecularEditor3D_DragEnter);
+            molecularEditor.DragDrop += new DragEventHandler(MolecularEditor3D_DragDrop);
+            molecularEditor.AllowDrop = true;
 
             this.modelTree = new ModelTree(this.treeViewMolecularModels);
             this.modelTree.Initialize();
@@ -707,7 +707,7 @@ namespace Chemistry
                     // labels are reset.
                     CloseOwnedForms();
 
-                    ((Space.VirtualViewer3D)molecularEditor).Clear();
+                    molecularEditor.Clear();
                     SetDefaultMouseTool();
 
                     this.SetupMolecularModelsTree();

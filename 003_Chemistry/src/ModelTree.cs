@@ -385,7 +385,7 @@ namespace Chemistry
                molecule.MoleculeTypeChanged += Molecule_MoleculeTypeChanged;
 
                molecularShapeNode.MolecularShape.VisibleChanged += this.MolecularShape_VisibleChanged;
-               ((Space3D.CompositeSurfaceShape3D)molecularSurfaceShapeNode.MolecularSurfaceShape).VisibleChanged += this.MolecularSurfaceShape_VisibleChanged;
+               molecularSurfaceShapeNode.MolecularSurfaceShape.VisibleChanged += this.MolecularSurfaceShape_VisibleChanged;
 
                moleculeNode.Expand();
             }
@@ -770,7 +770,7 @@ namespace Chemistry
       /// </summary>
       private void Molecule_MoleculeTypeChanged(object sender, MoleculeEventArgs e)
       {
-         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender) as ModelTreeNode;
+         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender);
          if (node != null)
             node.Text = ModelTreeNode.CalcText(GetMoleculeClassifier(node.Molecule.MoleculeType), node.Molecule.Name);
       }
@@ -780,13 +780,13 @@ namespace Chemistry
       /// </summary>
       private void Molecule_NameChanged(object sender, EventArgs e)
       {
-         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender) as ModelTreeNode;
+         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender);
          if (node != null)
             node.Text = ModelTreeNode.CalcText(GetMoleculeClassifier(node.Molecule.MoleculeType), node.Molecule.Name);
       }
       private void MolecularSystem_NameChanged(object sender, EventArgs e)
       {
-         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender) as ModelTreeNode;
+         ModelTreeNode node = this.FindModelTreeNode(this.RootNode, sender);
          if (node != null)
             node.Text = ModelTreeNode.CalcText(GetTreeNodeClassifier(ModelTreeNode.Type.MolecularSystem), 
                            node.MolecularSystem.Name);
@@ -799,7 +799,7 @@ namespace Chemistry
       {
          System.Diagnostics.Debug.WriteLine("ModelTree.MolecularShape_VisibleChanged: " + e.MolecularShape.Visible.ToString());
 
-         ModelTreeNode molecularShapeNode = this.FindModelTreeNode(RootNode, sender) as ModelTreeNode;
+         ModelTreeNode molecularShapeNode = this.FindModelTreeNode(RootNode, sender);
          molecularShapeNode.NodeState = molecularShapeNode.MolecularShape.Visible ? ModelTreeNode.State.Normal : ModelTreeNode.State.Grayed;
 
          ModelTreeNode moleculeNode = molecularShapeNode.Parent as ModelTreeNode;
@@ -809,7 +809,7 @@ namespace Chemistry
       {
          System.Diagnostics.Debug.WriteLine("ModelTree.MolecularSurfaceShape_VisibleChanged: " + e.Shape.Visible.ToString());
 
-         ModelTreeNode molecularSurfaceShapeNode = this.FindModelTreeNode(RootNode, sender) as ModelTreeNode;
+         ModelTreeNode molecularSurfaceShapeNode = this.FindModelTreeNode(RootNode, sender);
          molecularSurfaceShapeNode.NodeState = molecularSurfaceShapeNode.MolecularSurfaceShape.Visible ? ModelTreeNode.State.Normal : ModelTreeNode.State.Grayed;
 
          // Surface shape nodes sit under the MolecularSurface node, so this parent is the surface

@@ -91,7 +91,7 @@ namespace Chemistry{
 		public void Reset(){
 			if(structureOptimizer == null) return;
 			if(running) return;
-			((StructureOptimizer)structureOptimizer).Reset();
+			structureOptimizer.Reset();
 			stopwatch.Reset();
 			timeElapsed = new TimeSpan();
 			UpdateViews();
@@ -106,7 +106,7 @@ namespace Chemistry{
 			// The loop runs on the UI thread. Application.DoEvents lets clicks and Stop be handled
 			// between cycles, so Stop takes effect only after the current cycle returns.
 			while(running){
-				bool doNextCycle = ((StructureOptimizer)structureOptimizer).DoNextCycle();
+				bool doNextCycle = structureOptimizer.DoNextCycle();
 				// The time is paused while the views refresh, so refreshing is not counted. The
 				// time spent in DoEvents is counted.
 				stopwatch.Stop();
@@ -158,7 +158,7 @@ namespace Chemistry{
 		public void UpdateGridViewStructures(){
 			if(structureOptimizer == null) return;
 			// Nothing is shown until the optimizer reports it is initialized.
-			if(!((StructureOptimizer)structureOptimizer).IsInitialized) return;
+			if(!structureOptimizer.IsInitialized) return;
 			DataGridView gridView = gridViewStructures;
 			int countRows = structureOptimizer.CountStructures;
 			SetCountGridViewRows(gridView, countRows);
@@ -177,8 +177,8 @@ namespace Chemistry{
 		}
 		public void UpdatePanelInfo(){
 			if(structureOptimizer == null) return;
-			if(!((StructureOptimizer)structureOptimizer).IsInitialized) return;
-			labelCyclesDone.Text = ((StructureOptimizer)structureOptimizer).CountCycles.ToString();
+			if(!structureOptimizer.IsInitialized) return;
+			labelCyclesDone.Text = structureOptimizer.CountCycles.ToString();
 			labelLowestEnergy.Text = structureOptimizer.LowestEnergy.ToString("F4");
 			labelTimeElapsed.Text = timeElapsed.ToString();
 			labelConformers.Text = structureOptimizer.CountStructures.ToString();

@@ -57,8 +57,8 @@ namespace Chemistry
         // 0.5, then reapplies the operation so it covers the new size.
         if (MolecularEditor.ShowSpatialArea)
         {
-          double angleIncrement = 0.5*Math.Sign(e.Delta);
-          MolecularEditor.ExpandSpatialArea(angleIncrement, true);
+          double radiusIncrement = 0.5*Math.Sign(e.Delta);
+          MolecularEditor.ExpandSpatialArea(radiusIncrement, true);
           MolecularEditor.PerformSpatialAreaOperation(false);
         }
       }

@@ -801,11 +801,11 @@ namespace Chemistry
                     // Pumps messages so the status text and wait cursor appear before the first,
                     // possibly long, cycle.
                     Application.DoEvents();
-                    EnergyMinimizer ff = molecularEditor.MolecularModel.EnergyMinimizer;
+                    EnergyMinimizer minimizer = molecularEditor.MolecularModel.EnergyMinimizer;
                     int cycles = 1;
                     // Used as a modulus in the refresh test, so it must be non-zero. With zero,
                     // the first pass throws DivideByZeroException, which the catch reports.
-                    int refreshFrequency = ff.EnergyOutputFrequency;
+                    int refreshFrequency = minimizer.EnergyOutputFrequency;
                     int totalCycles = 0;
                     bool aborted = false;
                     bool done = false;
@@ -815,11 +815,11 @@ namespace Chemistry
                     {
                         // The second argument is false only on the first call and true on every
                         // later call.
-                        minimumFound = ff.Minimize(cycles, totalCycles > 0);
+                        minimumFound = minimizer.Minimize(cycles, totalCycles > 0);
                         // Iterations is the minimiser's own counter and may differ from
                         // totalCycles, which counts calls made here.
-                        done = ff.Iterations >= ff.MaxIterations;
-                        aborted = ff.Aborted;
+                        done = minimizer.Iterations >= minimizer.MaxIterations;
+                        aborted = minimizer.Aborted;
                         totalCycles += cycles;
                         Application.DoEvents();
                         // The display updates on the first pass, on every refreshFrequency-th
@@ -829,12 +829,12 @@ namespace Chemistry
                         {
                             if (!inhibitRedisplay)
                                 molecularEditor.Refresh();
-                            double E = ff.CurrentEnergy;
+                            double E = minimizer.CurrentEnergy;
                             SetStatusLabelText(StatusField.ResultA, "E = " + E.ToString("F6") + " kcal/mol");
-                            double G = ff.RmsGradient;
+                            double G = minimizer.RmsGradient;
                             SetStatusLabelText(StatusField.ResultB, "G = " + G.ToString("F6"));
-                            double cycleCount = ff.Iterations;
-                            int callCount = ff.NumberOfSinglePoints;
+                            double cycleCount = minimizer.Iterations;
+                            int callCount = minimizer.NumberOfSinglePoints;
                             SetStatusLabelText(StatusField.ResultC, "Cycles = " + cycleCount.ToString() + " / Points = " + callCount.ToString());
                         }
                         // A second pump after the redraw, so a Cancel click made during the
@@ -854,7 +854,7 @@ namespace Chemistry
                     if (aborted)
                         SetStatusLabelText(StatusField.Action, "Aborted");
                     else
-                        SetStatusLabelText(StatusField.Action, "Converged = " + (ff.IsConverged ? "YES" : "NO"));
+                        SetStatusLabelText(StatusField.Action, "Converged = " + (minimizer.IsConverged ? "YES" : "NO"));
                 }
             }
             catch (Exception ex)

@@ -912,14 +912,14 @@ namespace Chemistry
         {
             StringBuilder report = new StringBuilder();
             ForceField ff = molecularEditor.MolecularModel.ForceField;
-            MolecularModel ms = molecularEditor.MolecularModel;
+            MolecularModel molecularModel = molecularEditor.MolecularModel;
             double[] energyComponents = new double[6];
-            energyComponents[0] = ms.CalcEnergy();
-            energyComponents[1] = ms.CalcEnergy(ForceField.EnergyType.BondStretch);
-            energyComponents[2] = ms.CalcEnergy(ForceField.EnergyType.AngleBend);
-            energyComponents[3] = ms.CalcEnergy(ForceField.EnergyType.Torsional);
-            energyComponents[4] = ms.CalcEnergy(ForceField.EnergyType.VanDerWaals);
-            energyComponents[5] = ms.CalcEnergy(ForceField.EnergyType.ElectroStatic);
+            energyComponents[0] = molecularModel.CalcEnergy();
+            energyComponents[1] = molecularModel.CalcEnergy(ForceField.EnergyType.BondStretch);
+            energyComponents[2] = molecularModel.CalcEnergy(ForceField.EnergyType.AngleBend);
+            energyComponents[3] = molecularModel.CalcEnergy(ForceField.EnergyType.Torsional);
+            energyComponents[4] = molecularModel.CalcEnergy(ForceField.EnergyType.VanDerWaals);
+            energyComponents[5] = molecularModel.CalcEnergy(ForceField.EnergyType.ElectroStatic);
             report.AppendLine("E_TOT = " + energyComponents[0].ToString("F6"));
             report.AppendLine("E_BND = " + energyComponents[1].ToString("F6"));
             report.AppendLine("E_ANG = " + energyComponents[2].ToString("F6"));

@@ -278,16 +278,16 @@ namespace Chemistry {
                                     this.ShowCursor(Cursors.WaitCursor);
                                     // As in the cluster builder, a fresh cleaner copies the three
                                     // dialog settings and runs on every file picked.
-                                    StructureSetCleaner cb = new StructureSetCleaner();
-                                    cb.Metric = structureSetCleaner.Metric;
-                                    cb.MolecularDescriptorType = structureSetCleaner.MolecularDescriptorType;
-                                    cb.MaxStructureSimilarity = structureSetCleaner.MaxStructureSimilarity;
-                                    cb.Initialize(openFileDialog.FileNames);
-                                    cb.CleanStructureSet();
+                                    StructureSetCleaner cleaner = new StructureSetCleaner();
+                                    cleaner.Metric = structureSetCleaner.Metric;
+                                    cleaner.MolecularDescriptorType = structureSetCleaner.MolecularDescriptorType;
+                                    cleaner.MaxStructureSimilarity = structureSetCleaner.MaxStructureSimilarity;
+                                    cleaner.Initialize(openFileDialog.FileNames);
+                                    cleaner.CleanStructureSet();
                                     this.treeViewMolecularModels.BeginUpdate();
                                     // Each structure kept after cleaning is added to the model
                                     // tree as its own molecular model.
-                                    foreach (IMolecularSystem molecularSystem in cb.CleanedStructureSet) {
+                                    foreach (IMolecularSystem molecularSystem in cleaner.CleanedStructureSet) {
                                         MolecularSystem m = molecularSystem as MolecularSystem;
                                         this.CreateMolecularModel(m);
                                     }

@@ -814,8 +814,8 @@ namespace Chemistry
 
          // Surface shape nodes sit under the MolecularSurface node, so this parent is the surface
          // node, not the molecule node.
-         ModelTreeNode moleculeNode = molecularSurfaceShapeNode.Parent as ModelTreeNode;
-         moleculeNode.NodeState = molecularSurfaceShapeNode.MolecularSurfaceShape.Visible ? ModelTreeNode.State.Normal : ModelTreeNode.State.Grayed;
+         ModelTreeNode molecularSurfaceNode = molecularSurfaceShapeNode.Parent as ModelTreeNode;
+         molecularSurfaceNode.NodeState = molecularSurfaceShapeNode.MolecularSurfaceShape.Visible ? ModelTreeNode.State.Normal : ModelTreeNode.State.Grayed;
       }
       #endregion
    }

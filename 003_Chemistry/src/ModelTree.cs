@@ -161,9 +161,9 @@ namespace Chemistry
          {
             for (int index = 0; index < rootNode.Nodes.Count; index++)
             {
-               ModelTreeNode node1 = rootNode.Nodes[index] as ModelTreeNode;
+               ModelTreeNode child = rootNode.Nodes[index] as ModelTreeNode;
 
-               node = this.FindModelTreeNode(node1, modelObject);
+               node = this.FindModelTreeNode(child, modelObject);
                if (node != null)
                   break;
             }

@@ -219,14 +219,14 @@ namespace Chemistry
 			if (charge > 1.0) charge =  1.0;
 
 			// calculates normalized charge value, i.e., restricted to range [0,1]
-			double charge_1 = (1.0 + charge) / 2.0;
+			double normalizedCharge = (1.0 + charge) / 2.0;
 
 			// calculates index of color value in a color ramp that corresponds to a normalized charge value
 			int indexMax = ChargeColor.Length - 1;
-			// Truncation acts as floor here because charge_1 is never negative. With 11 colours,
+			// Truncation acts as floor here because normalizedCharge is never negative. With 11 colours,
 			// indexMax is 10. A charge of 0 gives 0.5 * 10 = 5, the grey middle. A charge of 0.25
 			// gives 6.25, truncated to 6. Only a charge of exactly +1 reaches index 10, full red.
-			int index = (int)(charge_1 * indexMax);
+			int index = (int)(normalizedCharge * indexMax);
 
 			return ChargeColor[index];
 		}

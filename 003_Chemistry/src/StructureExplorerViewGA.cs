@@ -107,10 +107,10 @@ namespace Chemistry
 
 			treeView.Nodes.Clear();
 
-			ExtendedTreeNode milestoneRoot = new ExtendedTreeNode(nodeIdStructureExplorerGA, "Structure Explorer");
-			milestoneRoot.Tag = structureExplorer;
-			milestoneRoot.ImageIndex = imageIndexStructureExplorerGA;
-			milestoneRoot.SelectedImageIndex = imageIndexStructureExplorerGA;
+			ExtendedTreeNode explorerRoot = new ExtendedTreeNode(nodeIdStructureExplorerGA, "Structure Explorer");
+			explorerRoot.Tag = structureExplorer;
+			explorerRoot.ImageIndex = imageIndexStructureExplorerGA;
+			explorerRoot.SelectedImageIndex = imageIndexStructureExplorerGA;
 
 			//
 			// Genetic algorithm
@@ -123,7 +123,7 @@ namespace Chemistry
 			gaRoot.ImageIndex = imageIndexGeneticAlgorithm;
 			gaRoot.SelectedImageIndex = imageIndexGeneticAlgorithm;
 
-			milestoneRoot.Nodes.Add(gaRoot);
+			explorerRoot.Nodes.Add(gaRoot);
 
 			// Population
 			ExtendedTreeNode gaPopulation = new ExtendedTreeNode(nodeIdPopulation, "Population");
@@ -202,7 +202,7 @@ namespace Chemistry
 				gaRoot.Nodes.Add(gaTerminationCondition);
 			}
 
-			treeView.Nodes.Add(milestoneRoot);			
+			treeView.Nodes.Add(explorerRoot);			
 
 			GuiHelpers.SetTreeNodeBackColors(treeView.Nodes[0], treeView.BackColor);
 
@@ -212,7 +212,7 @@ namespace Chemistry
 			treeView.Nodes[0].ExpandAll();
 			treeView.EndUpdate();
 
-			return milestoneRoot;
+			return explorerRoot;
 		}
 
 		private void treeView_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)

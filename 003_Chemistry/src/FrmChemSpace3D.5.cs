@@ -104,8 +104,7 @@ namespace Chemistry
 
 						foreach (StructureMapping sMapping in structureMappings)
 						{
-							StructureMapping m = sMapping;
-							sb.Append(m.ToString() + "\n");
+							sb.Append(sMapping.ToString() + "\n");
 						}
 					}
 					else

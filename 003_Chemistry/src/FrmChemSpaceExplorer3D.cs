@@ -102,8 +102,7 @@ namespace Chemistry
 			tabPageStructureExplorer.Controls.Add(structureExplorerView);
 										
 			structureOptimizerView = new StructureOptimizerView();						
-			StructureOptimizer pso = new StructureOptimizerChemSpace3D(molecularMechanics);
-			structureOptimizerView.StructureOptimizer = pso;
+			structureOptimizerView.StructureOptimizer = new StructureOptimizerChemSpace3D(molecularMechanics);
 			structureOptimizerView.Dock = DockStyle.Fill;
 			tabPageStructureOptimizer.Controls.Add(structureOptimizerView);
 				

@@ -251,9 +251,7 @@ namespace Chemistry
                 // Atoms with formal charge
 
                 // Hydrogens bonded to the atom are written as a count inside the bracket.
-                var count_h = 0;
-                for (var b = 0; b < atom.CountBonds; b++)
-                    if (atom.GetBond(b).GetAtomConnectedTo(atom).Element == PeriodicTable.Element.H) count_h++;
+                var count_h = atom.GetCountConnectedAtoms(PeriodicTable.Element.H);
                 if (count_h > 0) smiles.Append(count_h > 1 ? "H" + count_h.ToString() : "H");
 
                 // Handle charges

@@ -139,7 +139,7 @@ namespace Chemistry
             // earlier run are discarded.
             if (peptides == null) throw new InvalidOperationException(
                 "CavityFinder.FindCavities: No peptide defined");
-            cavityRanking = new Ranking<Cavity>(cavityRanking.Capacity, SortOrder.Descending);
+            cavityRanking.Reset();
             
             // Create the outer radius.
             double radiusOuter = radiusInner + radiusOffset;

@@ -81,9 +81,7 @@ namespace Chemistry.Chemesis
 				Debug.WriteLine("Next Atom: " + iterator.Current.ToString());
 				// atomB is kept out of the walk, so the direct bond is never followed; the longer
 				// path closes when an atom at level ringSize - 2 is bonded to atomB.
-				if(iterator.Current == atomB && iterator.Level == 1)
-					continue;
-				else if(iterator.Level > 0 && iterator.Level == ringSize - 2 && iterator.Current.IsConnectedTo(atomB)) {
+				if(iterator.Level > 0 && iterator.Level == ringSize - 2 && iterator.Current.IsConnectedTo(atomB)) {
 					isBond = atomA.IsConnectedTo(atomB);
 					break;
 				}

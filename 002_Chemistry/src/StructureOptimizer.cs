@@ -236,10 +236,8 @@ namespace Chemistry
         // that have converged.
         this.optimizedStructures.Sort(StructureInfo.CompareByEnergy);
         List<StructureInfo> bottomEnergyStructures = new List<StructureInfo>(this.optimizedStructures.Count);
-        if (this.optimizedStructures[0].Converged || !UseStructureAcceptanceCriterion(StructureAcceptanceCriterion.Converged))
-          bottomEnergyStructures.Add(this.optimizedStructures[0]);
 
-        for (int i = 1; i < this.optimizedStructures.Count; ++ i)
+        for (int i = 0; i < this.optimizedStructures.Count; ++ i)
         {
           StructureInfo c = this.optimizedStructures[i];
           bool add = true;

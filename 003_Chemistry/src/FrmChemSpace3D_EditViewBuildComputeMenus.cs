@@ -842,13 +842,6 @@ namespace Chemistry
                         Application.DoEvents();
                     }
 
-                    // Run state is reset here. optimizationCanceled goes back to false so a
-                    // cancellation does not carry over to the next run.
-                    buttonCancel.Visible = false;
-                    optimizationCanceled = false;
-                    optimizationRunning = false;
-                    if (!inhibitRedisplay)
-                        EnableGui(true);
                     // Aborted takes precedence. Cancelled and iteration-limited runs fall through
                     // to the convergence report, which shows the minimiser's IsConverged flag.
                     if (aborted)
@@ -859,6 +852,12 @@ namespace Chemistry
             }
             catch (Exception ex)
             {
+                MessageHandler.Error(this, SErrorComputeGeometryOptimization + ex.Message, Text, true);
+            }
+            finally
+            {
+                // Run state is reset on every path, a failing run included. optimizationCanceled
+                // goes back to false so a cancellation does not carry over to the next run.
                 if (optimizationRunning)
                 {
                     buttonCancel.Visible = false;
@@ -867,10 +866,6 @@ namespace Chemistry
                     if (!inhibitRedisplay)
                         EnableGui(true);
                 }
-                MessageHandler.Error(this, SErrorComputeGeometryOptimization + ex.Message, Text, true);
-            }
-            finally
-            {
                 // The cursor is restored on every path, including exceptions and the case where no
                 // optimisation ran.
                 RestoreCursor();

@@ -452,10 +452,7 @@ namespace Tests
 				Menu(form, "menuItemBuildCalcMechanicsParameters_Click");
 				// an output frequency of 0, as typed into the minimizer's grid, fails on the second cycle
 				Editor(form).MolecularModel.EnergyMinimizer.EnergyOutputFrequency = 0;
-				EventHandler close = (sender, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; } };
-				Application.Idle += close;
-				Menu(form, "menuItemComputeGeometryOptimization_Click");
-				Application.Idle -= close;
+				Priv.CloseMessageBoxesDuring(() => Menu(form, "menuItemComputeGeometryOptimization_Click"));
 				Assert.False(Priv.Get<bool>(form, "optimizationRunning"));
 				Assert.True(Priv.Get<MenuStrip>(form, "menuStripMain").Enabled);
 			}

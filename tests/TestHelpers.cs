@@ -57,6 +57,17 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// Runs the action and closes each message box it opens, which would otherwise stop the run.
+		/// </summary>
+		public static void CloseMessageBoxesDuring(Action action)
+		{
+			EventHandler close = (sender, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?.Close();
+			Application.Idle += close;
+			try { action(); }
+			finally { Application.Idle -= close; }
+		}
+
+		/// <summary>
 		/// Lets the form's queued events (timers, paints) run for the given time.
 		/// </summary>
 		public static void Pump(int milliseconds)

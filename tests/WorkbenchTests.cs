@@ -194,11 +194,8 @@ namespace Tests
 		public void PdbWhoseConectRecordsNameTheLigandsHydrogensOpens()
 		{
 			// an error message would stop the run: it is closed, and the status tells
-			EventHandler closeError = (sender, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?.Close();
-			Application.Idle += closeError;
 			ChooseFiles(DataPath("AlaGlyEthanol.pdb"));
-			Click("menuItemFileOpen");
-			Application.Idle -= closeError;
+			Priv.CloseMessageBoxesDuring(() => Click("menuItemFileOpen"));
 			Assert.Equal("Molecular system loaded", Status);
 			Molecule ligand = Editor.MolecularModel.MolecularSystem[1];
 			Assert.Equal("EOH", ligand.Name);

@@ -61,9 +61,9 @@ namespace Base
 									autoResetEvent.Set();
 								}
 							};
-						// There is no timeout: if the file stays unavailable and never raises a
-						// Changed event, this call blocks the thread indefinitely.
-						autoResetEvent.WaitOne();
+						// Closing a handle raises no Changed event, so the open is tried again at
+						// least once a second.
+						autoResetEvent.WaitOne(1000);
 					}
 				}
 			}

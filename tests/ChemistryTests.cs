@@ -114,6 +114,7 @@ namespace Tests
 				new[] { "bad.csf", "<MOLECULE> 1 0 \"x\"\n<ATOMS>\n1 C 0.0 CT 0 0\n<BONDS>\n", "Expected token </ATOMS> not found" },
 				new[] { "bad.pdb", "ATOM      1  N   ALA A   1       0.000   x.000   0.000  1.00  0.00           N\n", "Invalid PDB-record" },
 				new[] { "bad.smi", "C(C\n", "Expected token ')' not found" },
+				new[] { "bad2.smi", "C(C+)C\n", "Expected token ')' not found" },
 			};
 			foreach (string[] c in cases)
 			{
@@ -145,6 +146,17 @@ namespace Tests
 			molecule.AddHydrogens(false);
 			molecule.SetupInternalCoordinates();
 			Assert.Equal("C[NH3+1]", new SmilesWriter().Write(molecule));
+		}
+
+		[Fact]
+		public void SmilesRingBondTakesTheBondSymbolWrittenBeforeItsDigit()
+		{
+			SmilesReader reader = new SmilesReader();
+			Molecule molecule = new Molecule();
+			reader.Smiles = "C=1CCCCC1";
+			reader.Read(molecule);
+			Assert.Equal(BondType.Double, molecule.GetAtom(0).FindBondTo(molecule.GetAtom(5)).BondType);
+			Assert.Equal(BondType.Single, molecule.GetAtom(0).FindBondTo(molecule.GetAtom(1)).BondType);
 		}
 
 		[Fact]

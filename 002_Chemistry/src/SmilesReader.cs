@@ -58,6 +58,11 @@ namespace Chemistry
 		private Atom[] ringClosureAtoms = new Atom[9];
 
 		/// <summary>
+		/// The bond symbol read where ring closure digit d opened its ring, at index d-1.
+		/// </summary>
+		private BondType[] ringClosureBondTypes = new BondType[9];
+
+		/// <summary>
 		/// Constructor of the SmilesReader class.
 		/// </summary>
 		public SmilesReader()
@@ -501,10 +506,12 @@ namespace Chemistry
 				{
 					// Each pass through the loop reads one chain hanging off branchAtom.
 					// ParseNextAtom stops at ')', and ParseBranchEnd consumes it.
+					var start = position;
 					ParseNextAtom(branchAtom);
 					branchEnd = ParseBranchEnd();
-					// The end of the string leaves no token, so an unclosed branch ends here.
-					if (!branchEnd && token.Length == 0)
+					// A pass that reads nothing, at the end of the string or at a token that no
+					// atom takes, leaves the branch unclosed, so it ends here.
+					if (!branchEnd && position == start)
 						throw new Base.OperationFailedException("Expected token ')' not found", "SmilesReader.ParseBranch");
 				}
 
@@ -542,8 +549,10 @@ namespace Chemistry
 
 				if (atom != null)
 				{
-					// Close ring since atom has been added already.
-					var bond = (bond_type == BondType.None ? BondType.Single : bond_type);
+					// Close ring since atom has been added already. A bond symbol given at either
+					// end of the ring bond applies to it.
+					var bond = (bond_type != BondType.None ? bond_type : ringClosureBondTypes[ring_closure_ids[a]-1]);
+					if (bond == BondType.None) bond = BondType.Single;
 					// A bond between two aromatic atoms is always written as aromatic, whatever
 					// bond symbol was given.
 					if (prevAtom.HasMark(AtomMarkers.Aromatic) && atom.HasMark(AtomMarkers.Aromatic))
@@ -557,6 +566,7 @@ namespace Chemistry
 				{
 					// Open ring by storing the information where the ring has been opened.
 					ringClosureAtoms[ring_closure_ids[a]-1] = prevAtom;
+					ringClosureBondTypes[ring_closure_ids[a]-1] = bond_type;
 				}
 			}
 
@@ -564,9 +574,9 @@ namespace Chemistry
 			// not allow branch expressions at the beginning of a SMILES string.
 			while (ParseBranch(prevAtom));
 
-			// A bond symbol read before ring digits or branches applies to the next chain atom if
-			// no new symbol follows, as in "C=1CC1".
-			var bond_type2 = (bond_type != BondType.None ? bond_type : ParseBondType());
+			// A bond symbol read before branches applies to the next chain atom if no new symbol
+			// follows; one read before ring digits belongs to the ring bond, as in "C=1CCCCC1".
+			var bond_type2 = (bond_type != BondType.None && closure_digits_no == 0 ? bond_type : ParseBondType());
 			var cistrans_bond2 = ParseCisTransBond();
 
 			var atom2 = ParseAtom();

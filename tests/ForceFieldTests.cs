@@ -117,6 +117,10 @@ namespace Tests
 			double gridEnergy = model.CalcLigandTargetEnergy();
 			Assert.Equal(interSum, gridEnergy, 0.05);
 			Assert.Equal(gridEnergy, model.CalcLigandTargetEnergy());
+
+			// A molecule that is no longer the ligand leaves no energy behind on the grid.
+			system[1].MoleculeType = MoleculeType.Molecule;
+			Assert.Equal(0.0, model.CalcLigandTargetEnergy());
 		}
 
 		[Fact]
@@ -251,6 +255,18 @@ namespace Tests
 			}
 			Assert.False(ring.ForceFieldParam.IsDefault);
 			Assert.Equal(1.908, ring.ForceFieldParam.RStar);
+
+			// The S-O single bond of an aryl sulfonate has no table entry either; its O next to the ring counts as sp2.
+			SmilesReader reader = new SmilesReader();
+			Molecule sulfonate = new Molecule();
+			reader.Smiles = "CS(=O)(=O)Oc1ccccc1";
+			reader.Read(sulfonate);
+			MolecularSystem system = new MolecularSystem();
+			system.Add(sulfonate);
+			new MolecularModel(system).ForceField.CalcMechanicsParameters();
+			BondStretchParam sulfurOxygen = sulfonate.GetAtom(1).FindBondTo(sulfonate.GetAtom(4)).ForceFieldParam;
+			Assert.True(sulfurOxygen.IsDefault);
+			Assert.InRange(sulfurOxygen.EqDistance, 1.5, 1.8);
 		}
 
 		[Fact]
@@ -270,6 +286,28 @@ namespace Tests
 			MolecularModel fresh = new MolecularModel(model.MolecularSystem);
 			((Amber)fresh.ForceField).DielectricScaleFactor = 2.0;
 			Assert.Equal(fresh.CalcLigandEnergy(), ligandEnergy, 9);
+
+			// The merged molecule is followed like the first one: made stationary, its atoms no longer move.
+			Assert.Equal(model.MolecularSystem.CountAtoms, Priv.Get<AtomVector>(model.ForceField, "MovableAtoms").Length);
+			model.MolecularSystem[0].MechanicsStationary = true;
+			Assert.Equal(model.MolecularSystem[1].CountAtoms, Priv.Get<AtomVector>(model.ForceField, "MovableAtoms").Length);
+		}
+
+		[Fact]
+		public void AMoleculeOfTensOfThousandsOfAtomsJoinsTheModelWithoutAPairCache()
+		{
+			MolecularModel model = OpenModel("methanol.hin");
+			Molecule protein = new Molecule();
+			// Its n(n-1)/2 atom pairs are more than an int holds.
+			for (int i = 0; i < 46400; i++)
+			{
+				Atom atom = new Atom(PeriodicTable.Element.C);
+				atom.Id = i + 1;
+				atom.Set(2.0 * i, 0.0, 0.0);
+				protein.Add(atom);
+			}
+			model.MolecularSystem.Add(protein);
+			Assert.Null(Priv.Call(model.ForceField, "GetNonBondedCache", protein));
 		}
 
 		[Fact]

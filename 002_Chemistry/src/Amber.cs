@@ -1284,13 +1284,16 @@ namespace Chemistry
 		protected override void HandleMoleculeTypeChanged(MoleculeEventArgs e) 
 		{
 			// After a molecule type change, the ligand and target lists are rebuilt. The atom
-			// cache is rebuilt only if it was in use, and this may turn it off.
+			// cache is rebuilt only if it was in use, and this may turn it off. The energy grid
+			// holds energies by the old ligand atom indexes and targets, so it is dropped until
+			// PrepareLigandTargetCalculations builds it again.
 			base.HandleMoleculeTypeChanged(e);
 			//Re-detect ligands and targets.
 			GetLigandsAndTargets();
 			//Re-initialize the ligand-target cache if it is used.
 			if (useLigandTargetCache) 
 				SetupLigandTargetCache();
+			energyGridLigandTarget = null;
 		}
 
 		/// <summary>

@@ -752,9 +752,8 @@ namespace Chemistry
 			{
 				// Case where both atoms are sp3. If the neighbour of a sulfonyl S (an sp3 S with a
 				// double bond to O) is an N, O, S or P next to a double-bonded or aromatic sp2
-				// atom, that neighbour is treated as sp2. Both corrections are then added: 0.06
-				// for sp2, plus GetEqDistanceCorrection(sp3). GetEqDistanceCorrection throws for
-				// sp3, so this branch ends in ArgumentException.
+				// atom, that neighbour is treated as sp2, and only its correction of 0.06 is
+				// added, as for a sulfonyl S bonded to an sp2 atom below.
 				if ( ( ( hybridA == Hybridization.sp3 ) && ( hybridB == Hybridization.sp3 ) ) )
 				{// the field sometimes use a partial sulfonamide R-S(O2)-X as sp2, 
 					bool lRegular = true;
@@ -764,7 +763,6 @@ namespace Chemistry
 						{
 							hybridB = Hybridization.sp2;
 							eqDistance = ChemicalData.GetCovalentRadius( elementA, hybridA ) + ChemicalData.GetCovalentRadius( elementB, hybridB );
-							eqDistance += GetEqDistanceCorrection( hybridA );
 							eqDistance += GetEqDistanceCorrection( hybridB );
 							lRegular = false;
 						}
@@ -776,7 +774,6 @@ namespace Chemistry
 							hybridA = Hybridization.sp2;
 							eqDistance = ChemicalData.GetCovalentRadius( elementA, hybridA ) + ChemicalData.GetCovalentRadius( elementB, hybridB );
 							eqDistance += GetEqDistanceCorrection( hybridA );
-							eqDistance += GetEqDistanceCorrection( hybridB );
 							lRegular = false;
 						}
 					}

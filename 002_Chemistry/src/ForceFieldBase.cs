@@ -173,8 +173,8 @@ namespace Chemistry
 			molecularSystem.MoleculeRemoved += new EventHandler<MoleculeRemovedEventArgs>(MolecularSystem_MoleculeRemoved);
 			molecularSystem.MoleculesRemoved += new EventHandler<MoleculesRemovedEventArgs>(MolecularSystem_MoleculesRemoved);
 
-			// Handlers are attached only to molecules present now. Molecules added later do not
-			// get these per-molecule handlers here.
+			// Handlers are attached to the molecules present now; a molecule added later gets them
+			// when it is added.
 			for(int index = 0; index < molecularSystem.CountMolecules; index++)
 			{
 				Molecule molecule = molecularSystem[index];
@@ -298,15 +298,15 @@ namespace Chemistry
 				nonBondedCache = null;
 			}
 
-			int count = 0;
+			long count = 0;
 
 			for(int index = 0, length = molecularSystem.CountMolecules; index < length; index++)
 			{
 				int countAtoms = molecularSystem[index].CountAtoms;
 				// Each molecule adds n(n-1)/2 atom pairs. Three molecules of 1000 atoms give 3 *
-				// 499500 = 1498500 pairs. The sum uses int, so very large systems can wrap past
-				// int.MaxValue.
-				count += (countAtoms * (countAtoms - 1)) / 2;
+				// 499500 = 1498500 pairs. The sum is a long, so a molecule of many thousand atoms
+				// does not wrap past int.MaxValue.
+				count += ((long)countAtoms * (countAtoms - 1)) / 2;
 			}
 
 			// Only intramolecular pairs are counted against the limit. When the limit is exceeded,
@@ -631,6 +631,10 @@ namespace Chemistry
 		{
 			if(!molecularSystem.Contains(e.Molecule)) throw new ArgumentException("The specified molecule is not part of the molecular system associated with this force field", "e");
 
+			e.Molecule.MoleculeTypeChanged += new EventHandler<MoleculeEventArgs>(Molecule_MoleculeTypeChanged);
+			e.Molecule.HydrogensAdded += new EventHandler<MoleculeEventArgs>(Molecule_HydrogensAdded);
+			e.Molecule.MechanicsActiveChanged += new EventHandler<MoleculeEventArgs>(Molecule_MechanicsActiveChanged);
+			e.Molecule.MechanicsStationaryChanged += new EventHandler<MoleculeEventArgs>(Molecule_MechanicsStationaryChanged);
 			HandleMolecularSystemMoleculeAdded(e);
 		}
 

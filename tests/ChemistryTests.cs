@@ -393,6 +393,76 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NormalizedMetricsOfShapeDescriptorsAreDividedByTheDescriptorSize()
+		{
+			MolecularDistanceCalculator3D calculator = new MolecularDistanceCalculator3D();
+			calculator.MolecularDescriptorType = MolecularDescriptorType3D.Usr;
+			calculator.MolecularSystemA = Read(DataPath("ethylnaphthalene.hin"))[0];
+			calculator.MolecularSystemB = Read(DataPath("paracetamol.hin"))[0];
+			Dictionary<Metric, double> distances = new Dictionary<Metric, double>();
+			foreach (Metric metric in Enum.GetValues(typeof(Metric)))
+			{
+				calculator.Metric = metric;
+				distances[metric] = calculator.Distance;
+			}
+			// The USR descriptor has 12 values.
+			Assert.Equal(distances[Metric.Manhattan] / 12, distances[Metric.ManhattanMean], 9);
+			Assert.Equal(distances[Metric.Euclidean] / Math.Sqrt(12), distances[Metric.EuclideanRms], 9);
+		}
+
+		[Fact]
+		public void SurfaceIsSampledAtThePointDensitySetWhileItHadNoType()
+		{
+			Molecule molecule = Read(DataPath("methanol.hin"))[0];
+			Func<MolecularSurface, int> countPoints = surface =>
+			{
+				int count = 0;
+				for (int i = 0; i < surface.CountSubDomains; i++)
+					count += surface.GetSubDomain(i).CountPoints;
+				return count;
+			};
+			MolecularSurface sparse = new MolecularSurface(molecule), dense = new MolecularSurface(molecule), surface = new MolecularSurface(molecule);
+			sparse.SurfaceType = dense.SurfaceType = MolecularSurfaceType.VanDerWaals;
+			sparse.PointDensity = 5;
+			dense.PointDensity = 20;
+			surface.PointDensity = 5;
+			surface.SurfaceType = MolecularSurfaceType.VanDerWaals;
+			Assert.True(countPoints(dense) > countPoints(sparse));
+			Assert.Equal(countPoints(sparse), countPoints(surface));
+		}
+
+		[Fact]
+		public void RingCoordinatesKeepTheBondLengthsAndFollowTheMovedSkeleton()
+		{
+			ChemistryKernel.Initialize();
+			double[] lengths = { 1.0, 1.2, 1.4, 1.0, 1.2, 1.4 };
+			FractalRingCoordinates2D[] rings = { new FractalRingCoordinates2D(6, 1.54), new FractalRingCoordinates2D(6, lengths) };
+			for (int r = 0; r < rings.Length; r++)
+			{
+				rings[r].CalculateCartesianCoordinates();
+				Point3D[] vertices = new Point3D[6];
+				for (int i = 0; i < 6; i++)
+					vertices[i] = new Point3D(i + 1);
+				rings[r].GetCartesianCoordinates(vertices);
+				// Bond i joins vertex i to the next one.
+				for (int i = 0; i < 6; i++)
+					Assert.Equal(r == 0 ? 1.54 : lengths[i], Vector3D.CalcDistance(vertices[i], vertices[(i + 1) % 6]), 6);
+			}
+
+			// The ring coordinates are read from the points of the skeleton, as they are now.
+			FlexibleRingSkeleton moved = new FlexibleRingSkeleton(6, 1.54, 1.9106332362490186), skeleton = new FlexibleRingSkeleton(6, 1.54, 1.9106332362490186);
+			moved.SetRingCoordinate(0, 0.1);
+			moved.RingCoordinatesToCartesianCoordinates();
+			moved.CartesianCoordinatesToRingCoordinates();
+			skeleton.RingCoordinatesToCartesianCoordinates();
+			for (int i = 0; i < 6; i++)
+				skeleton.Points[i].Set(moved.Points[i]);
+			skeleton.CartesianCoordinatesToRingCoordinates();
+			Assert.NotEqual(0.0, moved.FractalRingCoordinates3D.GetInternalRingCoordinate(0), 3);
+			Assert.Equal(moved.FractalRingCoordinates3D.GetInternalRingCoordinate(0), skeleton.FractalRingCoordinates3D.GetInternalRingCoordinate(0), 9);
+		}
+
+		[Fact]
 		public void VanDerWaalsVolumeOfPentaneIsNearBondisValue()
 		{
 			VanDerWaalsVolumeCalculatorSAC calculator = new VanDerWaalsVolumeCalculatorSAC();

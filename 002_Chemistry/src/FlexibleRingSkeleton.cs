@@ -431,8 +431,9 @@ namespace Chemistry
 		/// <remarks>Suppose the geometry of the skeleton has changed.</remarks>
 		public void CartesianCoordinatesToRingCoordinates()
 		{
-			// Only the ring coordinates are updated; the skeleton points are not read or written
-			// here.
+			// The skeleton points are handed to the ring coordinates first, which are then
+			// calculated from them; the points are not written here.
+			ringCoordinates.SetCartesianCoordinates(this.Points);
 			ringCoordinates.CalculateRingCoordinates();
 		}
 

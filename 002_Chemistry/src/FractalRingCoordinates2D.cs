@@ -328,8 +328,7 @@ namespace Chemistry
             for (int a = 0; a < ringSize; a++)
             {
                 this.vR[a] = new Point3D(a + 1);
-                // These bond lengths are stored but not read again by the triangle setup, which
-                // uses a unit length.
+                // Bond a joins vertex a to vertex a + 1, and the last bond closes the ring.
                 this.beta[a] = bondLengths[a];
             }
 
@@ -408,6 +407,18 @@ namespace Chemistry
         }
 
         /// <summary>
+        /// the length of the stretched chain of bonds from the vertex of one triangulation id to that of a
+        /// greater one; ids below N are the vertex indexes
+        /// </summary>
+        private double CalculateChainLength2D(int idFrom, int idTo)
+        {
+            double length = 0.0;
+            for (int id = idFrom; id < idTo; id++)
+                length += this.beta[id];
+            return length;
+        }
+
+        /// <summary>
         /// computes the Ternary Scheme 2D
         /// </summary>
         private void SetupTriangleFractal2D()
@@ -434,15 +445,12 @@ namespace Chemistry
                 triangle.point[(int)TrianglePoint.B] = this.vR[nativeTriangle.IndexB];
                 triangle.point[(int)TrianglePoint.C] = this.vR[nativeTriangle.IndexC];
 
-                // prepare triangle setup settings
-                double length = 1.0;
-
                 // configure base triangle
                 if (nativeTriangle.TriangleType == FractalRingTriangulator.TriangleType.Base)
                 {
                     // set flexibility
                     triangle.flexible[(int)TriangleSide.c] = false;
-                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = length;
+                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = this.beta[nativeTriangle.IndexA];
 
                     // a
                     if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.a, nativeTriangle))
@@ -450,12 +458,12 @@ namespace Chemistry
                         triangle.flexible[(int)TriangleSide.a] = true;
                         // The minimum is kept just above zero to avoid a zero-length side.
                         triangle.lmin[(int)TriangleSide.a] = SideLengthNull;
-                        triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
+                        triangle.lmax[(int)TriangleSide.a] = this.CalculateChainLength2D(nativeTriangle.IdB, nativeTriangle.IdC);
                     }
                     else
                     {
                         triangle.flexible[(int)TriangleSide.a] = false;
-                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = length;
+                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = this.CalculateChainLength2D(nativeTriangle.IdB, nativeTriangle.IdC);
                     }
 
                     // b
@@ -463,31 +471,31 @@ namespace Chemistry
                     {
                         triangle.flexible[(int)TriangleSide.b] = true;
                         triangle.lmin[(int)TriangleSide.b] = SideLengthNull;
-                        triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
+                        triangle.lmax[(int)TriangleSide.b] = this.CalculateChainLength2D(nativeTriangle.IdC, nativeTriangle.IdA);
                     }
                     else
                     {
                         triangle.flexible[(int)TriangleSide.b] = false;
-                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = length;
+                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = this.CalculateChainLength2D(nativeTriangle.IdC, nativeTriangle.IdA);
                     }
                 }
                 else
                 {
                     // set flexibility
                     triangle.flexible[(int)TriangleSide.c] = false;
-                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = length;
+                    triangle.lmin[(int)TriangleSide.c] = triangle.lmax[(int)TriangleSide.c] = this.beta[nativeTriangle.IndexA];
 
                     // a
                     if (FractalRingCoordinates2D.IsFlexible2D(TriangleSide.a, nativeTriangle))
                     {
                         triangle.flexible[(int)TriangleSide.a] = true;
                         triangle.lmin[(int)TriangleSide.a] = SideLengthNull;
-                        triangle.lmax[(int)TriangleSide.a] = length * (nativeTriangle.IdC - nativeTriangle.IdB);
+                        triangle.lmax[(int)TriangleSide.a] = this.CalculateChainLength2D(nativeTriangle.IdB, nativeTriangle.IdC);
                     }
                     else
                     {
                         triangle.flexible[(int)TriangleSide.a] = false;
-                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = length;
+                        triangle.lmin[(int)TriangleSide.a] = triangle.lmax[(int)TriangleSide.a] = this.CalculateChainLength2D(nativeTriangle.IdB, nativeTriangle.IdC);
                     }
 
                     // b
@@ -495,12 +503,12 @@ namespace Chemistry
                     {
                         triangle.flexible[(int)TriangleSide.b] = true;
                         triangle.lmin[(int)TriangleSide.b] = SideLengthNull;
-                        triangle.lmax[(int)TriangleSide.b] = length * (nativeTriangle.IdA - nativeTriangle.IdC);
+                        triangle.lmax[(int)TriangleSide.b] = this.CalculateChainLength2D(nativeTriangle.IdC, nativeTriangle.IdA);
                     }
                     else
                     {
                         triangle.flexible[(int)TriangleSide.b] = false;
-                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = length;
+                        triangle.lmin[(int)TriangleSide.b] = triangle.lmax[(int)TriangleSide.b] = this.CalculateChainLength2D(nativeTriangle.IdC, nativeTriangle.IdA);
                     }
                 }
 

@@ -424,7 +424,7 @@ namespace Chemistry
                     else
                     {
                         distance =
-                            Mathematics.DistanceFunctions.CalculateDistance(Metric.Manhattan, vA, vB);
+                            Mathematics.DistanceFunctions.CalculateDistance(Metric.ManhattanMean, vA, vB);
                     }
                     break;
 
@@ -450,7 +450,7 @@ namespace Chemistry
                     else
                     {
                         distance =
-                            Mathematics.DistanceFunctions.CalculateDistance(Metric.Euclidean, vA, vB);
+                            Mathematics.DistanceFunctions.CalculateDistance(Metric.EuclideanRms, vA, vB);
                     }
                     break;
             }

@@ -30,7 +30,7 @@ namespace Chemistry
 
 		/// <summary>
 		/// Shared by all instances and keyed only by element, so every surface reuses the same unit
-		/// spheres; a point density change on one surface changes them for all.
+		/// spheres; a surface sets its own point density on a sphere when it takes it.
 		/// </summary>
 		private static List<SphereCacheEntry> atomicSphereCache =
 			new List<SphereCacheEntry>(15);
@@ -89,9 +89,8 @@ namespace Chemistry
 				if (pointDensity != value)
 				{
 					pointDensity = value;
-					// With no surface type the stored density is only stored; the cache is not
-					// updated, and existing spheres keep their old density until the next density
-					// change made while a type is set.
+					// With no surface type the density is only stored; the cached spheres take it
+					// when the next surface is calculated.
 					if (surfaceType != MolecularSurfaceType.None)
 					{
 						// The cache is updated before Calculate so that the new surface samples at
@@ -466,8 +465,8 @@ namespace Chemistry
 		}
 
 		/// <summary>
-		/// Looks the sphere up in the cache by element and creates it when missing. New spheres use
-		/// the current point density and Mayo90 radii.
+		/// Looks the sphere up in the cache by element and creates it when missing. Spheres are given
+		/// the current point density, and new ones Mayo90 radii.
 		/// </summary>
 		private Sphere3D GetAtomicSphere(PeriodicTable.Element element)
 		{
@@ -479,6 +478,7 @@ namespace Chemistry
 				if (entry.element == element)
 				{
 					atomicSphere = entry.sphere;
+					atomicSphere.PointDensity = pointDensity;
 					break;
 				}
 			}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Evolution;
 using Evolution.Lorlavia;
+using Chemistry.Chemesis;
 using Xunit;
 
 namespace Tests
@@ -111,6 +112,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void GenomicDistancesCompareTheValuesOfTheGenomeElements()
+		{
+			Genome genome = new Genome();
+			for (int i = 0; i < 4; i++)
+				genome.AddGenomeElement(5);
+			Individual a = new Individual { Genome = genome }, b = new Individual { Genome = genome.CreateClone() };
+			// States 1 and 5 of five are the values 0 and 1.
+			b.Genome.SetGenomeElementState(0, 5);
+			Assert.Equal(0.25, new GenomicCityBlockDistanceCalculator().CalculateDistance(a, b), 9);
+			Assert.Equal(0.25, new GenomicEuclideanDistanceCalculator().CalculateDistance(a, b), 9);
+		}
+
+		[Fact]
 		public void ProtectedIndividualSurvivesTheNextGeneration()
 		{
 			GeneticAlgorithm ga = CreateGeneticAlgorithm(20, 10);
@@ -173,6 +187,23 @@ namespace Tests
 			EvolutionResults subSpaceResults = space.Evolute(new EvolutionParameters(10, 3));
 			Assert.IsType<NumericalSpace>(subSpaceResults.SubSpace);
 			Assert.InRange(subSpaceResults.GetInteractions().Length, 1, 3);
+		}
+
+		[Fact]
+		public void MolecularEvolutionBondsFragmentsWithItsDefaultSettings()
+		{
+			Chemistry.ChemistryKernel.Initialize();
+			MolecularEvolution evolution = new MolecularEvolution(new[] { new FragmentInfo(Fragment.CH3, 2), new FragmentInfo(Fragment.CH2, 2), new FragmentInfo(Fragment.OH, 1) }, 1);
+			evolution.Run(3, false, null);
+			Assert.Contains(evolution.GetMolecules(), molecule => molecule.CountBonds > 0);
+
+			// A chemical space scores no bond that its bond table lacks, such as a single O-S bond.
+			CChemicalSpace space = new CChemicalSpace();
+			BondInformation bonds = MolecularEvolution.CreateBondInformation();
+			bonds.PerformPrecalculations();
+			space.Initialize(new FragmentDistribution(new[] { new FragmentInfo(Fragment.CH3, 2) }, 1), bonds);
+			Assert.Equal(double.NaN, Priv.Call(space, "CalculateInteractionScore", new CAtom(Chemistry.PeriodicTable.Element.O, false), new CAtom(Chemistry.PeriodicTable.Element.S, false), true));
+			Assert.InRange((double)Priv.Call(space, "CalculateInteractionScore", new CAtom(Chemistry.PeriodicTable.Element.O, false), new CAtom(Chemistry.PeriodicTable.Element.C, false), true), 0.0, 1.0);
 		}
 	}
 }

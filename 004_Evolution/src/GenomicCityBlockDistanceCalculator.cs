@@ -71,9 +71,9 @@ namespace Evolution
 
 			for (int i = 0; i < n; i++)
 			{
-				// For example, differences of 1 in 4 of 16 elements sum to 4, giving 0.25 after
-				// the division; empty genomes give NaN.
-				distance += Math.Abs(individualA.Genome.GetGenomeElementState(i) - individualB.Genome.GetGenomeElementState(i));
+				// For example, value differences of 1 in 4 of 16 elements sum to 4, giving 0.25
+				// after the division; empty genomes give NaN.
+				distance += Math.Abs(individualA.Genome.GetGenomeElementValue(i) - individualB.Genome.GetGenomeElementValue(i));
 			}
 
 			//	standardization of distance value := distance / n

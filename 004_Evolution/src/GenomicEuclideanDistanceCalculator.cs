@@ -57,7 +57,7 @@ namespace Evolution
 				throw new ArgumentNullException("individualB");
 			}
 
-			// Genomes must have equal lengths, since states are compared position by position.
+			// Genomes must have equal lengths, since values are compared position by position.
 			if (individualA.Genome.CountGenomeElements != individualB.Genome.CountGenomeElements)
 			{
 				throw new ArgumentException("Genome vectors are not compatible due to a different number of genome elements");
@@ -72,12 +72,12 @@ namespace Evolution
 
 			for (int i = 0; i < n; i++)
 			{
-                double f = (individualA.Genome.GetGenomeElementState(i) - individualB.Genome.GetGenomeElementState(i));
+                double f = (individualA.Genome.GetGenomeElementValue(i) - individualB.Genome.GetGenomeElementValue(i));
 
                 distance += (f * f);
 			}
 
-            // Root of the squared sum divided by n; for example, differences of 1 in 4 of 16
+            // Root of the squared sum divided by n; for example, value differences of 1 in 4 of 16
             // elements give sqrt(4)/16 = 0.125.
             distance = Math.Sqrt(distance);
 

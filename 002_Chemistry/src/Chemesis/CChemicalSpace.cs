@@ -215,10 +215,11 @@ namespace Chemistry.Chemesis
             // ---------- normalize score (if flag is set) ---------------------------------------------
             if(normalize)
             {
-                // Normalization divides by bondInfo.Energy, so it needs a table entry for this
-                // pair. Each ratio is capped at 1 but has no lower bound, so a negative score
+                // Normalization divides by bondInfo.Energy, so a pair without a table entry has
+                // no score. Each ratio is capped at 1 but has no lower bound, so a negative score
                 // stays negative. Example: with score 300, Energy 400 and a table maximum of 600,
                 // the result is (0.75 + 0.5) / 2 = 0.625, and with a scale of 0.8 it becomes 0.5.
+                if(bondInfo == null)                                    return Double.NaN;
                 double                  normalized2eBondRelative        = score / bondInfo.Energy;              if(normalized2eBondRelative > 1)        normalized2eBondRelative    = 1;
                 double                  normalizedMax2eBondRelative     = score / bondInformation.GetMaxEnergy2eBondRelative();
                 if(normalizedMax2eBondRelative > 1)                     normalizedMax2eBondRelative = 1;

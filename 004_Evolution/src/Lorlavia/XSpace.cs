@@ -22,7 +22,7 @@ namespace Evolution.Lorlavia
         // EVOLUTION PROPERTIES
 		private EvolutionAlgorithm evolutionAlgorithm = EvolutionAlgorithm.EA2;
 		private PairBuildingMode pairBuildingMode = PairBuildingMode.PossiblePairs;
-		private PairSelectionMode pairSelectionMode = PairSelectionMode.ByValidation;
+		private PairSelectionMode pairSelectionMode = PairSelectionMode.ByRandom;
 		private PairSelectionStrategy pairSelectionStrategy = PairSelectionStrategy.Tournament;
 
         // TEMPORAL DATA OF CURRENT EVOLUTION CYCLE

@@ -159,10 +159,10 @@ namespace Chemistry
 		[DllImport("HyperChemAPI.dll", EntryPoint = "?GetGradients@THyperChem@@SA_NHHAAN00@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
 		public static extern Boolean GetGradients(Int32 atomId, Int32 moleculeId, ref Double dx, ref Double dy, ref Double dz);
 		/// <summary>
-		/// The mangled name marks this as a member function of the native class, not a static one
-		/// like the rest, yet it is declared with a plain StdCall binding.
+		/// The buffer xyz is filled with three values per atom; countElements gives its length, as
+		/// for SetMolecularSystemCoordinates.
 		/// </summary>
-		[DllImport("HyperChemAPI.dll", EntryPoint = "?GetMolecularSystemCoordinates@THyperChem@@QAE_NPANH@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
+		[DllImport("HyperChemAPI.dll", EntryPoint = "?GetMolecularSystemCoordinates@THyperChem@@SA_NPANH@Z", ExactSpelling = true, SetLastError = true, CallingConvention=CallingConvention.StdCall, CharSet = CharSet.Auto)]
 		public static extern Boolean GetMolecularSystemCoordinates([MarshalAs(UnmanagedType.LPArray), In]Double[] xyz, Int32 countElements);
 		/// <summary>
 		/// countElements gives the length of the xyz array, which holds three values per atom, so

@@ -123,12 +123,13 @@ namespace Chemistry {
 
 
 		/// <summary>
-		/// The result is built in a local StructureInfo and is neither returned nor added to the
-		/// selected list, and the argument is not read.
+		/// The given structure is optimized from its coordinates, and the result is added to the
+		/// selected list, which stays sorted by ascending energy.
 		/// </summary>
 		public void Optimize(StructureInfo structureToOptimize) {
 			StructureInfo structureInfo = new StructureInfo();
 			structureInfo.Found = 1;
+			this.molecularModel.MolecularSystem.SetCartesianCoordinates(structureToOptimize.CartesianCoordinates);
 
 			// Set external molecular mechanics parameters
 			this.molecularModel.MolecularSystem.HyperChemPut(/*refreshCharges =*/ true);
@@ -158,6 +159,8 @@ namespace Chemistry {
 			// Redisplay is re-enabled only on the normal path; an exception from any earlier
 			// external call leaves redisplay inhibited.
 			HyperChem.InhibitRedisplay(false);
+			this.structureInfos.Add(structureInfo);
+			this.structureInfos.Sort(StructureInfo.CompareByEnergy);
 		}
 
 		/// <summary>
